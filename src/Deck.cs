@@ -324,7 +324,7 @@ public class Deck : MonoBehaviour {
 
         for (var i = 0; i < cards.Length; i++) {
             if (cards[i].activeInHierarchy) {
-                if (cards[i].GetComponent<DeckCard>().display == DeckCard.Display.Back) {
+                if (cards[i].GetComponent<DeckCard>().display == DeckCard.DisplayType.Back) {
                     count ++;
                 }
             }

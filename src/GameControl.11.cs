@@ -41,7 +41,7 @@ public partial class GameControl : MonoBehaviour
 		if (gameSettings != null) {
 			// A launch type that is neither New nor Resume does nothing in this block and also
 			// skips the new game sequence below, so only the two final enable calls run.
-			if (gameSettings.GetComponent<GameSettings> ().launchType == GameSettings.LaunchTypes.New) {
+			if (gameSettings.GetComponent<GameSettings> ().launchType == GameSettings.LaunchTypes.StartNew) {
 				activeVillain = gameSettings.GetComponent<GameSettings>().villain;
 				expansion1Used = gameSettings.GetComponent<GameSettings>().expansion1Used;
 				expansion2Used = gameSettings.GetComponent<GameSettings>().expansion2Used;
@@ -66,7 +66,7 @@ public partial class GameControl : MonoBehaviour
 		}
 
 		// new game initialization sequence
-		if (gameSettings == null || gameSettings.GetComponent<GameSettings>().launchType == GameSettings.LaunchTypes.New) {
+		if (gameSettings == null || gameSettings.GetComponent<GameSettings>().launchType == GameSettings.LaunchTypes.StartNew) {
 			// setup all starting decks, master decks all need initialization, while the combined child decks (pooling decks) do not
 			masterPivotalEventDeck.GetComponent<MasterPivotalEventDeck>().Initialize(expansion3Used, expansion4Used);
 			// Each master deck is initialized before any deal, since every DealToChildDeck and

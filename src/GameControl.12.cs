@@ -30,13 +30,6 @@ public partial class GameControl : MonoBehaviour
 		}
 	}
 
-	public enum GameStates
-	{
-		Conversation,
-		EndOfConversation,
-		GameOver,
-	}
-
     private static int maxReviewNags = 3;
 
     /// <summary>
@@ -199,7 +192,7 @@ public partial class GameControl : MonoBehaviour
                 totalWins++;
                 PlayerPrefs.SetInt("Wins", totalWins);
 
-                if (activeVillain == GameSettings.VillainIds.Ark)
+                if (activeVillain == GameSettings.VillainIds.Arkayne)
                 {
                     PlayerPrefs.SetInt("ArkayneWin", 1);
                     PlayerPrefs.SetInt("ArkayneConsecWin", 1);

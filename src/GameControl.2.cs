@@ -319,7 +319,7 @@ public partial class GameControl : MonoBehaviour
         }
         if (escapedHostageCounter.GetComponent<Counter>().GetValue() >= killedHostageCounter.GetComponent<Counter>().GetValue() + heldHostageCounter.GetComponent<Counter>().GetValue() + GetComponent<StockholmSyndromeCounter>().GetValue())
         {
-            musicAudio.GetComponent<MusicAudio>().Play(MusicAudio.Sounds.PlayerWinning, loop: false);
+            musicAudio.GetComponent<MusicAudio>().Play(MusicAudio.Sounds.PlayerWinning, false);
             escapedHostageCounter.GetComponent<LightweightHighlighter>().ConstantOn(Color.green, 3, 0.7f);
             killedHostageCounter.GetComponent<LightweightHighlighter>().FlashingOff();
         }
@@ -428,14 +428,14 @@ public partial class GameControl : MonoBehaviour
 
                     // The achievements are only awarded while the game is in the Regular state, so
                     // a rescue that just ended the game earns none.
-                    if (gameState == GameStates.Regular &&
+                    if (gameState != GameStates.GameOver &&
                         threatCounter.GetComponent<Counter>().GetValue() >= 7 &&
                         !GetComponent<AchievementSystem>().rescueWhileKObtained)
                     {
                         yield return StartCoroutine(GetComponent<AchievementSystem>().AchieveTrophy(AchievementSystem.Achievements.RescueWhileK));
                     }
 
-                    if (gameState == GameStates.Regular &&
+                    if (gameState != GameStates.GameOver &&
                         rescuesInSingleTurn >= 5 &&
                         !GetComponent<AchievementSystem>().rescue5PlusObtained)
                     {
@@ -500,7 +500,7 @@ public partial class GameControl : MonoBehaviour
         villainDeck.GetComponent<BoxCollider>().enabled = false;
         activeVillain = GameSettings.VillainIds.Dolph;
         yield return StartCoroutine(villainDeck.GetComponent<VillainDeck>().MoveTopToChildDeck(
-            animation: false, unrevealTop: true));
+            false, false));
         
         effectsAudio.GetComponent<SoundAudio>().Play(SoundAudio.Sounds.Disaster);
         
@@ -536,7 +536,7 @@ public partial class GameControl : MonoBehaviour
                 {
                     yield return null;
                 }
-                yield return StartCoroutine(terrorDeck.GetComponent<TerrorDeck>().DealToChildDeck(numCardsToSkip, animation: false, unrevealTop: true));
+                yield return StartCoroutine(terrorDeck.GetComponent<TerrorDeck>().DealToChildDeck(numCardsToSkip, false, false));
             }
             if (majorDemandDeck.GetComponent<MajorDemandDeck>().cardCount > 0 || terrorDemandsDeck.GetComponent<TerrorDemandDeck>().cardCount > 0 || majorDemandDrugsConceded || majorDemandExtendedSilenceConceded)
             {
@@ -546,8 +546,8 @@ public partial class GameControl : MonoBehaviour
                 {
                     yield return null;
                 }
-                yield return StartCoroutine(majorDemandDeck.GetComponent<MajorDemandDeck>().MoveAllToChildDeck(animation: false, unrevealTop: true));
-                yield return StartCoroutine(terrorDemandsDeck.GetComponent<TerrorDemandDeck>().MoveAllToChildDeck(animation: false, unrevealTop: true));
+                yield return StartCoroutine(majorDemandDeck.GetComponent<MajorDemandDeck>().MoveAllToChildDeck(false, false));
+                yield return StartCoroutine(terrorDemandsDeck.GetComponent<TerrorDemandDeck>().MoveAllToChildDeck(false, false));
                 majorDemandDrugsConceded = false;
                 majorDemandExtendedSilenceConceded = false;
             }
@@ -557,8 +557,8 @@ public partial class GameControl : MonoBehaviour
             {
                 yield return null;
             }
-            yield return StartCoroutine(masterEscapeDemandDeck.GetComponent<MasterEscapeDemandDeck>().DealToChildDeck(1, animation: false, unrevealTop: true));
-            if (gameState == GameStates.Regular) // In case the hostage rolls ended the game
+            yield return StartCoroutine(masterEscapeDemandDeck.GetComponent<MasterEscapeDemandDeck>().DealToChildDeck(1, false, false));
+            if (gameState != GameStates.GameOver) // In case the hostage rolls ended the game
             {
                 dolphTakeoverNotify.GetComponentInChildren<UnityEngine.UI.Text>().text = "Dolph Is Taking Over\nThe current conversation ends immediately. Leftover effects from last card play are lost.";
                 dolphTakeoverNotify.GetComponent<NotifyDialog>().ShowDialog();
@@ -588,7 +588,7 @@ public partial class GameControl : MonoBehaviour
                 } 
                 else
                 {
-                    yield return StartCoroutine(EndConversation(openDemandDeck: true, clearPlayedCards: false, submitPlayerChoice: -1));
+                    yield return StartCoroutine(EndConversation(true, false, -1));
                 }
             }
 
@@ -610,7 +610,7 @@ public partial class GameControl : MonoBehaviour
         }
         yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainEliminate(false, true));
         yield return StartCoroutine(villainDeck.GetComponent<VillainDeck>().MoveCardToChildDeck(dolphId, 
-            animation: false, unrevealTop: true, playEffect: true));
+            false, false, true));
         activeVillain = GameSettings.VillainIds.Rolph;
 
         var sniperCardId = conversationCardDictionaryGO.GetComponent<CardDictionary>().GetCardIdForName("Sniper, take the shot!");
@@ -619,7 +619,7 @@ public partial class GameControl : MonoBehaviour
             throw new Exception("Cannot find sniper card in dictionary.");
         }
         yield return StartCoroutine(playedCardsDeck.GetComponent<PlayedCardsDeck>().MoveCardToDeck(
-            sniperCardId, removedCardsDeck, animation: true, reveal: true, playEffect: true));
+            sniperCardId, removedCardsDeck, true, true, true));
         this.dolphEliminatedFirst = true;
     }
 
@@ -632,12 +632,12 @@ public partial class GameControl : MonoBehaviour
         if (activeVillain == GameSettings.VillainIds.Rolph && villainDeck.GetComponent<Deck>().cardCount == 3)
         {
             rolphCaptured = true;
-            yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainSurrender(showMessageBox: false));
+            yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainSurrender(false));
             yield return StartCoroutine(RolphToDolphTransfer(dueToConv)); 
         }
         else
         {
-            yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainSurrender(showMessageBox: true));
+            yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainSurrender(true));
             if (activeVillain == GameSettings.VillainIds.Dolph)
             {
                 dolphCaptured = true;
@@ -693,7 +693,7 @@ public partial class GameControl : MonoBehaviour
             // active, this branch is skipped and the else path handles the handover.
             if (GetHeldHostageCount(true) == 0 && (activeVillain != GameSettings.VillainIds.Rolph || villainDeck.GetComponent<Deck>().cardCount != 3))
             {
-                yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainEliminate(validVillainUnguarded: true, gameOver: false));
+                yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainEliminate(true, false));
                 if (convCount <= 3 && !GetComponent<AchievementSystem>().eliminateTurn3Obtained)
                 {
                     yield return StartCoroutine(GetComponent<AchievementSystem>().AchieveTrophy(AchievementSystem.Achievements.EliminateTurn3));
@@ -727,13 +727,13 @@ public partial class GameControl : MonoBehaviour
                     }
                     else
                     {
-                        yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainEliminate(validVillainUnguarded: false, gameOver: false));
+                        yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainEliminate(false, false));
                         yield return StartCoroutine(RolphToDolphTransfer(dueToConv: true));
                     }
                 }
                 else
                 {
-                    yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainEliminate(validVillainUnguarded: false, gameOver: false));
+                    yield return StartCoroutine(villainDeck.GetComponent<VillainEffectAnims>().DoVillainEliminate(false, false));
                     abductorEliminatedNotify.GetComponent<NotifyDialog>().ShowDialog();
                     while (abductorEliminatedNotify.activeInHierarchy)
                     {
@@ -771,16 +771,16 @@ public partial class GameControl : MonoBehaviour
                         // The second in command takes over. All demand decks are cleared and every
                         // conceded flag is reset, so deals made with the eliminated abductor carry
                         // no effects forward.
-                        yield return StartCoroutine(villainDeck.GetComponent<VillainDeck>().MoveTopToChildDeck(animation: false, unrevealTop: true));
+                        yield return StartCoroutine(villainDeck.GetComponent<VillainDeck>().MoveTopToChildDeck(false, false));
                         secondInCommandAppearanceNotify.GetComponent<NotifyDialog>().ShowDialog();
                         while (secondInCommandAppearanceNotify.activeInHierarchy)
                         {
                             yield return null;
                         }
 
-                        yield return StartCoroutine(majorDemandDeck.GetComponent<MajorDemandDeck>().MoveAllToChildDeck(animation: false, unrevealTop: true));
-                        yield return StartCoroutine(escapeDemandDeck.GetComponent<EscapeDemandDeck>().MoveAllToChildDeck(animation: false, unrevealTop: true));
-                        yield return StartCoroutine(terrorDemandsDeck.GetComponent<TerrorDemandDeck>().MoveAllToChildDeck(animation: false, unrevealTop: true));
+                        yield return StartCoroutine(majorDemandDeck.GetComponent<MajorDemandDeck>().MoveAllToChildDeck(false, false));
+                        yield return StartCoroutine(escapeDemandDeck.GetComponent<EscapeDemandDeck>().MoveAllToChildDeck(false, false));
+                        yield return StartCoroutine(terrorDemandsDeck.GetComponent<TerrorDemandDeck>().MoveAllToChildDeck(false, false));
                         majorDemandMoneyConceded = false;
                         majorDemandWeaponsConceded = false;
                         majorDemandFugitivesConceded = false;

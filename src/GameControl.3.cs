@@ -242,7 +242,7 @@ public partial class GameControl : MonoBehaviour
                         
                         // Hand movement is only locked again outside a conversation; during one,
                         // the hand stays usable.
-                        if (gameState != GameControl.GameStates.InConversation)
+                        if (gameState != GameControl.GameStates.Conversation)
                         {
                             playerHandGO.GetComponent<PlayerHand>().DisableMovement(true, true, true);
                         }

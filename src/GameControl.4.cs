@@ -36,7 +36,7 @@ public partial class GameControl : MonoBehaviour
             demandConceded = true;
             // The escape runs after the card has moved and the flags are set, so any check made
             // during HostageEscape already sees this demand as conceded.
-            yield return StartCoroutine(HostageEscape(2));
+            yield return StartCoroutine(HostageEscape(2, false));
             EnableUserActions();
         }
         yield return null;
@@ -62,12 +62,12 @@ public partial class GameControl : MonoBehaviour
             yield return StartCoroutine(majorDemandDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
             majorDemandWeaponsConceded = true;
             demandConceded = true;
-            yield return StartCoroutine(HostageEscape(1));
+            yield return StartCoroutine(HostageEscape(1, false));
             // The escape can end the game, for example when it frees the last hostage. The threat
             // change is skipped in that case so nothing acts on the board after game over.
             if (gameState != GameStates.GameOver)
             {
-                yield return StartCoroutine(ChangeThreatValue(-2));
+                yield return StartCoroutine(ChangeThreatValue(-2, false));
             }
             EnableUserActions();
         }
@@ -98,7 +98,7 @@ public partial class GameControl : MonoBehaviour
             yield return StartCoroutine(majorDemandDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
 
             // Hostages get away, highlight it, ding
-            yield return StartCoroutine(HostageEscape(GetHeldHostageCount()));
+            yield return StartCoroutine(HostageEscape(GetHeldHostageCount(false), false));
             EnableUserActions();
 
         }
@@ -151,7 +151,7 @@ public partial class GameControl : MonoBehaviour
             yield return StartCoroutine(ChangeConversationValue(-4 + buyYouMoreTimeDemandBonus));
             majorDemandTenureConceded = true;
             demandConceded = true;
-            yield return StartCoroutine(ChangeThreatValue(-3));
+            yield return StartCoroutine(ChangeThreatValue(-3, false));
             yield return StartCoroutine(majorDemandDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
 
             EnableUserActions();
@@ -222,7 +222,7 @@ public partial class GameControl : MonoBehaviour
             demandConceded = true;
             // Every remaining hostage escapes before the surrender, so the win messages that
             // follow can say all hostages were saved.
-            yield return StartCoroutine(HostageEscape(GetHeldHostageCount()));
+            yield return StartCoroutine(HostageEscape(GetHeldHostageCount(false), false));
 
             // Surrender, game won.
             if ((villainDeck.GetComponent<Deck>().GetCardIdxForName("ROLPH PEDERSEN") != -1) &&
@@ -259,7 +259,7 @@ public partial class GameControl : MonoBehaviour
         int maxHostages = 0;
         int hostagesReleased = 0;
         int cost = 0;
-        if (GetHeldHostageCount() == 0)
+        if (GetHeldHostageCount(false) == 0)
         {
             cardSelectionPanel.GetComponent<CardSelectionPanel>().ShowInfoPanel("There are no hostages left.");
             cardSelectionPanel.GetComponent<CardSelectionPanel>().selectedCardId = -1;
@@ -273,7 +273,7 @@ public partial class GameControl : MonoBehaviour
         {
             // This is integer division, so with 7 points and a bonus of 0 the player can afford 7
             // / 3 = 2 hostages, capped by the number still held.
-            maxHostages = Math.Min((conversationCounter.GetComponent<Counter>().GetValue() + buyYouMoreTimeDemandBonus) / 3, GetHeldHostageCount());
+            maxHostages = Math.Min((conversationCounter.GetComponent<Counter>().GetValue() + buyYouMoreTimeDemandBonus) / 3, GetHeldHostageCount(false));
             // This condition always holds here, because the branch above already refused totals
             // below 3. So minHostages is 1 whenever this block runs.
             if (conversationCounter.GetComponent<Counter>().GetValue() + buyYouMoreTimeDemandBonus >= 3)
@@ -313,7 +313,7 @@ public partial class GameControl : MonoBehaviour
             yield return StartCoroutine(majorDemandDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
             majorDemandGoldenParachuteConceded = true;
 
-            yield return StartCoroutine(HostageEscape(hostagesReleased));
+            yield return StartCoroutine(HostageEscape(hostagesReleased, false));
 
             if (hostagesReleased >= 2 && !GetComponent<AchievementSystem>().connorParachuteSaves2Obtained)
             {
@@ -378,11 +378,11 @@ public partial class GameControl : MonoBehaviour
             yield return StartCoroutine(majorDemandDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
             if (threatDownSelected)
             {
-                yield return StartCoroutine(ChangeThreatValue(-1));
+                yield return StartCoroutine(ChangeThreatValue(-1, false));
             }
             if (hostageEscapeSelected)
             {
-                yield return StartCoroutine(HostageEscape(1));
+                yield return StartCoroutine(HostageEscape(1, false));
             }
             EnableUserActions();
         }
@@ -397,7 +397,7 @@ public partial class GameControl : MonoBehaviour
     public IEnumerator ConcedeMajorDemandExtendedSilence(int cardId)
     {
 
-        if (!IsBeginningOfConversation())
+        if (!IsBeginningOfConversation(false))
         {
             cardSelectionPanel.GetComponent<CardSelectionPanel>().ShowInfoPanel("You may only concede Extended Silence at the beginning of a conversation.");
             cardSelectionPanel.GetComponent<CardSelectionPanel>().selectedCardId = -1;
@@ -567,7 +567,7 @@ public partial class GameControl : MonoBehaviour
             // Hostages released
             yield return StartCoroutine(ChangeConversationValue(-4 + buyYouMoreTimeDemandBonus));
             yield return StartCoroutine(majorDemandDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
-            yield return StartCoroutine(HostageEscape(3));
+            yield return StartCoroutine(HostageEscape(3, false));
             // If the escape ended the game, the refuel handling is skipped.
             if (gameState != GameStates.GameOver)
             {
@@ -651,7 +651,7 @@ public partial class GameControl : MonoBehaviour
 
 
             // Threat up
-            yield return StartCoroutine(ChangeThreatValue(2));
+            yield return StartCoroutine(ChangeThreatValue(2, false));
 
             // Demand card to used pile.
             yield return StartCoroutine(terrorDemandsDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
@@ -706,7 +706,7 @@ public partial class GameControl : MonoBehaviour
             cardSelectionPanel.GetComponent<CardSelectionPanel>().HideDialog();
             DisableUserActions();
             demandConceded = true;
-            yield return StartCoroutine(ChangeThreatValue(-1));
+            yield return StartCoroutine(ChangeThreatValue(-1, false));
             yield return StartCoroutine(terrorDemandsDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
             EnableUserActions();
         }
@@ -752,11 +752,11 @@ public partial class GameControl : MonoBehaviour
 
         if (effects[selectedOptionId].effect == ConversationCardEffect.ConversationEffects.ThreatDown)
         {
-            yield return StartCoroutine(ChangeThreatValue(-1));
+            yield return StartCoroutine(ChangeThreatValue(-1, false));
         }
         else
         {
-            yield return StartCoroutine(HostageEscape(1));
+            yield return StartCoroutine(HostageEscape(1, false));
         }
         yield return StartCoroutine(terrorDemandsDeck.GetComponent<Deck>().MoveCardToChildDeck(cardId, true, true, true));
         EnableUserActions();

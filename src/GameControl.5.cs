@@ -49,7 +49,8 @@ public partial class GameControl : MonoBehaviour
         AskIfConvCardCanBeRemoved,
         ShuffleIntoConvDeck,
         StartingPurchases,
-        Purchasing
+        Purchasing,
+        Conversation
     }
 
     /// <summary>

@@ -4,9 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
-using DarkTonic.MasterAudio;
-using Stores;
-using System.Security.Permissions;
 
 
 public partial class GameControl : MonoBehaviour

@@ -62,7 +62,7 @@ public partial class GameControl : MonoBehaviour {
     /// </summary>
     IEnumerator CheckForEndOfConversation()
     {
-        if (gameState == GameStates.PLAYING)
+        if (gameState == GameStates.Conversation)
         {
             if (playerHandGO.GetComponent<PlayerHand>().cardCount == 0 && !CanDemandsBeConceded())
             {

@@ -4,17 +4,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using DG.Tweening;
-using SimpleJSON;
 using UnityEngine.UI;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 
 public partial class GameControl : MonoBehaviour
 {
 	private ConversationCardEffects convCardEffects;
 	private int currConvCardEffectIdx;
-
-	public enum GameStates { Buy, Threat }
 
 	public GameStates gameState;
 
@@ -199,7 +195,6 @@ public partial class GameControl : MonoBehaviour
 	public GameObject locationDeck;
 	public GameObject gonzalosBusNotify;
 	public GameObject locationDiscards;
-	public bool gonzalosBusMoving = true;
 	public GameObject gonzalosBusMovingNotify;
 	public GameObject gonzaloCantSpendConvPointsNotify;
 	public GameObject gonzaloBusMovingInCityNotify;
@@ -288,14 +283,12 @@ public partial class GameControl : MonoBehaviour
 	
 	public int rescuesInSingleTurn;
 	public int threatReductionInSingleTurn;
-	public bool demandConceded;
 	public bool reroll;
 
 	public bool majorDemandMedicalCareConceded;
 
 	public bool quinnEliminatedLastTurn;
 	public bool quinnThreatAt6;
-	public int revealedDemandsCnt;
 	public bool multiEndOfConversation;
 	public int lastTerrorCardId = -1;
 	public GameObject foodUselessNotify;
@@ -463,7 +456,7 @@ public partial class GameControl : MonoBehaviour
 				// ended.
 				playerHandGO.GetComponent<PlayerHand>().DisableMovement(true, true, true);
 
-				if ((gameState == GameStates.Buy) && (!CanDemandsBeConceded()))
+				if ((gameState == GameStates.EndOfConversation) && (!CanDemandsBeConceded()))
 				{
 					// Cannot continue purchasing
 					yield return StartCoroutine(EndConversation(true, false, -1));

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using UnityEngine.Assertions;
-using UnityEngine.Assertions.Must;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
 

@@ -126,7 +126,7 @@ public class TerrorDeck : Deck
                 destPositions.Add(position);
                 ObjectAnimator animator = cards[cardCount - 1].GetComponent<ObjectAnimator>();
 
-                yield return StartCoroutine(animator.MoveTo(destPositions));
+                yield return StartCoroutine(animator.MoveTo(destPositions, null));
                 soundEffects.GetComponent<SoundAudio>().Play(SoundAudio.Sounds.CardDrop);
 
                 // wait for sound to complete

@@ -2319,7 +2319,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		tutorialText.GetComponentInChildren<Text> ().text = "I tend to only Convert Partial Successes for crucial rolls, but you can experiment with using it more often if you like.";
 		// The practice note is added only when the advice is not one of the three values shown
 		// here.
-		if (convert4Advice != TutorialMain.Convert4Recommendation.NoneNeeded && 
+		if (convert4Advice != TutorialMain.Convert4Recommendation.None && 
 				convert4Advice != TutorialMain.Convert4Recommendation.Convert4Recommended &&
 				convert4Advice != TutorialMain.Convert4Recommendation.ConvertTwo4sRecommended)
 		{
@@ -2409,7 +2409,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		tutorialText.GetComponentInChildren<Text> ().text = "I usually only use Rerolls for the crucial plays and try to keep the cards handy as insurance. However, they are cheap to buy, so you can try to be more aggressive with them if you prefer.";
 		// The practice note is added only when the reroll advice is neither NoneNeeded nor
 		// RerollRecommended.
-		if (rerollAdvice != TutorialMain.RerollRecommendation.NoneNeeded &&
+		if (rerollAdvice != TutorialMain.RerollRecommendation.None &&
 				rerollAdvice != TutorialMain.RerollRecommendation.RerollRecommended)
 		{
 			tutorialText.GetComponentInChildren<Text> ().text += "\n\nI would not normally Reroll here. We are doing it just to get some practice.";

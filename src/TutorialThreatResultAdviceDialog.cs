@@ -42,7 +42,7 @@ public class TutorialThreatResultAdviceDialog : MonoBehaviour
         {
             // Only the mandatory case draws from the stronger phrasing; the other cases use the
             // normal prefixes.
-            if (convert4Advice == TutorialMain.Convert4Recommendation.Convert4ConvertMandatory)
+            if (convert4Advice == TutorialMain.Convert4Recommendation.Convert4Mandatory)
             {
                 displayedText = displayedText + GetMandatoryRandomPrefixString() + "Convert a Partial Success.";
             }

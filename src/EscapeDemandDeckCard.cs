@@ -1,0 +1,15 @@
+using Lean.Touch;
+using UnityEngine;
+
+/// <summary>
+/// An escape demand card on the board; a tap zooms its deck.
+/// </summary>
+public class EscapeDemandDeckCard : DeckCard {
+    void OnEnable() {
+        LeanTouch.OnFingerTap += OnFingerTap;
+    }
+
+    void OnDisable() {
+        LeanTouch.OnFingerTap -= OnFingerTap;
+    }
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Bus locations already drawn; the top card is the bus's current location.
+/// </summary>
+public class LocationDiscards : Deck {
+}

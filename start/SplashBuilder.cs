@@ -1,0 +1,388 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using Lean.Touch;
+
+/// <summary>
+/// Builds the "Splash" scene in code: the objects that the main menu, villain selection, settings,
+/// stats, trophies, credits and store code reach through fields, GameObject.Find and GetComponent,
+/// with their components, field values, active states and button handlers.
+/// </summary>
+public static class SplashBuilder {
+    static GameObject buttonAudio;
+
+    public static void Build() {
+        // Kept across scenes by GameSettings itself, which also removes a second copy.
+        GameObject gameSettings = Obj("GameSettings", null, false);
+        gameSettings.AddComponent<GameSettings>().introLaunchType = GameSettings.IntroLaunchTypes.Normal;
+
+        GameObject mainControlGO = Obj("MainControl", null, false);
+        MainControl mc = mainControlGO.AddComponent<MainControl>();
+        mainControlGO.AddComponent<MainStartButton>();
+        mainControlGO.AddComponent<BackButton>();
+        SplashLayoutManager layout = mainControlGO.AddComponent<SplashLayoutManager>();
+
+        // Audio: music, effects and the button click source.
+        GameObject music = Obj("MusicAudio", null, false);
+        music.AddComponent<AudioSource>();
+        MusicAudio musicAudio = music.AddComponent<MusicAudio>();
+        musicAudio.playerWinning = Clip("PlayerWinning", 60f);
+        musicAudio.playerLosing = Clip("PlayerLosing", 60f);
+        musicAudio.playerDrawnGame = Clip("PlayerDrawnGame", 60f);
+        GameObject effects = SoundObject("SoundAudio");
+        buttonAudio = SoundObject("ButtonAudio");
+
+        // Store: the billing stand-in answers unpaid, so purchases end in the error dialog.
+        GameObject purchaserGO = Obj("Purchaser", null, false);
+        Purchaser purchaser = purchaserGO.AddComponent<Purchaser>();
+        GameObject errorDialog = Obj("PurchaseErrorDialog", null);
+        Label("PurchaseErrorText", errorDialog, "");
+        NotifyDialog errorNotify = errorDialog.AddComponent<NotifyDialog>();
+        Btn("PurchaseErrorOKButton", errorDialog, "OK", () => errorNotify.CloseButtonPressed());
+        errorDialog.SetActive(false);
+        purchaser.errorDialog = errorDialog;
+        GameObject[] purchasePanels = new GameObject[4];
+        string[] products = { Purchaser.expansion1, Purchaser.expansion2, Purchaser.expansion3, Purchaser.expansion4 };
+        for (int i = 0; i < 4; i++) {
+            purchasePanels[i] = PurchasePanel("Expansion" + (i + 1), products[i], purchaserGO);
+        }
+        purchaser.expansion2PurchasePanel = purchasePanels[1];
+        purchaser.expansion3PurchasePanel = purchasePanels[2];
+        purchaser.expansion4PurchasePanel = purchasePanels[3];
+
+        GameObject reporter = Obj("Reporter", null, false);
+        reporter.AddComponent<Reporter>();
+        reporter.AddComponent<ReporterGUI>();
+
+        // Intro: 3D pieces shown one by one by StartScreen, hidden until their turn.
+        GameObject mainScreen = Obj("MainScreen", null, false);
+        StartScreen start = mainScreen.AddComponent<StartScreen>();
+        start.abductor = Piece("Abductor", mainScreen, true);
+        start.negotiator = Piece("Negotiator", mainScreen, true);
+        start.titleFragment1 = Piece("TitleFragment1", mainScreen, false);
+        start.titleFragment2 = Piece("TitleFragment2", mainScreen, false);
+        start.titleFragment3 = Piece("TitleFragment3", mainScreen, false);
+        start.fateBanner = Piece("FateBanner", mainScreen, false);
+        start.logo = Piece("Logo", mainScreen, true);
+        start.musicAudio = music;
+
+        // Main menu, faded in at the end of the intro.
+        GameObject mainUI = Obj("MainUI", null);
+        mainUI.AddComponent<CanvasGroup>();
+        GameObject startButton = Btn("StartButton", mainUI, "Start", () => mainControlGO.GetComponent<MainStartButton>().ButtonPressed());
+        GameObject resumeButton = Btn("ResumeButton", mainUI, "Resume", () => mc.ResumeGame());
+        Btn("SettingsButton", mainUI, "Settings", () => mc.ShowSettings());
+        Btn("TrophiesButton", mainUI, "Trophies", () => mc.ShowTrophyCase());
+        Btn("CreditsButton", mainUI, "Credits", () => mc.ShowCredits());
+        GameObject restoreButton = Btn("RestorePurchasesButton", mainUI, "Restore Purchases", () => purchaser.RestorePurchases());
+        mainUI.SetActive(false);
+        start.mainUI = mainUI;
+
+        // Villain selection: header with Back, the swipeable carousel of villain panels, footer.
+        GameObject header = Obj("VillainSelectionHeader", null);
+        header.AddComponent<CanvasGroup>();
+        Label("VillainSelectionTitle", header, "Choose Your Opponent");
+        GameObject backButton = Btn("BackButton", header, "Back", () => mainControlGO.GetComponent<BackButton>().ButtonPressed());
+        header.SetActive(false);
+        GameObject selection = Obj("VillainSelection", null);
+        selection.AddComponent<CanvasGroup>();
+        GameObject carousel = Obj("VillainCarousel", selection, false);
+        carousel.AddComponent<Rigidbody>();
+        carousel.AddComponent<BoxCollider>();
+        carousel.AddComponent<VillainPanelSwipe>();
+        VillainPanel(carousel, GameSettings.VillainIds.Arkayne, "Arkayne", "Arkayne", mainControlGO, null);
+        VillainPanel(carousel, GameSettings.VillainIds.Donna, "Donna", "Donna", mainControlGO, null);
+        VillainPanel(carousel, GameSettings.VillainIds.Quinn, "Quinn", "Quinn", mainControlGO, null);
+        VillainPanel(carousel, GameSettings.VillainIds.Connor, "Connor", "Connor", mainControlGO, purchasePanels[0]);
+        VillainPanel(carousel, GameSettings.VillainIds.Rolph, "Rolph", "Rolph & Dolph", mainControlGO, purchasePanels[1]);
+        VillainPanel(carousel, GameSettings.VillainIds.Jackson, "Jackson", "Lt. Jackson", mainControlGO, purchasePanels[2]);
+        VillainPanel(carousel, GameSettings.VillainIds.Gonzalo, "Gonzalo", "Gonzalo", mainControlGO, purchasePanels[3]);
+        GameObject advice = Obj("NewPlayerAdvicePanel", selection);
+        advice.AddComponent<CanvasGroup>();
+        Label("NewPlayerAdviceText", advice, "New negotiator? Start against Arkayne, and keep the tutorial on in Settings.");
+        Btn("CloseAdviceButton", advice, "OK", () => advice.SetActive(false));
+        advice.SetActive(false);
+        selection.SetActive(false);
+        GameObject footer = Obj("VillainSelectionFooter", null);
+        footer.AddComponent<CanvasGroup>();
+        Label("VillainSelectionHint", footer, "Swipe to see every villain");
+        footer.SetActive(false);
+
+        // Expansion choice before a new game (only for players who own expansions).
+        GameObject expansions = Obj("SelectExpansionDialog", null);
+        expansions.AddComponent<CanvasGroup>();
+        SelectExpansionDialog sel = expansions.AddComponent<SelectExpansionDialog>();
+        sel.selectExpansionsDialog = expansions;
+        sel.dialogHeaderTxt = Label("SelectExpansionHeader", expansions, "Select Expansions");
+        GameObject[] expPanels = new GameObject[4], expTexts = new GameObject[4], expButtons = new GameObject[4];
+        for (int i = 0; i < 4; i++) {
+            string n = "Expansion" + (i + 1);
+            expPanels[i] = Obj(n + "Panel", expansions);
+            expTexts[i] = Label(n + "Text", expPanels[i], "Expansion " + (i + 1));
+            GameObject b = Btn(n + "Button", expPanels[i], null, null);
+            ExpansionEnabledButton eb = b.AddComponent<ExpansionEnabledButton>();
+            b.GetComponent<Button>().onClick.AddListener(() => eb.ButtonPressed());
+            expButtons[i] = b;
+        }
+        sel.expansion1Panel = expPanels[0]; sel.expansion1Txt = expTexts[0]; sel.expansion1Button = expButtons[0];
+        sel.expansion2Panel = expPanels[1]; sel.expansion2Txt = expTexts[1]; sel.expansion2Button = expButtons[1];
+        sel.expansion3Panel = expPanels[2]; sel.expansion3Txt = expTexts[2]; sel.expansion3Button = expButtons[2];
+        sel.expansion4Panel = expPanels[3]; sel.expansion4Txt = expTexts[3]; sel.expansion4Button = expButtons[3];
+        sel.startButton = Btn("ExpansionsOKButton", expansions, "Start", () => sel.OKButtonPressed());
+        expansions.SetActive(false);
+
+        GameObject wait = Obj("PleaseWaitDialog", null);
+        wait.AddComponent<CanvasGroup>();
+        PleaseWaitDialog pw = wait.AddComponent<PleaseWaitDialog>();
+        pw.arkayneTexture = Tex("Arkayne"); pw.donnaTexture = Tex("Donna"); pw.quinnTexture = Tex("Quinn");
+        pw.connorTexture = Tex("Connor"); pw.rolphTexture = Tex("Rolph"); pw.jacksonTexture = Tex("Jackson");
+        pw.gonzaloTexture = Tex("Gonzalo");
+        pw.villainImage = Obj("PleaseWaitImage", wait);
+        pw.villainImage.AddComponent<RawImage>();
+        pw.textField = Label("PleaseWaitText", wait, "");
+        wait.SetActive(false);
+
+        GameObject stats = StatsDialog();
+        GameObject settings = SettingsDialog(music, effects);
+        GameObject trophyCase = TrophyCase();
+
+        // Credits: the close button hides them and brings the main menu back.
+        GameObject credits = Obj("CreditsScreen", null);
+        Label("CreditsText", credits, "Credits\nGame design, art, music and programming by the original development team.\nThank you for playing!");
+        Btn("CloseCreditsButton", credits, "Close", () => {
+            credits.SetActive(false);
+            mainUI.GetComponent<CanvasGroup>().alpha = 1f;
+            mainScreen.SetActive(true);
+            mainUI.SetActive(true);
+        });
+        credits.SetActive(false);
+
+        mc.mainScreenUI = mainUI;
+        mc.villainSelectionScreen = selection;
+        mc.villainSelectionHeader = header;
+        mc.villainSelectionFooter = footer;
+        mc.selectExpansionDialog = expansions;
+        mc.resumeButton = resumeButton;
+        mc.startButton = startButton;
+        mc.pleaseWaitDialog = wait;
+        mc.mainScreen = mainScreen;
+        mc.musicAudio = music;
+        mc.endOfGameStatsDialog = stats;
+        mc.settingsDialog = settings;
+        mc.creditsScreen = credits;
+        mc.newPlayerAdvicePanel = advice;
+        mc.trophyCaseDialog = trophyCase;
+        mc.backButton = backButton;
+        mc.restorePurchasesButton = restoreButton;
+        layout.negotatiatorStatsDialog = stats;
+        layout.villainSelectionPanel = carousel;
+    }
+
+    /// <summary>One villain's panel; a villain of an expansion starts locked with a buy button.</summary>
+    static void VillainPanel(GameObject carousel, GameSettings.VillainIds id, string n, string title, GameObject mainControlGO, GameObject purchasePanel) {
+        GameObject panel = Obj(n + "Panel", carousel);
+        VillainSelectPanel vsp = panel.AddComponent<VillainSelectPanel>();
+        vsp.villainId = id;
+        Label(n + "Name", panel, title);
+        GameObject play = Btn("Play" + n + "Button", panel, "Play", null);
+        play.AddComponent<CanvasGroup>();
+        VillainSelectButton vsb = play.AddComponent<VillainSelectButton>();
+        vsb.mainControlGO = mainControlGO;
+        vsb.villainId = id;
+        play.GetComponent<Button>().onClick.AddListener(() => vsb.ButtonPressed());
+        GameObject stats = Btn(n + "StatsButton", panel, "Stats", null);
+        VillainStatsButton vst = stats.AddComponent<VillainStatsButton>();
+        vst.mainControl = mainControlGO;
+        vst.villainId = id;
+        stats.GetComponent<Button>().onClick.AddListener(() => vst.ButtonPressed());
+        vsp.playButton = play;
+        vsp.statsButton = stats;
+        if (purchasePanel == null) {
+            return;
+        }
+        vsp.lockIcon = Obj(n + "Lock", panel);
+        vsp.lockIcon.AddComponent<RawImage>().texture = Tex("Lock");
+        GameObject buy = Btn("Buy" + n + "Button", panel, "Buy Expansion", null);
+        buy.AddComponent<CanvasGroup>();
+        VillainPurchaseButton vpb = buy.AddComponent<VillainPurchaseButton>();
+        vpb.purchasePanel = purchasePanel;
+        vpb.villainSelectPanel = panel;
+        vpb.mainControl = mainControlGO;
+        buy.GetComponent<Button>().onClick.AddListener(() => vpb.ButtonPressed());
+        vsp.buyExpansionButton = buy;
+        play.SetActive(false);
+        stats.SetActive(false);
+    }
+
+    /// <summary>Store panel of one expansion: buy through the Purchaser, or close.</summary>
+    static GameObject PurchasePanel(string n, string product, GameObject purchaser) {
+        GameObject panel = Obj(n + "PurchasePanel", null);
+        ExpansionPurchasePanel epp = panel.AddComponent<ExpansionPurchasePanel>();
+        epp.purchaser = purchaser;
+        epp.productId = product;
+        Label(n + "PurchaseTitle", panel, "Unlock a new villain with " + n);
+        epp.statusText = Label(n + "PurchaseStatus", panel, "");
+        epp.buyButton = Btn("Buy" + n + "Button", panel, "Buy", () => epp.BuyButtonPressed());
+        Btn("Close" + n + "Button", panel, "Close", () => epp.CloseButtonPressed());
+        panel.SetActive(false);
+        return panel;
+    }
+
+    static GameObject StatsDialog() {
+        GameObject d = Obj("StatsDialog", null);
+        NegotiatorStatsDialog s = d.AddComponent<NegotiatorStatsDialog>();
+        s.arkayneTexture = Tex("Arkayne"); s.donnaTexture = Tex("Donna"); s.edTexture = Tex("Quinn");
+        s.connorTexture = Tex("Connor"); s.rolphDolphTexture = Tex("RolphDolph");
+        s.ltJacksonTexture = Tex("Jackson"); s.gonzaloTexture = Tex("Gonzalo");
+        s.villainImage = Obj("StatsVillainImage", d);
+        s.villainImage.AddComponent<RawImage>();
+        s.overallGamesWonTxt = Label("OverallGamesWon", d, "0");
+        s.overallGamesLostTxt = Label("OverallGamesLost", d, "0");
+        s.overallHostagesSavedTxt = Label("OverallHostagesSaved", d, "0");
+        s.overallHostagesKilledTxt = Label("OverallHostagesKilled", d, "0");
+        s.overallRatingTxt = Label("OverallRating", d, "");
+        s.overallStreakTxt = Label("OverallStreak", d, "");
+        s.villainGamesWonTxt = Label("VillainGamesWon", d, "0");
+        s.villainGamesLostTxt = Label("VillainGamesLost", d, "0");
+        s.villainHostagesSavedTxt = Label("VillainHostagesSaved", d, "0");
+        s.villainHostagesKilledTxt = Label("VillainHostagesKilled", d, "0");
+        s.villainRatingTxt = Label("VillainRating", d, "");
+        s.villainStreakTxt = Label("VillainStreak", d, "");
+        Btn("CloseStatsButton", d, "Close", () => s.CloseButtonPressed());
+        d.SetActive(false);
+        return d;
+    }
+
+    static GameObject SettingsDialog(GameObject music, GameObject effects) {
+        GameObject d = Obj("SettingsDialog", null);
+        Settings s = d.AddComponent<Settings>();
+        s.musicAudio = music;
+        s.effectsAudio = effects;
+        s.buttonAudio = buttonAudio;
+        s.tutorialButton = Btn("TutorialButton", d, "Disable", () => s.TutorialButtonPressed());
+        s.expansionsButton = Btn("ExpansionsButton", d, "Don't Select", () => s.OfferExpansionsButtonPressed());
+        s.musicVolumeSlider = Obj("MusicVolumeSlider", d);
+        s.musicVolumeSlider.AddComponent<Slider>();
+        s.musicVolumeSlider.AddComponent<MusicVolumeSlider>().settings = d;
+        s.effectsVolumeSlider = Obj("EffectsVolumeSlider", d);
+        s.effectsVolumeSlider.AddComponent<Slider>();
+        s.effectsVolumeSlider.AddComponent<EffectVolumeSlider>().settings = d;
+        Btn("ResetStatsButton", d, "Reset Stats", () => s.ResetStatsButtonPressed());
+        Btn("PrivacyButton", d, "Privacy", () => s.PrivacyButtonPressed());
+        Btn("CloseSettingsButton", d, "Close", () => s.ExitButtonPressed());
+        s.privacyDialog = Obj("PrivacyDialog", d);
+        Label("PrivacyText", s.privacyDialog, "This game collects no personal data. Settings, stats and trophies stay on this device.");
+        Btn("ClosePrivacyButton", s.privacyDialog, "Close", () => s.privacyDialog.SetActive(false));
+        s.privacyDialog.SetActive(false);
+        d.SetActive(false);
+        return d;
+    }
+
+    /// <summary>Trophy case with one trophy button per achievement, and the trophy detail dialog.</summary>
+    static GameObject TrophyCase() {
+        GameObject display = Obj("TrophyDisplayDialog", null);
+        TrophyDisplayDialog td = display.AddComponent<TrophyDisplayDialog>();
+        td.titleText = Label("TrophyTitle", display, "");
+        td.descriptionText = Label("TrophyDescription", display, "");
+        td.achievementImage = Obj("TrophyImage", display);
+        td.achievementImage.AddComponent<RawImage>();
+        td.hardImage = Tex("HardTrophy"); td.mediumImage = Tex("MediumTrophy"); td.easyImage = Tex("EasyTrophy");
+        Btn("CloseTrophyButton", display, "Close", () => td.CloseButtonPressed());
+        display.SetActive(false);
+
+        GameObject d = Obj("TrophyCase", null);
+        TrophyCase tc = d.AddComponent<TrophyCase>();
+        tc.titleText = Label("TrophyCaseTitle", d, "Achievements");
+        Array all = Enum.GetValues(typeof(AchievementSystem.Achievements));
+        tc.trophies = new GameObject[all.Length];
+        string[] villains = { "Arkayne", "Donna", "Quinn", "Connor", "Rolph", "Jackson", "Gonzalo" };
+        for (int i = 0; i < all.Length; i++) {
+            AchievementSystem.Achievements a = (AchievementSystem.Achievements) all.GetValue(i);
+            GameObject t = Btn(a + "Trophy", d, null, null);
+            Achievement ach = t.AddComponent<Achievement>();
+            ach.achievement = a;
+            foreach (string v in villains) {
+                if (a.ToString().StartsWith(v)) {
+                    ach.villainSpecific = true;
+                    ach.villain = (GameSettings.VillainIds) Enum.Parse(typeof(GameSettings.VillainIds), v);
+                }
+            }
+            ach.achievementImage = Obj(a + "Image", t);
+            ach.achievementImage.AddComponent<RawImage>();
+            ach.achivementTitle = Label(a + "Title", t, "");
+            ach.trophyDisplayDialog = display;
+            t.GetComponent<Button>().onClick.AddListener(() => ach.AchievementButtonPressed());
+            tc.trophies[i] = t;
+        }
+        Btn("CloseTrophiesButton", d, "Close", () => tc.CloseButtonPressed());
+        d.SetActive(false);
+        return d;
+    }
+
+    // ---- small object helpers ----
+
+    /// <summary>A new object under parent (null: scene root); UI objects get a RectTransform.</summary>
+    static GameObject Obj(string name, GameObject parent, bool ui = true) {
+        GameObject go = new GameObject(name);
+        if (ui) {
+            go.AddComponent<RectTransform>();
+        }
+        if (parent != null) {
+            go.transform.SetParent(parent.transform, false);
+        }
+        return go;
+    }
+
+    static GameObject Label(string name, GameObject parent, string text) {
+        GameObject go = Obj(name, parent);
+        go.AddComponent<Text>().text = text;
+        return go;
+    }
+
+    /// <summary>A button with an optional label child; a press plays the click, then the handler.</summary>
+    static GameObject Btn(string name, GameObject parent, string label, Action onClick) {
+        GameObject go = Obj(name, parent);
+        Button b = go.AddComponent<Button>();
+        SoundAudio click = buttonAudio.GetComponent<SoundAudio>();
+        b.onClick.AddListener(() => click.PlayButtonSound());
+        if (onClick != null) {
+            b.onClick.AddListener(() => onClick());
+        }
+        if (label != null) {
+            Label(name + "Label", go, label);
+        }
+        return go;
+    }
+
+    /// <summary>A 3D intro piece with a renderer; hidden until the intro shows it.</summary>
+    static GameObject Piece(string name, GameObject parent, bool rendered) {
+        GameObject go = Obj(name, parent, false);
+        if (rendered) {
+            go.AddComponent<MeshRenderer>();
+        }
+        go.SetActive(false);
+        return go;
+    }
+
+    static GameObject SoundObject(string name) {
+        GameObject go = Obj(name, null, false);
+        go.AddComponent<AudioSource>();
+        SoundAudio s = go.AddComponent<SoundAudio>();
+        s.buttonPress = Clip("ButtonPress", 0.2f); s.counterChange = Clip("CounterChange", 0.5f);
+        s.disaster = Clip("Disaster", 2f); s.swoosh = Clip("Swoosh", 0.5f); s.cardFlip = Clip("CardFlip", 0.3f);
+        s.cardDrop = Clip("CardDrop", 0.3f); s.diceShake = Clip("DiceShake", 1f); s.cardsShuffle = Clip("CardsShuffle", 1f);
+        s.hostageKill = Clip("HostageKill", 1f); s.hostageSave = Clip("HostageSave", 1f); s.gameWon = Clip("GameWon", 3f);
+        s.busMoving = Clip("BusMoving", 2f); s.busStopping = Clip("BusStopping", 1f); s.busCrash = Clip("BusCrash", 2f);
+        return go;
+    }
+
+    static Texture Tex(string name) {
+        Texture2D t = new Texture2D(1, 1);
+        t.name = name;
+        return t;
+    }
+
+    static AudioClip Clip(string name, float seconds) {
+        return AudioClip.Create(name, (int) (seconds * 44100), 1, 44100, false);
+    }
+}

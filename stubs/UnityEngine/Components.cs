@@ -1,0 +1,148 @@
+// Stand-in for the Unity engine (UnityEngine), written for this project: physics as far as the
+// console's touches need it, renderers, audio, and blank assets (textures, materials, meshes, clips).
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    /// <summary>Layer bit mask. Layers by name: Default 0, TransparentFX 1, Ignore Raycast 2,
+    /// Water 4, UI 5, Cards 8.</summary>
+    public struct LayerMask {
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Cards" };
+        int mask;
+        public int value { get { return mask; } set { mask = value; } }
+        public static implicit operator int(LayerMask m) { return m.mask; }
+        public static implicit operator LayerMask(int bits) { return new LayerMask { mask = bits }; }
+        public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(names, layerName); }
+        public static int GetMask(params string[] layerNames) {
+            int bits = 0;
+            foreach (string n in layerNames) if (NameToLayer(n) >= 0) bits |= 1 << NameToLayer(n);
+            return bits;
+        }
+    }
+
+    /// <summary>A ray from a touch; it carries the object under the finger.</summary>
+    public struct Ray {
+        internal GameObject target;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; target = null; }
+        public Vector3 origin { get; set; }
+        public Vector3 direction { get; set; }
+    }
+
+    public struct RaycastHit {
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+
+    public static class Physics {
+        public const int DefaultRaycastLayers = -5;
+
+        /// <summary>Hits the ray's object when it is active, has an enabled collider and its layer
+        /// is in the mask.</summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+            hitInfo = new RaycastHit();
+            GameObject go = ray.target;
+            if (go == null || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) return false;
+            foreach (Component c in go.components) {
+                if (c is Collider col && !c.destroyed && col.enabled) {
+                    hitInfo.collider = col;
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    public class Collider : Component {
+        public bool enabled { get; set; } = true;
+    }
+
+    public class BoxCollider : Collider { }
+
+    /// <summary>Moves its object by velocity each frame, slowed by drag (no gravity, no collisions).</summary>
+    public class Rigidbody : Component {
+        public Vector3 velocity { get; set; }
+        public float drag { get; set; }
+        internal void Step(float dt) {
+            if (dead || !gameObject.activeInHierarchy || velocity == Vector3.zero) return;
+            transform.position += velocity * dt;
+            if (drag > 0f) velocity *= Mathf.Clamp01(1f - drag * dt);
+        }
+    }
+
+    public class Camera : Behaviour { }
+
+    public class Texture : Object { }
+
+    public class Texture2D : Texture {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public int width { get; }
+        public int height { get; }
+    }
+
+    public class Mesh : Object { }
+
+    /// <summary>Keeps its colour, texture and float properties.</summary>
+    public class Material : Object {
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        public Color color = Color.white;
+        public Texture mainTexture;
+        public Material() { }
+        public Material(Material source) {
+            name = source.name;
+            color = source.color;
+            mainTexture = source.mainTexture;
+            foreach (KeyValuePair<string, float> kv in source.floats) floats[kv.Key] = kv.Value;
+        }
+        public void SetFloat(string name, float value) { floats[name] = value; }
+        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
+    }
+
+    /// <summary>`material` is this renderer's own copy of sharedMaterial, made on first use.</summary>
+    public class Renderer : Component {
+        Material shared, own;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get { return own ?? shared; } set { shared = value; own = null; } }
+        public Material material {
+            get { return own ?? (own = shared == null ? new Material() : new Material(shared)); }
+            set { own = value; }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class CanvasGroup : Behaviour {
+        public float alpha = 1f;
+    }
+
+    public class TextMesh : Component {
+        public string text = "";
+    }
+
+    /// <summary>A blank clip; only its length (seconds, settable) matters.</summary>
+    public class AudioClip : Object {
+        public float length { get; set; } = 1f;
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) {
+            return new AudioClip { name = name, length = frequency > 0 ? lengthSamples / (float)frequency : 0f };
+        }
+    }
+
+    /// <summary>Plays nothing, but isPlaying follows the clip's length on virtual time.</summary>
+    public class AudioSource : Behaviour {
+        double end;
+        bool on;
+        public AudioClip clip;
+        public float volume = 1f;
+        public bool loop;
+        public bool isPlaying { get { return on && (loop || Engine.time < end); } }
+        public void Play() { PlayDelayed(0f); }
+        public void PlayDelayed(float delay) {
+            on = clip != null;
+            end = Engine.time + delay + (clip == null ? 0f : clip.length);
+        }
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) {
+            if (clip == null) return;
+            end = System.Math.Max(isPlaying ? end : 0, Engine.time + clip.length);
+            on = true;
+        }
+        public void Stop() { on = false; }
+    }
+}
