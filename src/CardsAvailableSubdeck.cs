@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// One pile of the purchase board (one per cost, plus Discard Three). Adds to Deck the masks the
 /// purchase rules need: a masked card is dimmed and cannot be moved (bought), an unmasked one can.

@@ -1,5 +1,4 @@
 using Lean.Touch;
-using UnityEngine;
 
 /// <summary>
 /// An escape demand card on the board; a tap zooms its deck.

@@ -127,9 +127,9 @@ public partial class GameControl : MonoBehaviour
 
 			// potentially start the tutorial helper program
 			bool offerTutorial = PlayerPrefs.GetInt("offerTutorial", 1) == 0 ? false : true;
-			// The tutorial is offered only for the base game with Gonzalo and no expansions, and
+			// The tutorial is offered only for the base game with Arkayne and no expansions, and
 			// only if the player has not turned it down earlier.
-			if (activeVillain == GameSettings.VillainIds.Gonzalo && offerTutorial && !expansion1Used && !expansion2Used && !expansion3Used && !expansion4Used) {
+			if (activeVillain == GameSettings.VillainIds.Arkayne && offerTutorial && !expansion1Used && !expansion2Used && !expansion3Used && !expansion4Used) {
 				// show dialog asking if the user wants advice for Situation Room or Conversation card plays
 				tutorialModeSelectDialog.SetActive(true);
 				// wait for user selection

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// The abductor's major demands on the board, dealt face down and revealed one at a time.
 /// </summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// Every conversation card of the game before it is dealt: Initialize fills it with the cards of

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// The escape demands that can be dealt to the abductor's escape demand deck in this game.

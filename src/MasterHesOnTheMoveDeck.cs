@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// Gonzalo's He's On The Move cards; two of them are dealt into the terror deck.

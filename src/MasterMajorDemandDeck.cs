@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// The major demands that the chosen villain can make; the villain card says how many are dealt.

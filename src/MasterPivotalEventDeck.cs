@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// The pivotal events of this game; one is dealt to the bottom of the terror deck at setup.

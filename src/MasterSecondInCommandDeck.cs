@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// Holds the Second-in-Command card, dealt under the abductor on the villain deck at setup.

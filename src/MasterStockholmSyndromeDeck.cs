@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// Lt. Jackson's Stockholm Syndrome cards; two, three or four of them, by difficulty, are dealt

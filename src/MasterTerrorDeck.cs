@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// The terror cards of this game, ten of them dealt to the terror deck at setup.

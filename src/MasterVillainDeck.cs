@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 
 /// <summary>
 /// The abductor cards of the chosen villain, moved one by one onto the villain deck at setup.

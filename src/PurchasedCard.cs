@@ -1,5 +1,4 @@
 using Lean.Touch;
-using UnityEngine;
 
 /// <summary>
 /// A card bought this purchase round, in the purchased cards deck; a tap zooms the deck, where

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -114,8 +113,9 @@ public static class GamePlayBuilder {
         Deck removedMajor = MakeDeck<RemovedCardsDeck>("RemovedMajorDemandCards", masters, 0, -60, majorCount, typeof(DeckCard), majorDict, DeckCard.CardType.MajorDemand);
         Deck removedEscape = MakeDeck<RemovedCardsDeck>("RemovedEscapeDemandCards", masters, 0, -70, escapeCount, typeof(DeckCard), escapeDict, DeckCard.CardType.EscapeDemand);
         Deck removedTerrorDemand = MakeDeck<RemovedCardsDeck>("RemovedTerrorDemandCards", masters, 0, -80, terrorCount, typeof(DeckCard), terrorDict, DeckCard.CardType.Terror);
+        Deck removedVillains = MakeDeck<Deck>("RemovedVillainCards", masters, 0, -90, 3, typeof(DeckCard), villainDict, DeckCard.CardType.Villain);
         foreach (Deck d in new[] { masterTerror, masterPivotal, masterVillain, masterMajor, masterEscape, masterConv, masterSecond,
-                                   masterStockholm, masterOnTheMove, masterLocation, removedConv, removedMajor, removedEscape, removedTerrorDemand }) {
+                                   masterStockholm, masterOnTheMove, masterLocation, removedConv, removedMajor, removedEscape, removedTerrorDemand, removedVillains }) {
             d.zoomEnabled = false;
         }
         largestDeck = 0;
@@ -153,6 +153,12 @@ public static class GamePlayBuilder {
         Deck locationDeck = MakeDeck<LocationDeck>("LocationDeck", board, 90, 40, Count(locationDict), typeof(DeckCard), locationDict, DeckCard.CardType.Location);
         Deck locationDiscards = MakeDeck<LocationDiscards>("LocationDiscards", board, 100, 40, Count(locationDict), typeof(DeckCard), locationDict, DeckCard.CardType.Location);
         foreach (Deck d in new[] { majorDeck, escapeDeck, terrorDeck }) d.cards[0].AddComponent<LightweightHighlighter>();
+        // The terror and terror demand decks show their card count on a roundel (2 cards or more).
+        foreach (Deck d in new[] { terrorDeck, terrorDemands }) {
+            d.useRoundel = true;
+            d.roundel = Off(Obj(d.name + "Count", d.gameObject, false));
+            d.roundel.AddComponent<TextMesh>();
+        }
         foreach (GameObject c in terrorDeck.cards) c.GetComponent<TerrorDeckCard>().pivotalEventCardDictionary = pivotalDict;
         foreach (GameObject c in reorderDeck.cards) c.GetComponent<TerrorDeckCard>().pivotalEventCardDictionary = pivotalDict;
         foreach (GameObject c in terrorDiscards.cards) c.GetComponent<TerrorDiscardsCard>().pivotalEventCardDictionary = pivotalDict;
@@ -215,7 +221,6 @@ public static class GamePlayBuilder {
         purchased.gameObject.AddComponent<BoxCollider>();
         // A copy of the hand shown on the purchase board, saved as the previous hand.
         Deck previousHand = MakeDeck<PreviousHandDeck>("PreviousHand", buyBoard, 0, -50, 10, typeof(DeckCard), convDict, DeckCard.CardType.Conversation);
-        previousHand.zoomEnabled = false;
         gc.buyBoardHeldHostagesCounter = CounterObj("BuyBoardHeldHostagesCounter", buyBoard, -40, 20);
         gc.buyBoardKilledHostagesCounter = CounterObj("BuyBoardKilledHostagesCounter", buyBoard, -40, 10);
         gc.buyBoardEscapedHostagesCounter = CounterObj("BuyBoardEscapedHostagesCounter", buyBoard, -40, 0);
@@ -237,6 +242,11 @@ public static class GamePlayBuilder {
         terrorDeck.childDeck = terrorDiscards.gameObject;
         discardsPlaceholder.childDeck = terrorDiscards.gameObject;
         reorderDeck.childDeck = terrorDeck.gameObject;
+        // Captured or eliminated abductors and conceded or dropped demands leave the game.
+        villainDeck.childDeck = removedVillains.gameObject;
+        majorDeck.childDeck = removedMajor.gameObject;
+        escapeDeck.childDeck = removedEscape.gameObject;
+        terrorDemands.childDeck = removedTerrorDemand.gameObject;
         played.childDeck = market;
         purchased.childDeck = hand.gameObject;
 
@@ -286,7 +296,7 @@ public static class GamePlayBuilder {
         purchaseGlow.AddComponent<RawImageHighlighter>().enabled = false;
         GameObject returnToGame = Off(Btn("ReturnToGameButton", buyHud, () => gc.ReturnToGame()));
         GameObject zeroPanel = Obj("PurchaseAllZeroesDialog", buyHud);
-        Label("PurchaseAllZeroesDialogText", zeroPanel, "Zero-cost cards are free: buy them all at once, or drag single cards onto the purchased cards.");
+        Label("PurchaseAllZeroesDialogText", zeroPanel, "Zero-cost cards are free: buy them all at once, or drag single cards onto the PurchasedCards.");
         GameObject buyZeros = Btn("BuyAllZeroCostCardsButton", zeroPanel, null);
         BuyZeroCostCards bz = buyZeros.AddComponent<BuyZeroCostCards>();
         bz.gameControl = gcGO;
@@ -333,7 +343,7 @@ public static class GamePlayBuilder {
         intro.connorTexture = Tex("Connor"); intro.rolphTexture = Tex("Rolph"); intro.dolphTexture = Tex("Dolph");
         intro.ltJacksonTexture = Tex("Jackson"); intro.gonzaloTexture = Tex("Gonzalo");
         gc.villainIntroductionDialog = intro.gameObject;
-        VillainSpecialRulesDialog rules = Notify<VillainSpecialRulesDialog>("VillainSpecialRulesDialog", null);
+        VillainSpecialRulesDialog rules = Notify<VillainSpecialRulesDialog>("VillainSpecialRulesDialog", "Special Rules");
         rules.imageArea = Pic("VillainSpecialRulesImage", rules.gameObject);
         rules.textArea = Label("VillainSpecialRulesText", rules.gameObject, "");
         rules.arkayneTexture = intro.arkayneTexture; rules.donnaTexture = intro.donnaTexture; rules.quinnTexture = intro.quinnTexture;
@@ -497,27 +507,27 @@ public static class GamePlayBuilder {
 
         // Discard modes: the player drags cards from the hand onto the play area until the game
         // closes the dialog; the ones that may be left early have an exit button.
-        gc.convertFoursDialog = Mode<ConvertFourDialog>("ConvertFourDialog", "Convert a 4: discard two cards onto the play area.", d => d.ExitButtonPressed());
-        gc.rerollDialog = Mode<RerollDialog>("RerollDialog", "Reroll: play a reroll card onto the play area.", d => d.ExitButtonPressed());
-        gc.cancelKillsDialog = Mode<CancelKillsDialog>("CancelKillsDialog", "Hostages are about to be killed: play a card that cancels the kills, or go on.", d => d.ExitButtonPressed());
-        gc.dolphAngryDialog = Mode<DolphAngryDialog>("DolphAngryDialog", "Dolph is angry: discard three cards.", d => d.ExitButtonPressed());
-        gc.dolphAngryStandDownDialog = Mode<DolphAngryStandDownDialog>("DolphAngryStandDownDialog", "Dolph stands down if you discard one card.", d => d.ExitButtonPressed());
-        gc.screwThatDialog = Mode<ScrewThatDialog>("ScrewThatDialog", "Discard a card onto the play area.", null);
-        gc.notbuyingItDialog = Mode<NotBuyingItDialog>("NotBuyingItDialog", "Not buying it: discard a card onto the play area.", null);
-        gc.lastChanceDialog = Mode<LastChanceDialog>("LastChanceDialog", "Last chance: discard down to 4 cards.", null);
-        gc.companyDocumentsDialog = Mode<CompanyDocumentsDialog>("CompanyDocumentsDialog", "Company documents: discard two cards.", null);
-        gc.completeDetourCardPurchaseDialog = Mode<FieldTacticsDetourPurchaseDialog>("DetourPurchaseDialog", "Field Tactics - Detour: discard three cards to complete the purchase.", null);
-        gc.dontThinkAboutItDialog = Mode<DontEvenThinkAboutItDialog>("DontEvenThinkAboutItDialog", "Don't even think about it: choose a market card of cost 5 or more to remove.", null);
-        gc.makeYouWealthyDialog = Mode<MakeYouWealthyDialog>("MakeYouWealthyDialog", "I'll make you wealthy: take one market card for free by dragging it onto the purchased cards.", d => d.gameObject.SetActive(false));
+        gc.convertFoursDialog = Mode<ConvertFourDialog>("ConvertFourDialog", "Convert a 4: discard two cards from your hand onto the PlayArea.", d => d.ExitButtonPressed());
+        gc.rerollDialog = Mode<RerollDialog>("RerollDialog", "Reroll: drag a reroll card from your hand onto the PlayArea.", d => d.ExitButtonPressed());
+        gc.cancelKillsDialog = Mode<CancelKillsDialog>("CancelKillsDialog", "Hostages are about to be killed: drag a card that cancels the kills onto the PlayArea, or go on.", d => d.ExitButtonPressed());
+        gc.dolphAngryDialog = Mode<DolphAngryDialog>("DolphAngryDialog", "Dolph is angry: discard three cards onto the PlayArea.", d => d.ExitButtonPressed());
+        gc.dolphAngryStandDownDialog = Mode<DolphAngryStandDownDialog>("DolphAngryStandDownDialog", "Dolph stands down if you discard one card onto the PlayArea.", d => d.ExitButtonPressed());
+        gc.screwThatDialog = Mode<ScrewThatDialog>("ScrewThatDialog", "Screw that: discard a card from your hand onto the PlayArea.", null);
+        gc.notbuyingItDialog = Mode<NotBuyingItDialog>("NotBuyingItDialog", "Not buying it: discard a card from your hand onto the PlayArea.", null);
+        gc.lastChanceDialog = Mode<LastChanceDialog>("LastChanceDialog", "Last chance: discard cards onto the PlayArea until 4 are left in your hand.", null);
+        gc.companyDocumentsDialog = Mode<CompanyDocumentsDialog>("CompanyDocumentsDialog", "Company documents: discard two cards onto the PlayArea.", null);
+        gc.completeDetourCardPurchaseDialog = Mode<FieldTacticsDetourPurchaseDialog>("DetourPurchaseDialog", "Field Tactics - Detour: discard three cards onto the PlayArea to complete the purchase.", null);
+        gc.dontThinkAboutItDialog = Mode<DontEvenThinkAboutItDialog>("DontEvenThinkAboutItDialog", "Don't even think about it: drag a market card of cost 5 or more onto the PurchasedCards; it is removed from the game.", null);
+        gc.makeYouWealthyDialog = Mode<MakeYouWealthyDialog>("MakeYouWealthyDialog", "I'll make you wealthy: drag one market card onto the PurchasedCards to take it for free.", null);
         gc.demandFugitivesBuyBonusDialog = Mode<DemandBuyBonusDialog>("FugitivesBuyBonusDialog", "Release fugitives: buy two cards in this round to get the bonus.", null);
-        gc.demandMediaCoverageBuyBonusDialog = Mode<DemandBuyBonusDialog>("MediaCoverageBuyBonusDialog", "Media coverage: take one market card for free.", null);
-        gc.demandArmoredTruckBuyBonusDialog = Mode<DemandBuyBonusDialog>("ArmoredTruckBuyBonusDialog", "Armored truck: take one market card for free.", null);
-        GameObject absolve = Mode<AbsolveJacksonDialog>("AbsolveJacksonDialog", "Evidence to absolve Jackson: discard two cards.", d => d.ExitButtonPressed());
+        gc.demandMediaCoverageBuyBonusDialog = Mode<DemandBuyBonusDialog>("MediaCoverageBuyBonusDialog", "Media coverage: drag one market card onto the PurchasedCards to take it for free.", null);
+        gc.demandArmoredTruckBuyBonusDialog = Mode<DemandBuyBonusDialog>("ArmoredTruckBuyBonusDialog", "Armored truck: drag one market card onto the PurchasedCards to take it for free.", null);
+        GameObject absolve = Mode<AbsolveJacksonDialog>("AbsolveJacksonDialog", "Evidence to absolve Jackson: discard two cards onto the PlayArea.", d => d.ExitButtonPressed());
         AbsolveJacksonDialog ajd = absolve.GetComponent<AbsolveJacksonDialog>();
         ajd.card1 = Pic("AbsolveJacksonCard1", absolve); ajd.card2 = Pic("AbsolveJacksonCard2", absolve);
         ajd.playedCardsDeck = played.gameObject; ajd.playerHand = hand.gameObject;
         gc.absolveJacksonDialog = absolve;
-        gc.reorderDialog = Mode<ReorderRedCardsDialog>("ReorderRedCardsDialog", "Reorder the terror cards: drag one onto another to swap them.", d => d.ExitButtonPressed());
+        gc.reorderDialog = Mode<ReorderRedCardsDialog>("ReorderRedCardsDialog", "Reorder the terror cards: drag one ReorderCard onto another to swap them, then exit.", d => d.ExitButtonPressed());
 
         // ---- questions ----
         ConfirmEndConversationDialog cec = YesNo<ConfirmEndConversationDialog>("ConfirmEndConversationDialog", "You still have playable cards. End the conversation?", d => d.YesButtonPressed(), d => d.NoButtonPressed());

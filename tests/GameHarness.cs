@@ -23,7 +23,7 @@ public sealed class GameHarness : IDisposable {
 
     /// <summary>Starts the game again on the same PlayerPrefs file, as a player relaunching it.</summary>
     public void Restart(Action prefs = null) {
-        Engine.Reset(PrefsFile, seed);
+        Engine.Reset(PrefsFile, seed, true);
         if (prefs != null) {
             prefs();
         }
@@ -62,7 +62,7 @@ public sealed class GameHarness : IDisposable {
     }
 
     public void Dispose() {
-        Engine.Reset(PrefsFile, seed);
+        Engine.Reset(PrefsFile, seed, true);
         File.Delete(PrefsFile);
     }
 }

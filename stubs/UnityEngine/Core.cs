@@ -132,7 +132,10 @@ namespace UnityEngine {
     /// <summary>Seeded generator with Unity's ranges: int max exclusive, float max inclusive.</summary>
     public static class Random {
         static System.Random rng = new System.Random();
-        public static void InitState(int seed) { rng = new System.Random(seed); }
+        /// <summary>Set by a test's Engine.Reset: the game's own InitState (from the clock) then keeps
+        /// the test's seed, so a run can be repeated.</summary>
+        internal static bool pinned;
+        public static void InitState(int seed) { if (!pinned) rng = new System.Random(seed); }
         public static int Range(int minInclusive, int maxExclusive) {
             if (minInclusive == maxExclusive) return minInclusive;
             return minInclusive < maxExclusive ? rng.Next(minInclusive, maxExclusive) : rng.Next(maxExclusive + 1, minInclusive + 1);

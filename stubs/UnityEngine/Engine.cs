@@ -34,7 +34,7 @@ namespace UnityEngine {
 
         /// <summary>Destroys every object, forgets coroutines and scenes, sets the PlayerPrefs file
         /// (null: env UNITY_PREFS_FILE or ./playerprefs.txt) and seeds Random.</summary>
-        public static void Reset(string prefsFile, int seed) {
+        public static void Reset(string prefsFile, int seed, bool pinSeed = false) {
             building = false;
             pendingScene = null;
             foreach (GameObject go in roots.ToArray()) go.DestroyTree();
@@ -51,7 +51,9 @@ namespace UnityEngine {
             Input.pressFrame = -1;
             Log.Clear();
             PlayerPrefs.Open(prefsFile ?? Environment.GetEnvironmentVariable("UNITY_PREFS_FILE") ?? "playerprefs.txt");
+            Random.pinned = false;
             Random.InitState(seed);
+            Random.pinned = pinSeed;
         }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -249,7 +251,7 @@ namespace UnityEngine {
             TextWriter old = sink;
             sink = output;
             try {
-                Settle();
+                Frame(); Frame(); // the first scene starts; its intro runs while the first command is read
                 string line;
                 while (!quit && (line = input.ReadLine()) != null) Execute(line);
             } finally {
@@ -264,7 +266,8 @@ namespace UnityEngine {
             StringBuilder old = capture;
             capture = new StringBuilder();
             try {
-                Settle();
+                // A bare tap touches the screen now, so it can cut short what is playing (the intro).
+                if ((commandLine ?? "").Trim().ToLowerInvariant() != "tap") Settle();
                 depth++;
                 try {
                     Dispatch((commandLine ?? "").Trim());

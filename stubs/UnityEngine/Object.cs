@@ -107,13 +107,14 @@ namespace UnityEngine {
             return default(T);
         }
 
-        /// <summary>This object, then its children depth first; inactive ones are skipped unless
-        /// includeInactive (as in Unity, an inactive object itself is skipped too).</summary>
+        /// <summary>This object, then its children depth first. Children switched off (activeSelf false)
+        /// are skipped unless includeInactive; the object itself is searched even while it or a parent
+        /// is inactive, which the game relies on when it fills a hidden dialog's text before showing it.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false) {
-            if (!includeInactive && !activeInHierarchy) return default(T);
             T found = GetComponent<T>();
             if (found != null) return found;
             foreach (Transform child in transform.children) {
+                if (!includeInactive && !child.gameObject.activeSelf) continue;
                 found = child.gameObject.GetComponentInChildren<T>(includeInactive);
                 if (found != null) return found;
             }
