@@ -180,7 +180,9 @@ public static class SplashBuilder {
 
     /// <summary>One villain's panel; a villain of an expansion starts locked with a buy button.</summary>
     static void VillainPanel(GameObject carousel, GameSettings.VillainIds id, string n, string title, GameObject mainControlGO, GameObject purchasePanel) {
-        GameObject panel = Obj(n + "Panel", carousel);
+        GameObject panel = Obj(n + "Panel", carousel, false);
+        // Side by side along the carousel, which a sideways swipe slides.
+        panel.transform.localPosition = new Vector3(600 * (carousel.transform.childCount - 1), 0, 0);
         VillainSelectPanel vsp = panel.AddComponent<VillainSelectPanel>();
         vsp.villainId = id;
         Label(n + "Name", panel, title);

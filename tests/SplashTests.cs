@@ -16,6 +16,7 @@ public class SplashTests {
             Assert.Null(GameObject.Find("MainUI"));
             Assert.True(GameHarness.Get<StartScreen>("MainScreen").animationSequence.IsPlaying());
             h.Run("tap");
+            Assert.Contains("MainControl.Update() - Shutting Down Intro Animation", Engine.Log);
             string look = h.Look();
             foreach (string b in new[] { "StartButton", "SettingsButton", "TrophiesButton", "CreditsButton" }) {
                 Assert.True(GameHarness.CanPress(look, b), b);
@@ -37,6 +38,15 @@ public class SplashTests {
             Assert.False(GameHarness.CanPress(look, "PlayGonzaloButton"));
             Assert.Contains("NewPlayerAdviceText", look);
             Assert.False(GameHarness.CanPress(look, "StartButton"));
+            // A swipe to the left slides the carousel towards the next villains; a tap stops it.
+            Transform carousel = GameObject.Find("VillainCarousel").transform;
+            h.Run("drag DonnaPanel ArkaynePanel");
+            float x = carousel.position.x;
+            Assert.True(x < 0, "carousel at " + x);
+            h.Run("tap VillainCarousel");
+            x = carousel.position.x;
+            h.Run("look");
+            Assert.Equal(x, carousel.position.x);
             look = h.Run("click BackButton", "look");
             Assert.DoesNotContain("VillainSelectionTitle", look);
             Assert.True(GameHarness.CanPress(look, "StartButton"));
@@ -119,6 +129,13 @@ public class SplashTests {
     public void SettingsKeepVolumesAndTutorialChoiceAfterRestart() {
         using (GameHarness h = new GameHarness()) {
             h.Run("click SettingsButton", "slide MusicVolumeSlider 0.3", "slide EffectsVolumeSlider 0.6", "click TutorialButton");
+            string offer = h.Run("click ExpansionsButton", "look");
+            int offered = PlayerPrefs.GetInt("ExpansionsOffer", -1);
+            Assert.Equal(offer.Contains("ExpansionsButtonLabel: Select By Default") ? 1 : 0, offered);
+            h.Run("click ExpansionsButton");
+            Assert.Equal(1 - offered, PlayerPrefs.GetInt("ExpansionsOffer"));
+            Assert.Contains("PrivacyText: This game collects no personal data.", h.Run("click PrivacyButton", "look"));
+            h.Run("click ClosePrivacyButton");
             Assert.Equal(0.3f, GameHarness.Get<AudioSource>("MusicAudio").volume);
             Assert.Equal(0.6f, GameHarness.Get<AudioSource>("SoundAudio").volume);
             h.Run("click CloseSettingsButton");
