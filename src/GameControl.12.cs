@@ -148,8 +148,8 @@ public partial class GameControl : MonoBehaviour
         GetComponent<SaveRestoreGame>().EraseSave();
         yield return StartCoroutine(gameOverDialog.GetComponent<GameOverDialog>().ShowDialog(mode, gameOverText));
 
-        // ShowDialog only starts the image coroutine and returns, so this loop is what actually
-        // waits for the player to close the dialog.
+        // ShowDialog ends once the dialog is shown, so this loop is what actually waits for the
+        // player to close the dialog.
         while (gameOverDialog.activeInHierarchy)
         {
             yield return null;

@@ -116,9 +116,9 @@ public class GameOverDialog : NotifyDialog
     }
 
     /// <summary>
-    /// Sets the text and mode, then starts the matching image routine on GameControl without
-    /// waiting for it. So this returns before the dialog is shown, and callers must poll
-    /// activeInHierarchy to wait for it to close.
+    /// Sets the text and mode, then runs the matching image routine on GameControl and waits for
+    /// it, so this ends once the dialog is shown; callers poll activeInHierarchy to wait for it to
+    /// close.
     /// </summary>
     public IEnumerator ShowDialog(DialogModes mode, string text)
     {
@@ -135,23 +135,23 @@ public class GameOverDialog : NotifyDialog
             case DialogModes.GameWon:
                 // Run on GameControl's object, probably so the routine keeps going even if this
                 // object is still inactive; coroutines cannot start on an inactive object.
-                gameControl.StartCoroutine(GameWon());
+                yield return gameControl.StartCoroutine(GameWon());
                 break;
 
             case DialogModes.GameWonSpeedboat:
-                gameControl.StartCoroutine(GameWon());
+                yield return gameControl.StartCoroutine(GameWon());
                 break;
 
             case DialogModes.GameLost:
-                gameControl.StartCoroutine(GameLost());
+                yield return gameControl.StartCoroutine(GameLost());
                 break;
 
             case DialogModes.GameLostSecretPassage:
-                gameControl.StartCoroutine(GameLostSecretPassage());
+                yield return gameControl.StartCoroutine(GameLostSecretPassage());
                 break;
 
             case DialogModes.GameLostHostageLoss:
-                gameControl.StartCoroutine(GameLostHostageLoss());
+                yield return gameControl.StartCoroutine(GameLostHostageLoss());
                 break;
 
             // The Gonzalo modes set the image and show at once, then yield a frame only to keep
