@@ -134,6 +134,28 @@ public class GameOverTests {
         }
     }
 
+    [Fact]
+    public void RescueAtThreatSevenEarnsItsTrophyOnceDuringTheGame() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            // Threat at 7 and a rescue, through the game's own counter and rescue routines (what a
+            // card effect calls).
+            gc.StartCoroutine(gc.threatCounter.GetComponent<Counter>().SetValue(7));
+            gc.StartCoroutine(gc.HostageEscape(1, false));
+            string look = h.Look();
+            Assert.Contains("TrophyTitle: " + AchievementSystem.GetTrophyName(AchievementSystem.Achievements.RescueWhileK), look);
+            look = h.Run("click TrophyDisplayDialogOkButton", "look");
+            Assert.Equal(1, PlayerPrefs.GetInt(AchievementSystem.GetResourceForTrophy(AchievementSystem.Achievements.RescueWhileK)));
+            Assert.Contains("EscapedHostagesCounter: 1", look);
+            // A second rescue earns it no more.
+            gc.StartCoroutine(gc.HostageEscape(1, false));
+            look = h.Look();
+            Assert.Contains("EscapedHostagesCounter: 2", look);
+            Assert.DoesNotContain("TrophyTitle", look);
+            Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
+        }
+    }
+
     [Theory]
     [InlineData(0, 1, "No", 1)]
     [InlineData(0, 1, "Yes", 3)]
