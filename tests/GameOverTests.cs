@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -33,6 +34,7 @@ public class GameOverTests {
         return n;
     }
 
+    /// <summary>Every trophy earned before, so no trophy comes between the stats and what a test checks.</summary>
     static void AllTrophiesOwned() {
         foreach (AchievementSystem.Achievements a in Enum.GetValues(typeof(AchievementSystem.Achievements))) {
             PlayerPrefs.SetInt(AchievementSystem.GetResourceForTrophy(a), 1);
@@ -67,8 +69,9 @@ public class GameOverTests {
         }
     }
 
+    /// <summary>The stats dialog's lines of a `look`.</summary>
     static string StatsLines(string look) {
-        return string.Join("\n", Array.FindAll(look.Split('\n'), l => l.Contains("Overall") || l.Contains("Villain") && !l.Contains("Villain" + "Selection")));
+        return string.Join("\n", Array.FindAll(look.Split('\n'), l => Regex.IsMatch(l, @"^\s+(Overall|Villain)(Games|Hostages|Rating|Streak)")));
     }
 
     [Fact]
