@@ -8,15 +8,20 @@ public class CameraControl : MonoBehaviour {
     public Vector3 mainBoardPosition;
     public Vector3 cardPurchasePosition;
     public bool atCardPurchase = false;
+    // The buttons and insets drawn on the card-purchase board: only there can they be seen and
+    // pressed.
+    public GameObject cardPurchaseHud;
 
     public void MoveToCardPurchase() {
         transform.position = cardPurchasePosition;
         atCardPurchase = true;
+        cardPurchaseHud.SetActive(true);
     }
 
     public void MoveToMainBoard() {
         transform.position = mainBoardPosition;
         atCardPurchase = false;
+        cardPurchaseHud.SetActive(false);
     }
 
     /// <summary>

@@ -311,6 +311,9 @@ public static class GamePlayBuilder {
         Label("TenCardMaxInsetText", tenMax, "Your hand is full: 10 cards at most.");
         tenMax.AddComponent<TenCardMaxInset>().duration = 0.5f;
         gc.tenCardMaxInset = tenMax;
+        // The purchase board's buttons are off screen while the camera is on the main board.
+        camControl.cardPurchaseHud = buyHud;
+        buyHud.SetActive(false);
 
         // ---- phase notices and stats ----
         GameObject stats = Dialog("ConversationStatsDialog", null);
