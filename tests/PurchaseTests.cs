@@ -177,6 +177,28 @@ public class PurchaseTests {
     }
 
     [Fact]
+    public void InTheFinalConversationPurchasesReturnToCardPlayWithoutATerrorPhase() {
+        using (GameHarness h = NewGame()) {
+            // Arranged as the game leaves the last conversation: no terror cards left, and the buy
+            // button in place of the end-conversation button.
+            Deck terror = GC.terrorDeck.GetComponent<Deck>();
+            while (terror.cardCount > 0) {
+                terror.DeleteCard(terror.cards.First(c => c.activeSelf).GetComponent<DeckCard>().cardId);
+            }
+            GC.GetComponent<LayoutManager>().GetEndConversationButton().SetActive(false);
+            GC.GetComponent<LayoutManager>().GetBuyConvresationCardsButton().SetActive(true);
+            PlayFaceDown(h, 2);
+            h.Run("click BuyConversationCardsButton", "drag TwoCostCard1 PurchasedCards");
+            string look = h.Run("click PurchaseCardsButton", "look");
+            Assert.Equal(GameControl.GameStates.Conversation, GC.gameState);
+            Assert.Equal(new[] { 3, 4, 5, 6, 9 }, Ids(GC.playerHandGO));
+            Assert.False(GameHarness.CanPress(look, "ShowTerrorCardDialogOkButton"));
+            Assert.True(GameHarness.CanPress(look, "BuyConversationCardsButton"));
+            Assert.False(GameHarness.CanPress(look, "EndConversationButton"));
+        }
+    }
+
+    [Fact]
     public void TheTenthCardLocksTheMarketUntilACardIsHandedBack() {
         using (GameHarness h = NewGame()) {
             // Arranged: a zero-cost card goes to the market and five market cards join the hand.
