@@ -225,7 +225,7 @@ public static class GamePlayBuilder {
         gc.buyBoardKilledHostagesCounter = CounterObj("BuyBoardKilledHostagesCounter", buyBoard, -40, 10);
         gc.buyBoardEscapedHostagesCounter = CounterObj("BuyBoardEscapedHostagesCounter", buyBoard, -40, 0);
         gc.buyBoardThreatCounter = CounterObj("BuyBoardThreatCounter", buyBoard, -40, 30);
-        gc.buyBoardConversationPointCounter = CounterObj("BuyBoardConversationPointCounter", buyBoard, -40, -10);
+        gc.buyBoardConversationPointCounter = CounterObj("BuyBoardConversationCounter", buyBoard, -40, -10);
 
         // ---- deck links ----
         masterTerror.childDeck = terrorDeck.gameObject;
