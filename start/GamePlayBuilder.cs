@@ -291,7 +291,8 @@ public static class GamePlayBuilder {
         buttonPanel.buyCardsButton = buyCards; buttonPanel.expandedButtonPanel = expanded;
 
         GameObject buyHud = Obj("BuyBoardHUD", null);
-        GameObject purchaseCards = Off(Btn("PurchaseCardsButton", buyHud, () => purchase.PurchaseCardsButtonPressed()));
+        // On the buy board, which ReturnToGame leaves with this button on and ReturnToGameButton off.
+        GameObject purchaseCards = Btn("PurchaseCardsButton", buyHud, () => purchase.PurchaseCardsButtonPressed());
         GameObject purchaseGlow = Pic("PurchaseCardsHighlighter", purchaseCards);
         purchaseGlow.AddComponent<RawImageHighlighter>().enabled = false;
         GameObject returnToGame = Off(Btn("ReturnToGameButton", buyHud, () => gc.ReturnToGame()));

@@ -53,7 +53,7 @@ public class PurchaseTests {
             Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
             Assert.Equal("Conversation 1\nPurchase Phase", GC.purchasePhaseNotify.GetComponentInChildren<Text>(true).text);
             Assert.Equal(3, Points);
-            Assert.Contains("BuyBoardConversationPointCounter: 3", look);
+            Assert.Contains("BuyBoardConversationCounter: 3", look);
             Assert.True(GameHarness.CanPress(look, "PurchaseCardsButton"));
             // The hand is copied to the purchase board.
             Assert.Equal(Ids(GC.playerHandGO), Ids(GC.buyBoardPlayerHand));
@@ -101,7 +101,7 @@ public class PurchaseTests {
             Assert.Empty(Ids(GC.purchasedCardsDeck));
             Assert.Equal(new[] { 11, 12 }, Ids(Market.threeCostCards));
             Assert.Equal(4, Points);
-            Assert.Contains("BuyBoardConversationPointCounter: 4", look);
+            Assert.Contains("BuyBoardConversationCounter: 4", look);
         }
     }
 
@@ -234,7 +234,7 @@ public class PurchaseTests {
             PlayFaceDown(h, 2);
             string look = h.Run("click ViewMarketButton", "look");
             Assert.True(GC.mainCamera.GetComponent<CameraControl>().atCardPurchase);
-            Assert.Contains("BuyBoardConversationPointCounter: 2", look);
+            Assert.Contains("BuyBoardConversationCounter: 2", look);
             Assert.True(GameHarness.CanPress(look, "ReturnToGameButton"));
             Assert.False(GameHarness.CanPress(look, "PurchaseCardsButton"));
             // The cards can be zoomed, for viewing only, but not bought.

@@ -203,10 +203,10 @@ public class SaveResumeTests {
             h.Run("click ExpandButtonPanelButton", "click SurrenderButton", "click ConfirmSurrenderDialogYesButton");
             // The save is erased as the game ends; statistics are kept.
             Assert.False(SaveRestoreGame.SaveExists());
-            Assert.Equal(1, PlayerPrefs.GetInt("StatsGamesLost"));
             Assert.Equal(1, PlayerPrefs.GetInt("showedPrivacyPolicy"));
 
             h.Run("click GameOverDialogOkButton", "click CloseStatsButton");
+            Assert.Equal(1, PlayerPrefs.GetInt("StatsGamesLost"));
             Assert.Equal("Splash", SceneManager.GetActiveScene().name);
             Assert.Contains("Greyed: ResumeButton", h.Look());
             h.Restart();
