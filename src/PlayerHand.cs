@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -29,6 +30,15 @@ public class PlayerHand : Deck {
                 card.DisableMovement();
             }
         }
+    }
+
+    /// <summary>
+    /// The card flies to the board and stays in the hand until GameControl accepts the play and
+    /// deletes it, so a refused play leaves it showing in the hand again.
+    /// </summary>
+    public override IEnumerator MoveCardToObject(int cardId, GameObject destination, bool showFaceUp) {
+        yield return StartCoroutine(base.MoveCardToObject(cardId, destination, showFaceUp));
+        System.Array.Find(cards, c => c.GetComponent<DeckCard>().cardId == cardId).GetComponent<DeckCard>().ShowFace();
     }
 
     public bool ContainsRerollCard() {

@@ -54,7 +54,7 @@ public static class CardData {
         new Conv(11, "Minor extraction", 3, V.Arkayne, true, "", "HostageEscape 2", "HostageEscape 1", "HostageKill 1 + EndConv"),
         new Conv(12, "Minor extraction", 3, V.Arkayne, true, "", "HostageEscape 2", "HostageEscape 1", "HostageKill 1 + EndConv"),
         new Conv(13, "Let me think", 2, V.Arkayne, true, "", "AddDiceToNext 1 + ConvUp 1", "AddDiceToNext 1", "RemoveDiceFromNext 1"),
-        new Conv(14, "Read the situation", 2, V.Arkayne, true, "", "ReorderRedCards 3 / ConvUp 3", "ConvUp 1", "ConvDown 1"),
+        new Conv(14, "Read the situation", 2, V.Arkayne, true, "", "RevealDemand / ConvUp 3", "ConvUp 1", "ConvDown 1"),
         new Conv(15, "Let me help you", 4, V.Arkayne, true, "", "HostageEscape 1 / ConvUp 3", "ThreatDown 1 / ConvUp 1", "ThreatUp 1"),
         new Conv(16, "Build rapport", 4, V.Arkayne, true, "", "ImproveAllNext + ConvUp 1", "ImproveNextRoll", "RemoveDiceFromNext 1"),
         new Conv(17, "I'm coming in to talk", 5, V.Arkayne, true, "", "AddDiceToAllNext 1 + ThreatDown 1", "AddDiceToNext 1", "ThreatUp 1 + EndConv"),

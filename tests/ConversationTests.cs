@@ -1,0 +1,200 @@
+using System;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+/// <summary>
+/// Playing conversation cards and rolling the dice in a new game against Arkayne. The seed fixes
+/// the dice: the first roll of seed 1 is 6 5, seed 2 gives 4 3, seed 3 1 1, seed 4 4 5, seed 11 2 5.
+/// </summary>
+public class ConversationTests {
+    readonly ITestOutputHelper o;
+    public ConversationTests(ITestOutputHelper o) { this.o = o; }
+
+    static GameHarness NewGame(int seed, Action prefs = null) {
+        GameHarness h = new GameHarness(prefs, seed);
+        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton",
+            "click VillainIntroductionDialogOkButton", "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
+        return h;
+    }
+
+    static GameControl GC => GameHarness.Get<GameControl>("GameControl");
+    static Deck HandDeck => GC.playerHandGO.GetComponent<Deck>();
+    static Deck Played => GC.playedCardsDeck.GetComponent<Deck>();
+    static int Value(GameObject counter) => counter.GetComponent<Counter>().GetValue();
+    static int DiceRolled => GC.dice.GetComponent<Dice>().GetDiceRolled();
+
+    // The console cannot deal chosen cards, so the test puts them in the hand with the deck's own
+    // methods, in slots PlayerHandCard1, 2, ...
+    static void Hand(params int[] ids) {
+        HandDeck.DeleteAllCards();
+        foreach (int id in ids) {
+            HandDeck.AddCard(id, true);
+        }
+        HandDeck.EnableMovement();
+    }
+
+    [Fact]
+    public void CardPlayedFaceUpRollsItsDiceAndAppliesItsResult() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(5, 11, 3);
+            // Threat 4 rolls two dice: 6 5, two successes of Keep cool.
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "look");
+            Assert.Equal(2, DiceRolled);
+            Assert.Contains("ThreatRollResultText: Threat will decrease by 1 / AND / You gain 1 conversation point", look);
+            look = h.Run("click ThreatRollOkButton", "look");
+            Assert.Contains("ThreatCounter: 3", look);
+            Assert.Contains("ConversationCounter: 1", look);
+            Assert.Equal(2, HandDeck.cardCount);
+            Assert.NotEqual(-1, Played.GetCardIdxForId(5));
+            // The round's stats count the roll and its successes.
+            SingleGameStatsDialog stats = GC.playerStatsDialog.GetComponent<SingleGameStatsDialog>();
+            Assert.Equal("1", stats.rollsTextfield.GetComponent<UnityEngine.UI.Text>().text);
+            Assert.Equal("2", stats.successesTextfield.GetComponent<UnityEngine.UI.Text>().text);
+
+            // Minor extraction rolls 4 2: no success kills a hostage and ends the conversation.
+            look = h.Run("drag PlayerHandCard2 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: A hostage is killed / AND / This conversation ends", look);
+            look = h.Run("click ThreatRollOkButton", "look");
+            Assert.Contains("HeldHostagesCounter: 6", look);
+            Assert.Contains("KilledHostagesCounter: 1", look);
+            Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
+        }
+    }
+
+    [Theory]
+    [InlineData(1, "You gain 2 conversation points", 2)]  // 6 5
+    [InlineData(11, "You gain 1 conversation point", 1)]  // 2 5
+    [InlineData(3, "No effect.", 0)]                       // 1 1
+    public void SuccessesPickTheRowOfTheCard(int seed, string text, int points) {
+        using (GameHarness h = NewGame(seed)) {
+            Hand(1, 2);
+            Assert.Contains("ThreatRollResultText: " + text, h.Run("drag PlayerHandCard1 PlayArea", "look"));
+            h.Run("click ThreatRollOkButton");
+            Assert.Equal(points, Value(GC.conversationCounter));
+        }
+    }
+
+    [Fact]
+    public void ChoiceOfEffectsIsMadeInTheEffectSelector() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(15, 1);
+            // Let me help you, two successes: rescue a hostage or gain 3 points.
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
+            Assert.Contains("EffectOption1Label: Rescue Hostage", look);
+            Assert.Contains("EffectOption2Label: +3 Conversation / Points", look);
+            look = h.Run("click EffectOption1Button", "look");
+            Assert.False(GC.actionSelectorGO.activeSelf);
+            Assert.Contains("HeldHostagesCounter: 6", look);
+            Assert.Contains("EscapedHostagesCounter: 1", look);
+            Assert.Contains("ConversationCounter: 0", look);
+        }
+    }
+
+    [Fact]
+    public void ReadTheSituationRevealsADemandWhenChosen() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(14, 1);
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
+            Assert.Contains("EffectOption1Label: Reveal a Demand", look);
+            Assert.Contains("EffectOption2Label: +3 Conversation / Points", look);
+            look = h.Run("click EffectOption1Button", "look");
+            Assert.Contains("CardSelectionTitle: Select Demand To Reveal", look);
+            o.WriteLine(h.Run("click SelectionCard1", "look"));
+            Assert.Equal(0, GC.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
+            Assert.Equal(0, Value(GC.conversationCounter));
+        }
+    }
+
+    [Fact]
+    public void FourIsConvertedByDiscardingTwoCards() {
+        using (GameHarness h = NewGame(4)) {
+            Hand(1, 2, 3, 5);
+            // 4 5: one success and a four.
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: You gain 1 conversation point", look);
+            Assert.False(GameHarness.CanPress(look, "ThreatRollRerollButton"));
+            look = h.Run("click ThreatRollConvertFourButton", "look");
+            Assert.Contains("ConvertFourDialogText", look);
+            // A face-down play is refused while the dialog waits for discards: the card stays.
+            h.Run("drag PlayerHandCard2 ConversationCounter");
+            Assert.Equal(3, HandDeck.cardCount);
+            Assert.Equal(0, Value(GC.conversationCounter));
+            look = h.Run("drag PlayerHandCard2 PlayArea", "drag PlayerHandCard3 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: You gain 2 conversation points", look);
+            h.Run("click ThreatRollOkButton");
+            Assert.Equal(2, Value(GC.conversationCounter));
+            Assert.Equal(1, HandDeck.cardCount);
+            Assert.Equal(3, Played.cardCount);
+        }
+    }
+
+    [Fact]
+    public void RerollCardRerollsAndIsRefusedAsANormalPlay() {
+        using (GameHarness h = NewGame(2)) {
+            Hand(1, 7, 2);
+            // Played on its own, the reroll card is refused and stays in the hand.
+            h.Run("drag PlayerHandCard2 PlayArea");
+            Assert.Equal(3, HandDeck.cardCount);
+            Assert.NotEqual(-1, HandDeck.GetCardIdxForId(7));
+            Assert.Equal(0, Played.cardCount);
+            // 4 3: no success; the reroll card rerolls the failed dice.
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: No effect.", look);
+            look = h.Run("click ThreatRollRerollButton", "look");
+            Assert.Contains("RerollDialogText", look);
+            look = h.Run("drag PlayerHandCard2 PlayArea", "look");
+            o.WriteLine(look);
+            Assert.NotEqual(-1, Played.GetCardIdxForId(7));
+            Assert.True(GC.reroll);
+        }
+    }
+
+    [Fact]
+    public void CardPlayedFaceDownGainsAConversationPoint() {
+        using (GameHarness h = NewGame(1)) {
+            string look = h.Run("drag PlayerHandCard1 ConversationCounter", "look");
+            Assert.Contains("ConversationCounter: 1", look);
+            Assert.DoesNotContain("ThreatRollResultText", look);
+            Assert.Equal(5, HandDeck.cardCount);
+            Assert.Equal(1, Played.FaceDownCount());
+        }
+    }
+
+    [Fact]
+    public void NextRollCardsChangeTheDiceOfLaterRolls() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(13, 1, 2, 3);
+            // Let me think, two successes: one more die on the next roll only.
+            h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton");
+            h.Run("drag PlayerHandCard2 PlayArea");
+            Assert.Equal(3, DiceRolled);
+            o.WriteLine(h.Run("click ThreatRollOkButton", "drag PlayerHandCard3 PlayArea", "look"));
+            Assert.Equal(2, DiceRolled);
+        }
+    }
+
+    [Fact]
+    public void PlayerEndsTheConversationAfterConfirming() {
+        using (GameHarness h = NewGame(1)) {
+            string look = h.Run("click EndConversationButton", "look");
+            Assert.Contains("ConfirmEndConversationDialogText", look);
+            h.Run("click ConfirmEndConversationDialogNoButton");
+            Assert.Equal(GameControl.GameStates.Conversation, GC.gameState);
+            look = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
+            o.WriteLine(look);
+            Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
+        }
+    }
+
+    [Fact]
+    public void SpentHandEndsTheConversationAndOpensThePurchases() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(1);
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
+            o.WriteLine(look);
+            Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
+            Assert.True(GameHarness.CanPress(look, "PurchaseCardsButton"));
+        }
+    }
+}
