@@ -143,10 +143,12 @@ public class ConversationTests {
             Assert.Contains("ThreatRollResultText: No effect.", look);
             look = h.Run("click ThreatRollRerollButton", "look");
             Assert.Contains("RerollDialogText", look);
+            // Both dice failed and are rolled again: 2 5.
             look = h.Run("drag PlayerHandCard2 PlayArea", "look");
-            o.WriteLine(look);
+            Assert.Contains("ThreatRollResultText: You gain 1 conversation point", look);
             Assert.NotEqual(-1, Played.GetCardIdxForId(7));
-            Assert.True(GC.reroll);
+            h.Run("click ThreatRollOkButton");
+            Assert.Equal(1, Value(GC.conversationCounter));
         }
     }
 
@@ -161,16 +163,49 @@ public class ConversationTests {
         }
     }
 
+    // Plays the hand card in the slot and closes the roll's result; returns the result text.
+    static string Play(GameHarness h, int slot) {
+        string look = h.Run("drag PlayerHandCard" + slot + " PlayArea", "look");
+        h.Run("click ThreatRollOkButton");
+        return look;
+    }
+
     [Fact]
-    public void NextRollCardsChangeTheDiceOfLaterRolls() {
+    public void NextRollCardsChangeTheDiceOfTheNextRoll() {
         using (GameHarness h = NewGame(1)) {
-            Hand(13, 1, 2, 3);
-            // Let me think, two successes: one more die on the next roll only.
-            h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton");
-            h.Run("drag PlayerHandCard2 PlayArea");
-            Assert.Equal(3, DiceRolled);
-            o.WriteLine(h.Run("click ThreatRollOkButton", "drag PlayerHandCard3 PlayArea", "look"));
+            Hand(9, 13, 1, 2);
+            // You need to trust me (6 5): the next roll is improved, so its 4 2 count as 5 3,
+            // one success of Let me think: one more die on the roll after.
+            Play(h, 1);
+            Assert.Contains("ThreatRollResultText: An extra die on the next roll", Play(h, 2));
             Assert.Equal(2, DiceRolled);
+            Play(h, 3);
+            Assert.Equal(3, DiceRolled);
+            Play(h, 4);
+            Assert.Equal(2, DiceRolled);
+        }
+    }
+
+    [Fact]
+    public void AllRollsCardAddsADieToEveryRollAndTheNoticeTellsOfNewBaseDice() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(17, 13, 5, 6, 1);
+            // I'm coming in to talk (6 5): threat 3 and one more die on every later roll.
+            Play(h, 1);
+            Assert.Equal(3, Value(GC.threatCounter));
+            // Let me think fails on 4 2 4: one die less on the next roll only.
+            Play(h, 2);
+            Assert.Equal(3, DiceRolled);
+            // Keep cool (5 5) and Keep cool (6 1 1) bring threat to 1: three base dice.
+            Play(h, 3);
+            Assert.Equal(2, DiceRolled);
+            string look = h.Run("drag PlayerHandCard4 PlayArea", "click ThreatRollOkButton", "look");
+            Assert.Equal(3, DiceRolled);
+            Assert.Contains("Good Threat Management / You now have 3 base dice.", look);
+            h.Run("click NumDiceChangeNotifyOkButton");
+            Assert.Equal(1, Value(GC.threatCounter));
+            h.Run("drag PlayerHandCard5 PlayArea");
+            Assert.Equal(4, DiceRolled);
         }
     }
 
@@ -181,9 +216,13 @@ public class ConversationTests {
             Assert.Contains("ConfirmEndConversationDialogText", look);
             h.Run("click ConfirmEndConversationDialogNoButton");
             Assert.Equal(GameControl.GameStates.Conversation, GC.gameState);
-            look = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
-            o.WriteLine(look);
+            // With no points to spend the terror phase follows, then the next conversation's stats.
+            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
             Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
+            // Things Escalate draws Finger On The Trigger, shown before and after its roll.
+            look = h.Run("click ShowTerrorCardDialogOkButton", "click ShowTerrorCardDialogOkButton", "click ShowTerrorCardDialogOkButton", "look");
+            Assert.Contains("ConversationStatsTitle: Conversation 2 / Conversation Phase", look);
+            Assert.Equal(GameControl.GameStates.Conversation, GC.gameState);
         }
     }
 
