@@ -1,20 +1,26 @@
 using System;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 /// <summary>
 /// Playing conversation cards and rolling the dice in a new game against Arkayne. The seed fixes
 /// the dice: the first roll of seed 1 is 6 5, seed 2 gives 4 3, seed 3 1 1, seed 4 4 5, seed 11 2 5.
 /// </summary>
 public class ConversationTests {
-    readonly ITestOutputHelper o;
-    public ConversationTests(ITestOutputHelper o) { this.o = o; }
-
-    static GameHarness NewGame(int seed, Action prefs = null) {
+    // A new game against the villain, through its opening dialogs, waiting for the first card.
+    static GameHarness NewGame(int seed, string villain = "Arkayne", Action prefs = null) {
         GameHarness h = new GameHarness(prefs, seed);
-        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton",
-            "click VillainIntroductionDialogOkButton", "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
+        h.Run("click StartButton", "click Play" + villain + "Button");
+        string[] opening = { "ExpansionsOKButton", "PrivacyPolicyDialogOkButton", "VillainIntroductionDialogOkButton",
+            "VillainSpecialRulesDialogOkButton", "RevealDemandDialogOkButton", "NoTutorialButton" };
+        for (string button = ""; button != null; ) {
+            string look = h.Look();
+            button = Array.Find(opening, b => GameHarness.CanPress(look, b));
+            if (button != null) {
+                h.Run("click " + button);
+            }
+        }
+        h.Run("tap");
         return h;
     }
 
@@ -93,6 +99,8 @@ public class ConversationTests {
 
     [Fact]
     public void ReadTheSituationRevealsADemandWhenChosen() {
+        // Card 14 offers a choice that ProcessConversationEffect carries out (the terror-card
+        // reorder is reached through the Extended Silence demand).
         using (GameHarness h = NewGame(1)) {
             Hand(14, 1);
             string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
@@ -100,7 +108,7 @@ public class ConversationTests {
             Assert.Contains("EffectOption2Label: +3 Conversation / Points", look);
             look = h.Run("click EffectOption1Button", "look");
             Assert.Contains("CardSelectionTitle: Select Demand To Reveal", look);
-            o.WriteLine(h.Run("click SelectionCard1", "look"));
+            h.Run("click SelectionCard1");
             Assert.Equal(0, GC.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
             Assert.Equal(0, Value(GC.conversationCounter));
         }
@@ -231,9 +239,78 @@ public class ConversationTests {
         using (GameHarness h = NewGame(1)) {
             Hand(1);
             string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
-            o.WriteLine(look);
             Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
             Assert.True(GameHarness.CanPress(look, "PurchaseCardsButton"));
+        }
+    }
+
+    [Fact]
+    public void ExtendedSilenceReordersTheNextTerrorCards() {
+        // Rolph comes with expansion 2; the test marks it bought as the purchase code does.
+        using (GameHarness h = NewGame(1, "Rolph", () => PlayerPrefs.SetInt(Purchaser.expansion2, 1))) {
+            // The console cannot reveal a chosen demand: Extended Silence is put in the major
+            // demands face up with the deck's own methods.
+            Deck majors = GC.majorDemandDeck.GetComponent<Deck>();
+            majors.DeleteCard(majors.GetTopCard().cardId);
+            majors.AddCard(12, true);
+            string look = h.Run("tap MajorDemandCard2", "click SelectionCard2", "click ConcedeDemandButton", "look");
+            Assert.Contains("EffectOption2Label: Reorder Terror Cards", look);
+            look = h.Run("click EffectOption2Button", "look");
+            Assert.Contains("ReorderRedCardsDialogText", look);
+            Deck reorder = GC.reorderDeck.GetComponent<Deck>();
+            Assert.Equal(3, reorder.cardCount);
+            int first = reorder.cards[0].GetComponent<DeckCard>().cardId;
+            int third = reorder.cards[2].GetComponent<DeckCard>().cardId;
+            h.Run("drag ReorderCard1 ReorderCard3");
+            Assert.Equal(third, reorder.cards[0].GetComponent<DeckCard>().cardId);
+            Assert.Equal(first, reorder.cards[2].GetComponent<DeckCard>().cardId);
+            // The cards go back on the terror deck, the first one on top; the conversation ends
+            // and the terror phase draws it.
+            h.Run("click ReorderRedCardsDialogExitButton");
+            Assert.Equal(third, GC.terrorDiscards.GetComponent<Deck>().GetTopCard().cardId);
+            Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
+        }
+    }
+
+    [Fact]
+    public void FinalOfferIsRemovedFromTheGame() {
+        // Final offer comes with expansion 1 (Connor); the test marks it bought.
+        using (GameHarness h = NewGame(1, "Connor", () => PlayerPrefs.SetInt(Purchaser.expansion1, 1))) {
+            Hand(23, 1);
+            // 6 5: the card is removed and two hostages are rescued.
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
+            Assert.Contains("CardRemovedNotifyText: \"Final offer\" is removed from the game.", look);
+            look = h.Run("click CardRemovedNotifyOkButton", "look");
+            Assert.NotEqual(-1, GC.removedCardsDeck.GetComponent<Deck>().GetCardIdxForId(23));
+            Assert.Equal(-1, Played.GetCardIdxForId(23));
+            Assert.Contains("EscapedHostagesCounter: 2", look);
+        }
+    }
+
+    [Fact]
+    public void InternalInfluenceCardIsNotRefusedAndItsFailureRemovesTheInternalInfluenceCards() {
+        using (GameHarness h = NewGame(3, "Connor", () => PlayerPrefs.SetInt(Purchaser.expansion1, 1))) {
+            Hand(21, 22, 1);
+            // No play refuses Inside man; it rolls 1 1, and no success removes both Inside man
+            // cards, the played one and the one in hand, from the game.
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
+            Assert.Contains("CardRemovedNotifyText: \"Inside man\" is removed from the game.", look);
+            h.Run("click CardRemovedNotifyOkButton", "click CardRemovedNotifyOkButton");
+            Deck removed = GC.removedCardsDeck.GetComponent<Deck>();
+            Assert.NotEqual(-1, removed.GetCardIdxForId(21));
+            Assert.NotEqual(-1, removed.GetCardIdxForId(22));
+            Assert.Equal(1, HandDeck.cardCount);
+            Assert.Equal(0, Played.cardCount);
+        }
+    }
+
+    [Fact]
+    public void HandOfOnlyARerollCardEndsWithoutConfirmation() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(7);
+            h.Run("click EndConversationButton");
+            Assert.False(GC.confirmEndConversationDialog.activeSelf);
+            Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
         }
     }
 }
