@@ -3,8 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Playing conversation cards and rolling the dice in a new game against Arkayne. The seed fixes
-/// the dice: the first roll of seed 1 is 6 5, seed 2 gives 4 3, seed 3 1 1, seed 4 4 5, seed 11 2 5.
+/// Playing conversation cards and rolling the dice in a new game (against Arkayne unless a test
+/// names another villain). The seed fixes the dice: the first roll of seed 1 is 6 5, seed 2 gives
+/// 4 3, seed 3 1 1, seed 4 4 5, seed 11 2 5.
 /// </summary>
 public class ConversationTests {
     // A new game against the villain, through its opening dialogs, waiting for the first card.
