@@ -826,7 +826,7 @@ public partial class GameControl : MonoBehaviour {
     {
         string retVal = string.Empty;
 
-        if (cardType == DeckCard.CardType.TerrorOrDemand)
+        if (cardType == DeckCard.CardType.Terror)
         {
             // Once Bulletproof Vests has been conceded, every terror effect text is replaced by
             // the cancellation message, before or after the roll.
