@@ -7,8 +7,10 @@ using Xunit;
 /// pivotal events, played through the console commands.
 /// </summary>
 public class TerrorTests {
-    static GameControl Start(GameHarness h) {
-        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
+    // With an expansion bought (a test sets the purchase code's flag), the expansions to use are
+    // chosen first.
+    static GameControl Start(GameHarness h, bool expansions = false) {
+        h.Run("click StartButton", "click PlayArkayneButton", expansions ? "click ExpansionsOKButton" : "look", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
             "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
         return GameHarness.Get<GameControl>("GameControl");
     }
@@ -34,7 +36,7 @@ public class TerrorTests {
     [InlineData(3, "click ShowTerrorCardDialogOkButton", "Threat will increase by 2.", "ThreatCounter: 6|Conversation 2 / Conversation Phase")]
     [InlineData(1, "click ShowTerrorCardDialogOkButton", "Threat will increase by 1.\nThreat will increase by 1 due to unrevealed demands.", "ThreatCounter: 6")]
     [InlineData(5, "click ShowTerrorCardDialogOkButton", "The abductor kills 1 hostage.", "HeldHostagesCounter: 6|KilledHostagesCounter: 1|ThreatCounter: 5")]
-    [InlineData(8, "click ShowTerrorCardDialogOkButton", "The abductor releases 1 hostage.", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
+    [InlineData(8, "click ShowTerrorCardDialogOkButton;click CardRemovedNotifyOkButton", "The abductor releases 1 hostage.", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
     [InlineData(7, "click ShowTerrorCardDialogOkButton;click ThreatRollOkButton", "A hostage is attempting to escape!", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
     [InlineData(9, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton", "The abductor considers killing a hostage.", "HeldHostagesCounter: 7|ThreatCounter: 5")]
     [InlineData(12, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton", "The abductor takes more hostages.", "HeldHostagesCounter: 8")]
@@ -56,6 +58,37 @@ public class TerrorTests {
             // A new demand leaves the discards for the terror demands.
             Deck pile = (id == 19 ? gc.terrorDemandsDeck : gc.terrorDiscards).GetComponent<Deck>();
             Assert.NotEqual(-1, pile.GetCardIdxForId(id));
+        }
+    }
+
+    // The pivotal event is the last card of the terror deck: the test empties the deck and lays
+    // the chosen event there. Drawn, it ends the red cards: the final conversation starts, and the
+    // buy button replaces the end-conversation button.
+    [Theory]
+    [InlineData(1, "click ShowTerrorCardDialogOkButton;click NumDiceChangeNotifyOkButton", "Threat will be moved to K.", "ThreatCounter: 7", 6)]
+    [InlineData(2, "click ShowTerrorCardDialogOkButton;drag PlayerHandCard1 PlayArea", "You must discard the most expensive", "ThreatCounter: 4", 5)]
+    [InlineData(3, "click ShowTerrorCardDialogOkButton", "The abductor cannot be eliminated", "ThreatCounter: 4", 6)]
+    [InlineData(4, "click ShowTerrorCardDialogOkButton", "", "ThreatCounter: 4", 6)]
+    [InlineData(5, "click ShowTerrorCardDialogOkButton;drag PlayerHandCard1 PlayArea;drag PlayerHandCard2 PlayArea", "You must discard conversation cards until you have only 4 left.", "ThreatCounter: 4", 4)]
+    [InlineData(6, "click ShowTerrorCardDialogOkButton", "You may not purchase 0 cost cards", "ThreatCounter: 4", 6)]
+    [InlineData(7, "click ShowTerrorCardDialogOkButton;click CardRemovedNotifyOkButton;click CardRemovedNotifyOkButton", "All 1 cost cards are removed from the game.", "ThreatCounter: 4", 6)]
+    [InlineData(8, "click ShowTerrorCardDialogOkButton;click CardRemovedNotifyOkButton", "Major and Minor Demands will be removed from the game.", "ThreatCounter: 4", 6)]
+    public void PivotalEventIsShownAndApplied(int id, string commands, string shown, string after, int hand) {
+        using (GameHarness h = new GameHarness(() => { PlayerPrefs.SetInt(Purchaser.expansion3, 1); PlayerPrefs.SetInt(Purchaser.expansion4, 1); })) {
+            GameControl gc = Start(h, true);
+            gc.terrorDeck.GetComponent<Deck>().DeleteAllCards();
+            string look = EndConversationDrawing(h, gc, id, DeckCard.CardType.PivotalEvent, "");
+            Assert.Contains("ShowTerrorCardText: " + shown, look);
+            look = h.Run((commands + ";tap;look").Split(';'));
+            Has(look, after);
+            Assert.Equal(0, gc.terrorDeck.GetComponent<Deck>().cardCount);
+            Assert.True(GameHarness.CanPress(look, "BuyConversationCardsButton"));
+            Assert.Equal(hand, gc.playerHandGO.GetComponent<Deck>().cardCount);
+            Assert.Equal(id == 3, gc.humanShield);
+            Assert.Equal(id == 4, gc.changeOfPlans);
+            AvailableForPurchaseDeck market = gc.availableCardsDeck.GetComponent<AvailableForPurchaseDeck>();
+            Assert.Equal(id == 7, market.oneCostCards.GetComponent<Deck>().cardCount == 0);
+            Assert.Equal(id == 8, gc.majorDemandDeck.GetComponent<Deck>().cardCount == 0);
         }
     }
 }
