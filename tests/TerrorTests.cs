@@ -9,8 +9,8 @@ using Xunit;
 public class TerrorTests {
     // With an expansion bought (a test sets the purchase code's flag), the expansions to use are
     // chosen first.
-    static GameControl Start(GameHarness h, bool expansions = false) {
-        h.Run("click StartButton", "click PlayArkayneButton", expansions ? "click ExpansionsOKButton" : "look", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
+    static GameControl Start(GameHarness h, bool expansions = false, string villain = "Arkayne") {
+        h.Run("click StartButton", "click Play" + villain + "Button", expansions ? "click ExpansionsOKButton" : "look", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
             "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
         return GameHarness.Get<GameControl>("GameControl");
     }
@@ -89,6 +89,56 @@ public class TerrorTests {
             AvailableForPurchaseDeck market = gc.availableCardsDeck.GetComponent<AvailableForPurchaseDeck>();
             Assert.Equal(id == 7, market.oneCostCards.GetComponent<Deck>().cardCount == 0);
             Assert.Equal(id == 8, gc.majorDemandDeck.GetComponent<Deck>().cardCount == 0);
+        }
+    }
+
+    // Seed 1: the first card played rolls 6 5, two conversation points. The terror phase comes
+    // after the buy round; the card bought joins the hand, the played card goes back to the market.
+    [Fact]
+    public void TerrorPhaseFollowsThePurchasesAndTheNextConversationHasTheNewHand() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = Start(h);
+            h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "click EndConversationButton", "click ConfirmEndConversationDialogYesButton",
+                "drag OneCostCard1 PurchasedCards", "click PurchaseCardsButton", "click ConfirmEndPurchasesDialogYesButton");
+            string look = h.Run("click ShowTerrorCardDialogOkButton", "click ShowTerrorCardDialogOkButton", "tap", "look");
+            Has(look, "ConversationCounter: 0|TerrorDeckCount: 10|ThreatCounter: 5|KilledHostagesCounter: 1");
+            Assert.True(GameHarness.CanPress(look, "EndConversationButton"));
+            Assert.Equal(6, gc.playerHandGO.GetComponent<Deck>().cardCount);
+            Assert.Equal(1, gc.availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().zeroCostCards.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    // A kill with "You don't want to do this" (expansion 3, marked bought) in hand asks first;
+    // the test puts the card in the hand with the hand's own AddCard. Discarding it turns the
+    // kill into a Stockholm Syndrome hostage; going on kills.
+    [Theory]
+    [InlineData("drag PlayerHandCard7 PlayArea", "HeldHostagesCounter: 6|StockholmSyndromeCounter: 1|KilledHostagesCounter: 0", 6)]
+    [InlineData("click CancelKillsDialogExitButton", "HeldHostagesCounter: 6|KilledHostagesCounter: 1", 7)]
+    public void CancelKillsAsksThePlayer(string choice, string after, int hand) {
+        using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.expansion3, 1))) {
+            GameControl gc = Start(h, true);
+            gc.playerHandGO.GetComponent<Deck>().AddCard(28, true);
+            string look = EndConversationDrawing(h, gc, 5, DeckCard.CardType.Terror, "click ShowTerrorCardDialogOkButton");
+            Assert.True(GameHarness.CanPress(look, "CancelKillsDialogExitButton"));
+            look = h.Run(choice, "tap", "look");
+            Has(look, after + "|ThreatCounter: 5");
+            Assert.Equal(hand, gc.playerHandGO.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    // Seed 2: the first roll is 4 3, no success; converting the 4 costs two hand cards and gives
+    // the one-success result.
+    [Fact]
+    public void PartialSuccessIsConvertedForTwoCards() {
+        using (GameHarness h = new GameHarness(null, 2)) {
+            GameControl gc = Start(h);
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollConvertFourButton", "drag PlayerHandCard2 PlayArea", "look");
+            Assert.Contains("ConvertFourDialogText", look);
+            look = h.Run("drag PlayerHandCard3 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: You gain 1 conversation point", look);
+            look = h.Run("click ThreatRollOkButton", "look");
+            Assert.Contains("ConversationCounter: 1", look);
+            Assert.Equal(3, gc.playerHandGO.GetComponent<Deck>().cardCount);
         }
     }
 }
