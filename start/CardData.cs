@@ -103,7 +103,7 @@ public static class CardData {
         new Terror(20, "Water", TE.Water, 0, false, true, 0, V.Arkayne, true),
         new Terror(21, "Food", TE.Food, 0, false, false, 0, V.Arkayne, true),
         new Terror(22, "Internal Leak", TE.RemoveInternalInfluenceCard, 0, false, false, 0, V.Connor, false),
-        new Terror(23, "Cooler Heads", TE.ThreatDown, 1, false, false, 0, V.Connor, false),
+        new Terror(23, "Cooler Heads", TE.ThreatToOrig, 0, false, false, 0, V.Connor, false),
         new Terror(24, "Stock Crash", TE.ThreatUp, 1, true, false, 0, V.Connor, true),
         new Terror(25, "Security Sweep", TE.HostageKill, 1, false, false, 0, V.Connor, true),
         new Terror(26, "Board Meeting", TE.NextTerrorCard, 0, false, false, 0, V.Connor, true),

@@ -9,8 +9,8 @@ using Xunit;
 public class TerrorTests {
     // With an expansion bought (a test sets the purchase code's flag), the expansions to use are
     // chosen first.
-    static GameControl Start(GameHarness h, bool expansions = false, string villain = "Arkayne") {
-        h.Run("click StartButton", "click Play" + villain + "Button", expansions ? "click ExpansionsOKButton" : "look", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
+    static GameControl Start(GameHarness h, bool expansions = false) {
+        h.Run("click StartButton", "click PlayArkayneButton", expansions ? "click ExpansionsOKButton" : "look", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
             "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
         return GameHarness.Get<GameControl>("GameControl");
     }
@@ -139,6 +139,40 @@ public class TerrorTests {
             look = h.Run("click ThreatRollOkButton", "look");
             Assert.Contains("ConversationCounter: 1", look);
             Assert.Equal(3, gc.playerHandGO.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    // The villains' own terror cards, each in its villain's game (all expansions marked bought).
+    // Each row: villain, the villain's own start dialogs, card, the commands that end the
+    // conversation and resolve the card, what the card shows and the screen after.
+    const string End = "click EndConversationButton;click ConfirmEndConversationDialogYesButton";
+    [Theory]
+    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 22, End, "click ShowTerrorCardDialogOkButton", "The abductor kills one hostage.", "KilledHostagesCounter: 1|ThreatCounter: 6")]
+    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 23, End, "click ShowTerrorCardDialogOkButton", "The threat returns to its original value.", "ThreatCounter: 5")]
+    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 27, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
+    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 28, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
+    [InlineData("Rolph", "click VillainSpecialRulesDialogOkButton;click VillainIntroductionDialogOkButton;click VillainSpecialRulesDialogOkButton", 29, End, "click ShowTerrorCardDialogOkButton;click SelectionCard2;click ShowTerrorCardDialogOkButton;drag PlayerHandCard1 PlayArea;drag PlayerHandCard2 PlayArea;click DolphAngryDialogExitButton", "Begin by choosing a Dolph is ANGRY Decide card.", "ThreatCounter: 5|Conversation 2")]
+    [InlineData("Rolph", "click VillainSpecialRulesDialogOkButton;click VillainIntroductionDialogOkButton;click VillainSpecialRulesDialogOkButton", 30, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
+    [InlineData("Rolph", "click VillainSpecialRulesDialogOkButton;click VillainIntroductionDialogOkButton;click VillainSpecialRulesDialogOkButton", 31, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 35, End, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton", "A hostage considers allying himself with the abductor.", "StockholmSyndromeCounter: 1|ThreatCounter: 5")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 39, End, "click ShowTerrorCardDialogOkButton", "Threat will increase by 1.", "StockholmSyndromeCounter: 1|ThreatCounter: 4")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 40, End, "click ShowTerrorCardDialogOkButton", "The abductor releases 1 hostage.", "EscapedHostagesCounter: 1|HeldHostagesCounter: 5")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 41, End, "click ShowTerrorCardDialogOkButton", "This is the first Terror card. Threat will increase by 1.", "ThreatCounter: 4")]
+    [InlineData("Gonzalo", "click GonzaloBusNotifyOkButton;click GonzaloTerrorDeckNotifyOkButton;tap;click GonzaloBusMovingNotifyOkButton", 43, End + ";click PurchaseCardsButton", "click ShowTerrorCardDialogOkButton", "The bus moves to a new location.", "GonzaloBusNotifyText: The bus moves on.")]
+    [InlineData("Gonzalo", "click GonzaloBusNotifyOkButton;click GonzaloTerrorDeckNotifyOkButton;tap;click GonzaloBusMovingNotifyOkButton", 42, End + ";click PurchaseCardsButton", "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "GonzaloBusNearCliffsNotifyText")]
+    public void VillainTerrorCardIsShownAndApplied(string villain, string start, int id, string end, string commands, string shown, string after) {
+        using (GameHarness h = new GameHarness(() => {
+            foreach (string e in new[] { Purchaser.expansion1, Purchaser.expansion2, Purchaser.expansion3, Purchaser.expansion4 }) PlayerPrefs.SetInt(e, 1);
+        })) {
+            h.Run(("click StartButton;click Play" + villain + "Button;click ExpansionsOKButton;click PrivacyPolicyDialogOkButton;click VillainIntroductionDialogOkButton;" + start + ";tap").Split(';'));
+            GameControl gc = GameHarness.Get<GameControl>("GameControl");
+            gc.terrorDeck.GetComponent<TerrorDeck>().AddCard(id, DeckCard.CardType.Terror, true);
+            Assert.Contains(shown, h.Run((end + ";look").Split(';')));
+            string look = h.Run((commands + ";look").Split(';'));
+            Has(look, after);
+            if (Array.IndexOf(CardData.TerrorDemandIds, id) >= 0) {
+                Assert.NotEqual(-1, gc.terrorDemandsDeck.GetComponent<Deck>().GetCardIdxForId(id));
+            }
         }
     }
 }
