@@ -46,6 +46,8 @@ public class TerrorTests {
     [InlineData(11, "click ShowTerrorCardDialogOkButton;click TimeRunningOutKeepButton", "You will be given two choices", "TerrorDeckCount: 9")]
     [InlineData(15, "click ShowTerrorCardDialogOkButton", "You have 6 or more cards in your hand - event cancelled.", "Conversation 2 / Conversation Phase")]
     [InlineData(19, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2 / Conversation Phase")]
+    [InlineData(20, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2 / Conversation Phase")]
+    [InlineData(21, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2 / Conversation Phase")]
     [InlineData(17, "click ShowTerrorCardDialogOkButton;drag PlayerHandCard1 PlayArea", "You must return one card from your hand", "Conversation 2 / Conversation Phase")]
     [InlineData(16, "click ShowTerrorCardDialogOkButton;drag FiveCostCard1 PurchasedCards;click CardRemovedNotifyOkButton", "You must choose a card from the purchase screen", "Conversation 2 / Conversation Phase")]
     public void TerrorCardIsShownAndApplied(int id, string commands, string shown, string after) {
@@ -56,8 +58,26 @@ public class TerrorTests {
             look = h.Run((commands + ";look").Split(';'));
             Has(look, after);
             // A new demand leaves the discards for the terror demands.
-            Deck pile = (id == 19 ? gc.terrorDemandsDeck : gc.terrorDiscards).GetComponent<Deck>();
+            Deck pile = (Array.IndexOf(CardData.TerrorDemandIds, id) >= 0 ? gc.terrorDemandsDeck : gc.terrorDiscards).GetComponent<Deck>();
             Assert.NotEqual(-1, pile.GetCardIdxForId(id));
+        }
+    }
+
+    // With five cards in hand the bribe is rolled for (seed 1: 6, above the hand size): the player
+    // takes a market card up to that cost for free, and it joins the hand. The test takes a card
+    // out of the hand with the hand's own DeleteCard.
+    [Fact]
+    public void WealthyBribeGivesAFreeMarketCard() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = Start(h);
+            Deck hand = gc.playerHandGO.GetComponent<Deck>();
+            hand.DeleteCard(hand.GetTopCard().cardId);
+            string look = EndConversationDrawing(h, gc, 15, DeckCard.CardType.Terror, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton");
+            Assert.Contains("MakeYouWealthyDialogText", look);
+            look = h.Run("drag SixCostCard1 PurchasedCards", "look");
+            Has(look, "ConversationCounter: 0|Conversation 2");
+            Assert.Equal(6, hand.cardCount);
+            Assert.Equal(0, gc.availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().sixCostCards.GetComponent<Deck>().cardCount);
         }
     }
 
