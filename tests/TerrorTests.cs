@@ -36,7 +36,7 @@ public class TerrorTests {
     [InlineData(3, "click ShowTerrorCardDialogOkButton", "Threat will increase by 2.", "ThreatCounter: 6|Conversation 2 / Conversation Phase")]
     [InlineData(1, "click ShowTerrorCardDialogOkButton", "Threat will increase by 1.\nThreat will increase by 1 due to unrevealed demands.", "ThreatCounter: 6")]
     [InlineData(5, "click ShowTerrorCardDialogOkButton", "The abductor kills 1 hostage.", "HeldHostagesCounter: 6|KilledHostagesCounter: 1|ThreatCounter: 5")]
-    [InlineData(8, "click ShowTerrorCardDialogOkButton;click CardRemovedNotifyOkButton", "The abductor releases 1 hostage.", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
+    [InlineData(8, "click ShowTerrorCardDialogOkButton", "The abductor releases 1 hostage.", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
     [InlineData(7, "click ShowTerrorCardDialogOkButton;click ThreatRollOkButton", "A hostage is attempting to escape!", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
     [InlineData(9, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton", "The abductor considers killing a hostage.", "HeldHostagesCounter: 7|ThreatCounter: 5")]
     [InlineData(12, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton", "The abductor takes more hostages.", "HeldHostagesCounter: 8")]
