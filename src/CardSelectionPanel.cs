@@ -157,7 +157,7 @@ public class CardSelectionPanel : MonoBehaviour {
         switch (card.cardType) {
             case DeckCard.CardType.MajorDemand: dictionaryGO = card.majorDemandsCardDictionary; break;
             case DeckCard.CardType.EscapeDemand: dictionaryGO = card.escapeDemandsCardDictionary; break;
-            case DeckCard.CardType.Terror: dictionaryGO = card.terrorCardDictionary; break;
+            case DeckCard.CardType.Terror: case DeckCard.CardType.TerrorDemand: dictionaryGO = card.terrorCardDictionary; break;
             case DeckCard.CardType.PivotalEvent: dictionaryGO = card.pivotalEventCardDictionary; break;
             case DeckCard.CardType.Conversation: dictionaryGO = card.conversationCardDictionary; break;
             case DeckCard.CardType.Villain: dictionaryGO = card.villainCardDictionary; break;

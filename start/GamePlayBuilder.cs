@@ -136,7 +136,7 @@ public static class GamePlayBuilder {
         villainAnims.effectsAudio = sounds;
         Deck majorDeck = MakeDeck<MajorDemandDeck>("MajorDemandDeck", board, 15, 40, majorCount, typeof(MajorDemandDeckCard), majorDict, DeckCard.CardType.MajorDemand);
         Deck escapeDeck = MakeDeck<EscapeDemandDeck>("EscapeDemandDeck", board, 30, 40, escapeCount, typeof(EscapeDemandDeckCard), escapeDict, DeckCard.CardType.EscapeDemand);
-        Deck terrorDemands = MakeDeck<TerrorDemandDeck>("TerrorDemandsDeck", board, 45, 40, Count(terrorDemandDict), typeof(TerrorDemandDeckCard), terrorDemandDict, DeckCard.CardType.Terror);
+        Deck terrorDemands = MakeDeck<TerrorDemandDeck>("TerrorDemandsDeck", board, 45, 40, Count(terrorDemandDict), typeof(TerrorDemandDeckCard), terrorDemandDict, DeckCard.CardType.TerrorDemand);
         // The terror deck holds the terror cards dealt to it, the pivotal event and the villain
         // specials; TerrorDeck.DealToDeck looks the discards up by the name "TerrorDiscards".
         Deck terrorDeck = MakeDeck<TerrorDeck>("TerrorDeck", board, 60, 20, terrorCount + pivotalCount, typeof(TerrorDeckCard), terrorDict, DeckCard.CardType.Terror);

@@ -1,0 +1,170 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Revealing and conceding the villain's demands, played through the console. Which demands a
+/// villain is dealt is random, so the tests that need a given demand arrange the demand decks
+/// through the game's own public deck methods (Deck.DeleteAllCards / Deck.AddCard) and give the
+/// conversation points through the counter's own SetValue; the rest is console commands.
+/// </summary>
+public class DemandTests {
+    const int Major = 0, Escape = 1, Terror = 2;
+
+    /// <summary>A new game against Arkayne (7 hostages, threat 4), waiting for the first card.</summary>
+    static GameControl NewGame(GameHarness h) {
+        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
+            "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
+        return GameHarness.Get<GameControl>("GameControl");
+    }
+
+    static Deck DemandDeck(GameControl gc, int kind) {
+        return (kind == Major ? gc.majorDemandDeck : kind == Escape ? gc.escapeDemandDeck : gc.terrorDemandsDeck).GetComponent<Deck>();
+    }
+
+    static string CardName(int kind) {
+        return kind == Major ? "MajorDemandCard1" : kind == Escape ? "EscapeDemandCard1" : "TerrorDemandsCard1";
+    }
+
+    /// <summary>Puts only this demand, face up, on its deck (arranged, see the class comment).</summary>
+    static void Arrange(GameControl gc, int kind, int cardId, int points) {
+        DemandDeck(gc, kind).DeleteAllCards();
+        DemandDeck(gc, kind).AddCard(cardId, true);
+        Set(gc, gc.conversationCounter, points);
+    }
+
+    static void Set(GameControl gc, GameObject counter, int value) {
+        gc.StartCoroutine(counter.GetComponent<Counter>().SetValue(value));
+    }
+
+    /// <summary>Taps the demand to open its deck in the panel, picks it and concedes it.</summary>
+    static string Concede(GameHarness h, int kind) {
+        return h.Run("tap " + CardName(kind), "click SelectionCard1", "click ConcedeDemandButton", "look");
+    }
+
+    /// <summary>Closes the notices that follow, one OK button at a time; returns the last look.</summary>
+    static string Dismiss(GameHarness h) {
+        string look = h.Look();
+        for (int i = 0; i < 20; i++) {
+            string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "";
+            string ok = line.Substring(Math.Min(9, line.Length)).Split(", ").FirstOrDefault(b => b.EndsWith("OkButton") && b != "CardSelectionInfoOkButton");
+            if (ok == null) {
+                break;
+            }
+            look = h.Run("click " + ok, "look");
+        }
+        return look;
+    }
+
+    static int Value(GameObject counter) {
+        return counter.GetComponent<Counter>().GetValue();
+    }
+
+    [Fact]
+    public void ConversationCardRevealsTheDemandThePlayerPicks() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Assert.Equal(1, gc.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
+            // Hand card 3 is "What are your demands?"; the pinned roll gives two successes.
+            string look = h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton", "look");
+            Assert.Contains("CardSelectionTitle: Select Demand To Reveal", look);
+            Assert.Contains("SelectionCard1Name: Face-down card (MajorDemand)", look);
+            Assert.Contains("SelectionCard2Name: Face-down card (EscapeDemand)", look);
+            look = h.Run("click SelectionCard1", "look");
+            int revealed = gc.majorDemandDeck.GetComponent<Deck>().cards[0].GetComponent<DeckCard>().cardId;
+            Assert.Contains("RevealDemandText: Demand revealed: / " + CardData.MajorDemands.First(m => m.Id == revealed).Name, look);
+            look = h.Run("click RevealDemandDialogOkButton", "look");
+            Assert.Equal(0, gc.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
+            Assert.Equal(1, gc.escapeDemandDeck.GetComponent<Deck>().FaceDownCount());
+            Assert.Equal(1, Value(gc.conversationCounter));
+            Assert.Single(gc.GetRevealedDemands());
+            // The revealed demand now shows its name when its deck is opened.
+            look = h.Run("tap MajorDemandCard1", "look");
+            Assert.Contains("SelectionCard1Name: " + CardData.MajorDemands.First(m => m.Id == revealed).Name, look);
+        }
+    }
+
+    // kind, card, points, then the conversation points, threat, held and escaped hostages after.
+    [Theory]
+    [InlineData(Escape, 2, 4, 0, 4, 6, 1)]     // Bus: one hostage released (and a die more next roll)
+    [InlineData(Escape, 3, 5, 1, 4, 7, 0)]     // Helicopter: two dice more on every roll
+    [InlineData(Escape, 5, 4, 0, 0, 7, 0)]     // Jet: threat to 0
+    [InlineData(Escape, 6, 11, 0, 4, 0, 7)]    // Speedboat: 4 + a point a hostage, all released
+    [InlineData(Major, 1, 4, 0, 4, 7, 0)]      // Release fugitives: a buy bonus of 2
+    [InlineData(Major, 2, 4, 0, 4, 5, 2)]      // Wire ten million: two hostages released
+    [InlineData(Major, 7, 5, 1, 4, 5, 2)]      // Wire five million: the same
+    [InlineData(Major, 3, 4, 0, 2, 6, 1)]      // Weapons: one hostage, threat down 2
+    [InlineData(Major, 4, 12, 0, 4, 0, 7)]     // Medical care: all hostages released
+    [InlineData(Major, 5, 4, 8, 4, 7, 0)]      // Fire the leadership: pay 4, gain 8
+    [InlineData(Major, 6, 4, 0, 1, 7, 0)]      // Tenure: threat down 3
+    [InlineData(Major, 9, 5, 0, 4, 7, 0)]      // Retract termination
+    [InlineData(Major, 16, 2, 0, 4, 7, 0)]     // Get rid of the choppers
+    [InlineData(Major, 17, 4, 0, 4, 4, 3)]     // Faster bus: three hostages released
+    [InlineData(Terror, 20, 0, 0, 4, 7, 0)]    // Water: a die more on every roll
+    [InlineData(Terror, 28, 0, 5, 4, 7, 0)]    // Company documents: five points
+    public void ConcedingARevealedDemandPaysAndAppliesItsEffect(int kind, int cardId, int points, int conv, int threat, int held, int escaped) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, kind, cardId, points);
+            Assert.True(gc.CanDemandsBeConceded());
+            string look = Concede(h, kind);
+            Assert.DoesNotContain("CardSelectionInfoText", look);
+            look = Dismiss(h);
+            Assert.Equal(0, DemandDeck(gc, kind).cardCount);
+            Assert.True(gc.demandConceded);
+            Assert.Equal(conv, Value(gc.conversationCounter));
+            Assert.Equal(threat, Value(gc.threatCounter));
+            Assert.Equal(held, Value(gc.heldHostageCounter));
+            Assert.Equal(escaped, Value(gc.escapedHostageCounter));
+            int dice = cardId == 2 && kind == Escape ? gc.changeDiceNextRollAmount : gc.changeDiceAllNextRollAmount;
+            Assert.Equal(kind == Escape && cardId == 2 ? 1 : kind == Escape && cardId == 3 ? 2 : kind == Terror && cardId == 20 ? 1 : 0, dice);
+            Assert.Equal(kind == Major && cardId == 1 ? 2 : 0, gc.majorDemandFugitivesBuyBonus);
+        }
+    }
+
+    // kind, card, points, the refusal shown in the panel.
+    [Theory]
+    [InlineData(Escape, 2, 3, "You do not have enough conversation points.")]
+    [InlineData(Escape, 6, 10, "You do not have enough conversation points.")]
+    [InlineData(Major, 4, 11, "You do not have enough conversation points.")]
+    [InlineData(Major, 9, 4, "You do not have enough conversation points.")]
+    [InlineData(Major, 16, 1, "You do not have enough conversation points.")]
+    [InlineData(Escape, 4, 9, "This demand is not conceded in the normal manner.")]
+    [InlineData(Terror, 21, 9, "This demand is not conceded in the normal manner.")]
+    [InlineData(Escape, 7, 9, "You may only concede this demand if there are no hostages remaining.")]
+    [InlineData(Escape, 8, 9, "This demand can only be conceded if the bus is moving.")]
+    [InlineData(Terror, 27, 9, "You have not lost any hostages yet.")]
+    [InlineData(Major, 13, 10, "Threat must be at S.")]
+    [InlineData(Major, 14, 9, "There are no hostages sympathizing with the abductor.")]
+    [InlineData(Major, 12, 9, "You may only concede Extended Silence at the beginning of a conversation.")]
+    public void ADemandThatCannotBeConcededYetIsRefusedInThePanel(int kind, int cardId, int points, string message) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            if (cardId == 12) {
+                // Extended Silence: a card played first, so the conversation has begun.
+                h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton");
+            }
+            Arrange(gc, kind, cardId, points);
+            string look = Concede(h, kind);
+            Assert.Contains("CardSelectionInfoText: " + message, look);
+            Assert.Equal(1, DemandDeck(gc, kind).cardCount);
+            Assert.False(gc.demandConceded);
+            Assert.Equal(points, Value(gc.conversationCounter));
+            look = h.Run("click CardSelectionInfoOkButton", "click CardSelectionExitButton", "look");
+            Assert.DoesNotContain("SelectionCard1Name", look);
+        }
+    }
+
+    [Fact]
+    public void AFaceDownDemandCannotBeConceded() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Set(gc, gc.conversationCounter, 9);
+            string look = Concede(h, Major);
+            Assert.Contains("CardSelectionInfoText: Select a revealed demand to concede.", look);
+            Assert.Equal(1, gc.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
+            Assert.False(gc.CanDemandsBeConceded());
+        }
+    }
+}
