@@ -167,4 +167,134 @@ public class DemandTests {
             Assert.False(gc.CanDemandsBeConceded());
         }
     }
+
+    static int HandCount(GameControl gc, int cardId) {
+        return gc.playerHandGO.GetComponent<Deck>().cards.Count(c => c.activeInHierarchy && c.GetComponent<DeckCard>().cardId == cardId);
+    }
+
+    // kind, card, points, the bonus dialog, the threat after.
+    [Theory]
+    [InlineData(Escape, 1, 4, "ArmoredTruckBuyBonusDialogText", 4)]   // Armored truck: and a die more next roll
+    [InlineData(Terror, 19, 0, "MediaCoverageBuyBonusDialogText", 6)] // Media coverage: threat up 2
+    public void AFreeMarketCardBonusIsTakenOnThePurchaseScreen(int kind, int cardId, int points, string dialog, int threat) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, kind, cardId, points);
+            string look = Concede(h, kind);
+            Assert.Contains(dialog, look);
+            // "Storm the building" (card 20) is the eight-cost card on the market.
+            look = h.Run("drag EightCostCard1 PurchasedCards", "look");
+            Assert.DoesNotContain(dialog, look);
+            Dismiss(h);
+            Assert.Equal(1, HandCount(gc, 20));
+            Assert.Equal(7, gc.playerHandGO.GetComponent<Deck>().cardCount);
+            Assert.Equal(0, DemandDeck(gc, kind).cardCount);
+            Assert.Equal(0, Value(gc.conversationCounter));
+            Assert.Equal(threat, Value(gc.threatCounter));
+            Assert.Equal(kind == Escape ? 1 : 0, gc.changeDiceNextRollAmount);
+        }
+    }
+
+    // points, the buttons pressed in the dialog (none: released at once), hostages released, points after.
+    [Theory]
+    [InlineData(3, "", 1, 0)]
+    [InlineData(7, "GoldenParachuteMoreButton", 2, 1)]
+    [InlineData(7, "GoldenParachuteCancelButton", 0, 7)]
+    public void GoldenParachuteReleasesHostagesAtThreePointsEach(int points, string buttons, int released, int conv) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, Major, 8, points);
+            string look = Concede(h, Major);
+            if (buttons != "") {
+                Assert.Contains("Release 1 hostage(s), from 1 to 2, at 3 conversation points each.", look);
+                look = h.Run("click " + buttons, "look");
+                if (released > 0) {
+                    Assert.Contains("Release 2 hostage(s)", look);
+                    h.Run("click GoldenParachuteReleaseButton");
+                }
+            }
+            Dismiss(h);
+            Assert.Equal(conv, Value(gc.conversationCounter));
+            Assert.Equal(7 - released, Value(gc.heldHostageCounter));
+            Assert.Equal(released, Value(gc.escapedHostageCounter));
+            Assert.Equal(released > 0 ? 0 : 1, gc.majorDemandDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(released > 0, gc.majorDemandGoldenParachuteConceded);
+        }
+    }
+
+    // The two evidence demands move a hostage back from Stockholm syndrome: one for 3 points, the
+    // other for two hand cards discarded in its dialog.
+    [Theory]
+    [InlineData(14, 3)]
+    [InlineData(15, 0)]
+    public void EvidenceDemandsBringAHostageBackFromStockholmSyndrome(int cardId, int points) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, Major, cardId, points);
+            // A hostage sympathizing with the abductor, as a Stockholm Syndrome card makes one.
+            gc.StartCoroutine(gc.AddHostageToStockholmSyndrome(1));
+            Dismiss(h);
+            Assert.Equal(1, gc.GetComponent<StockholmSyndromeCounter>().GetValue());
+            int held = Value(gc.heldHostageCounter);
+            string look = Concede(h, Major);
+            if (cardId == 15) {
+                Assert.Contains("AbsolveJacksonDialogText", look);
+                look = h.Run("drag PlayerHandCard1 PlayArea", "drag PlayerHandCard2 PlayArea", "look");
+                Assert.Equal(4, gc.playerHandGO.GetComponent<Deck>().cardCount);
+            }
+            Dismiss(h);
+            Assert.Equal(0, gc.GetComponent<StockholmSyndromeCounter>().GetValue());
+            Assert.Equal(held + 1, Value(gc.heldHostageCounter));
+            Assert.Equal(0, Value(gc.conversationCounter));
+            Assert.True(gc.demandConceded);
+        }
+    }
+
+    // The bulletproof vests offer two decision cards: remove the sniper card from the game, or
+    // pay 2 points and raise threat by 1.
+    [Theory]
+    [InlineData(1, 2, 4)]
+    [InlineData(2, 0, 5)]
+    public void BulletproofVestsAreConcededThroughTheirDecisionCards(int choice, int conv, int threat) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, Terror, 30, 2);
+            string look = Concede(h, Terror);
+            Assert.Contains("CardSelectionTitle: Select Bulletproof Vest Option", look);
+            Assert.Contains("SelectionCard1Name: Remove The Sniper", look);
+            Assert.Contains("SelectionCard2Name: Pay For The Vests", look);
+            h.Run("click SelectionCard" + choice);
+            look = Dismiss(h);
+            Deck seven = gc.availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().sevenCostCards.GetComponent<Deck>();
+            Assert.Equal(choice == 1 ? 0 : 1, seven.cardCount);
+            Assert.Equal(choice == 1 ? 1 : 0, gc.removedCardsDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(conv, Value(gc.conversationCounter));
+            Assert.Equal(threat, Value(gc.threatCounter));
+            Assert.Equal(0, gc.terrorDemandsDeck.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    // kind, card, points, the effects picked, then points, threat and held hostages after.
+    [Theory]
+    [InlineData(Terror, 31, 0, "1", 0, 3, 7)]      // Name the informant: threat down 1
+    [InlineData(Terror, 31, 0, "2", 0, 4, 6)]      // ... or a hostage released
+    [InlineData(Major, 11, 3, "2", 1, 4, 6)]       // Return the drugs: one effect for 2 points
+    [InlineData(Major, 11, 5, "1 2", 1, 3, 6)]     // ... both for 4
+    public void DemandsWithAChoiceOfEffectsApplyThePickedOnes(int kind, int cardId, int points, string picks, int conv, int threat, int held) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, kind, cardId, points);
+            string look = Concede(h, kind);
+            Assert.Contains("EffectSelectorText", look);
+            foreach (string pick in picks.Split(' ')) {
+                h.Run("click EffectOption" + pick + "Button");
+            }
+            h.Run("click EffectSelectorOkButton");
+            Dismiss(h);
+            Assert.Equal(conv, Value(gc.conversationCounter));
+            Assert.Equal(threat, Value(gc.threatCounter));
+            Assert.Equal(held, Value(gc.heldHostageCounter));
+            Assert.Equal(0, DemandDeck(gc, kind).cardCount);
+        }
+    }
 }
