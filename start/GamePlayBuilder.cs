@@ -573,7 +573,7 @@ public static class GamePlayBuilder {
         numDice.worsenToTwoDiceTexture = numDice.improveToTwoDiceTexture; numDice.worsenToOneDieTexture = Tex("OneDie");
         gc.numDiceChangeNotify = numDice.gameObject;
         gc.openBorderHostageResultsNotify = Notify<OpenBorderHostageResultsNotify>("OpenBorderResultsNotify", "").gameObject;
-        gc.buyYouSomeTimeNotify = Notify<BuyYouMoreTimeNotify>("BuyYouMoreTimeNotify", "Buy you more time: the demand gives you extra conversation points to spend in the next purchase round.").gameObject;
+        gc.buyYouSomeTimeNotify = Notify<BuyYouMoreTimeNotify>("BuyYouMoreTimeNotify", "Buy you more time: demands cost less to concede during this conversation.").gameObject;
         GameObject busGO = Dialog("GonzaloBusNotify", "");
         GonzaloBusNotify bus = busGO.AddComponent<GonzaloBusNotify>();
         Pic("GonzaloBusImage", busGO);

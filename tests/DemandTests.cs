@@ -297,4 +297,106 @@ public class DemandTests {
             Assert.Equal(0, DemandDeck(gc, kind).cardCount);
         }
     }
+
+    /// <summary>Leaves only this demand, face down, to be revealed (arranged, see the class comment).</summary>
+    static void OnlyFaceDown(GameControl gc, int kind, int cardId) {
+        gc.majorDemandDeck.GetComponent<Deck>().DeleteAllCards();
+        gc.escapeDemandDeck.GetComponent<Deck>().DeleteAllCards();
+        DemandDeck(gc, kind).AddCard(cardId, false);
+    }
+
+    // With a single face-down demand the conversation card reveals it at once; Revenge! is then
+    // conceded by itself (two hostages killed) and Open The Border becomes an escape demand.
+    [Theory]
+    [InlineData(10, "Revenge!")]
+    [InlineData(18, "Open The Border")]
+    public void ASingleFaceDownDemandIsRevealedAtOnceAndActsOnItsReveal(int cardId, string name) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            OnlyFaceDown(gc, Major, cardId);
+            string look = h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton", "look");
+            Assert.Contains("RevealDemandText: Demand revealed: / " + name, look);
+            h.Run("click RevealDemandDialogOkButton");
+            Dismiss(h);
+            Assert.Equal(0, gc.majorDemandDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(cardId == 10 ? 2 : 0, Value(gc.killedHostageCounter));
+            Assert.Equal(cardId == 10 ? 0 : 1, gc.escapeDemandDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(cardId == 10 ? 0 : 1, gc.GetRevealedDemands().Count(d => d.demandType == GameControl.Demand.DemandTypes.Escape && d.cardId == 8));
+        }
+    }
+
+    // A revealed Speedboat offers two decision cards: rig it (it becomes "Speedboat with
+    // explosives") or give chase, which plays the Speedboat conversation card with its own roll;
+    // the pinned roll has no success, so the abductor escapes.
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void ARevealedSpeedboatIsRiggedOrChased(int choice) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            OnlyFaceDown(gc, Escape, 6);
+            h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton");
+            string look = h.Run("click RevealDemandDialogOkButton", "look");
+            Assert.Contains("CardSelectionTitle: Select Speedboat Option", look);
+            Assert.Contains("SelectionCard1Name: Rig The Speedboat", look);
+            Assert.Contains("SelectionCard2Name: Give Chase", look);
+            look = h.Run("click SelectionCard" + choice, "look");
+            if (choice == 1) {
+                Dismiss(h);
+                Assert.Equal(7, gc.escapeDemandDeck.GetComponent<Deck>().GetTopCard().cardId);
+                Assert.True(gc.escapeDemandDeck.GetComponent<Deck>().GetTopCard().isFaceUp);
+                Assert.Equal(1, gc.escapeDemandDeck.GetComponent<Deck>().cardCount);
+                Assert.NotEqual(GameControl.GameStates.GameOver, gc.gameState);
+            } else {
+                Assert.Contains("ThreatRollResultText: The abductor escapes", look);
+                look = h.Run("click ThreatRollOkButton", "look");
+                Assert.Contains("GameOverDialogText: The abductor has escaped.", look);
+                Assert.Equal(GameControl.GameStates.GameOver, gc.gameState);
+            }
+        }
+    }
+
+    [Fact]
+    public void BuyYouMoreTimeLowersTheCostOfTheDemandConceded() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            // "Let's make a deal" (card 24) put in the hand in place of a Small talk (arranged).
+            gc.playerHandGO.GetComponent<Deck>().DeleteCard(1);
+            gc.playerHandGO.GetComponent<Deck>().AddCard(24, true);
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: All demands cost 2 less to concede during this conversation.", look);
+            h.Run("click ThreatRollOkButton");
+            Assert.Equal(2, gc.buyYouMoreTimeDemandBonus);
+            // The bus costs 4: two points and the bonus of 2 pay for it.
+            Arrange(gc, Escape, 2, 2);
+            Assert.True(gc.CanDemandsBeConceded());
+            look = Concede(h, Escape);
+            Assert.Contains("BuyYouMoreTimeNotifyText: Buy you more time", look);
+            Assert.False(GameHarness.CanPress(look, "ConcedeDemandButton"));
+            Dismiss(h);
+            Assert.Equal(0, Value(gc.conversationCounter));
+            Assert.Equal(1, Value(gc.escapedHostageCounter));
+            Assert.Equal(0, gc.escapeDemandDeck.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    // Once a vehicle escape demand is conceded the abductor escapes at the end of the
+    // conversation; a major demand does not let him.
+    [Theory]
+    [InlineData(Escape, 2, true)]
+    [InlineData(Escape, 3, true)]
+    [InlineData(Escape, 5, true)]
+    [InlineData(Major, 1, false)]
+    public void AConcededEscapeDemandLetsTheAbductorEscapeAtTheEndOfTheConversation(int kind, int cardId, bool escapes) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, kind, cardId, 4);
+            Concede(h, kind);
+            Dismiss(h);
+            Assert.Equal(escapes, gc.AbductorWillEscape());
+            string look = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
+            Assert.Equal(escapes, look.Contains("GameOverDialogText: The abductor has escaped."));
+            Assert.Equal(escapes, gc.gameState == GameControl.GameStates.GameOver);
+        }
+    }
 }
