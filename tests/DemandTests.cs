@@ -399,4 +399,81 @@ public class DemandTests {
             Assert.Equal(escapes, gc.gameState == GameControl.GameStates.GameOver);
         }
     }
+
+    /// <summary>Ends the conversation from the button, confirming it.</summary>
+    static string EndConversation(GameHarness h) {
+        return h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
+    }
+
+    // A terror card with the unrevealed-demand penalty raises the threat one more while a demand
+    // is still face down. "Losing Patience" (terror card 1, threat up 1) is put on top of the
+    // terror deck (arranged).
+    [Theory]
+    [InlineData(false, 6)]
+    [InlineData(true, 5)]
+    public void UnrevealedDemandsRaiseTheThreatOfAPenaltyTerrorCard(bool allRevealed, int threat) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Deck terror = gc.terrorDeck.GetComponent<Deck>();
+            terror.DeleteCard(terror.GetTopCard().cardId);
+            terror.AddCard(1, false);
+            if (allRevealed) {
+                foreach (Deck d in new[] { DemandDeck(gc, Major), DemandDeck(gc, Escape) }) {
+                    int id = d.GetTopCard().cardId;
+                    d.DeleteAllCards();
+                    d.AddCard(id, true);
+                }
+            }
+            EndConversation(h);
+            string look = h.Run("click PurchaseCardsButton", "look");
+            Assert.Contains("ShowTerrorCardDialog", look);
+            h.Run("click ShowTerrorCardDialogOkButton");
+            Dismiss(h);
+            Assert.Equal(threat, Value(gc.threatCounter));
+        }
+    }
+
+    // Release Fugitives: the next buy round's bonus dialog makes two cards free, then closes.
+    [Fact]
+    public void ReleasedFugitivesMakeTwoCardsOfTheNextBuyRoundFree() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, Major, 1, 7);
+            Concede(h, Major);
+            Assert.Equal(3, Value(gc.conversationCounter));
+            string look = EndConversation(h);
+            Assert.Contains("FugitivesBuyBonusDialogText", look);
+            look = h.Run("drag ThreeCostCard1 PurchasedCards", "look");
+            Assert.Contains("FugitivesBuyBonusDialogText", look);
+            look = h.Run("drag ThreeCostCard2 PurchasedCards", "look");
+            Assert.DoesNotContain("FugitivesBuyBonusDialogText", look);
+            Assert.Equal(2, gc.purchasedCardsDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(3, Value(gc.conversationCounter));
+            Assert.Equal(0, gc.majorDemandFugitivesBuyBonus);
+        }
+    }
+
+    [Fact]
+    public void Scratch() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Deck terror = gc.terrorDeck.GetComponent<Deck>();
+            Console.WriteLine("top " + terror.GetTopCard().cardId + " idx " + terror.GetTopCardIdx());
+            int top = terror.GetTopCard().cardId;
+            terror.DeleteCard(top); terror.AddCard(1, false);
+            Console.WriteLine("top " + terror.GetTopCard().cardId);
+            Arrange(gc, Major, 1, 4);
+            Concede(h, Major);
+            Console.WriteLine("F " + h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look"));
+            Console.WriteLine("G " + h.Run("drag EightCostCard1 PurchasedCards", "look"));
+            Console.WriteLine("H " + h.Run("drag SevenCostCard1 PurchasedCards", "look"));
+            Console.WriteLine("I " + h.Run("click PurchaseCardsButton", "look"));
+            for (int i = 0; i < 8; i++) {
+                string look = h.Look();
+                string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "";
+                string b = line.Substring(9).Split(", ")[0];
+                Console.WriteLine("J" + i + " " + b + " " + h.Run("click " + b, "look"));
+            }
+        }
+    }
 }
