@@ -43,10 +43,13 @@ public class DemandTests {
         return h.Run("tap " + CardName(kind), "click SelectionCard1", "click ConcedeDemandButton", "look");
     }
 
-    /// <summary>Closes the notices that follow, one OK button at a time; returns the last look.</summary>
-    static string Dismiss(GameHarness h) {
+    /// <summary>
+    /// Closes the notices that follow, one OK button at a time, until the text until shows;
+    /// returns the last look.
+    /// </summary>
+    static string Dismiss(GameHarness h, string until = null) {
         string look = h.Look();
-        for (int i = 0; i < 20; i++) {
+        for (int i = 0; i < 20 && (until == null || !look.Contains(until)); i++) {
             string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "";
             string ok = line.Substring(Math.Min(9, line.Length)).Split(", ").FirstOrDefault(b => b.EndsWith("OkButton") && b != "CardSelectionInfoOkButton");
             if (ok == null) {
@@ -453,27 +456,110 @@ public class DemandTests {
         }
     }
 
+    // All hostages released with the Secret Passage revealed: the abductor tries the passage
+    // with a roll; the pinned roll finds it shut and the game goes on.
     [Fact]
-    public void Scratch() {
+    public void ReleasingTheLastHostageWithTheSecretPassageRevealedMakesTheAbductorRollForIt() {
         using (GameHarness h = new GameHarness()) {
             GameControl gc = NewGame(h);
-            Deck terror = gc.terrorDeck.GetComponent<Deck>();
-            Console.WriteLine("top " + terror.GetTopCard().cardId + " idx " + terror.GetTopCardIdx());
-            int top = terror.GetTopCard().cardId;
-            terror.DeleteCard(top); terror.AddCard(1, false);
-            Console.WriteLine("top " + terror.GetTopCard().cardId);
-            Arrange(gc, Major, 1, 4);
-            Concede(h, Major);
-            Console.WriteLine("F " + h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look"));
-            Console.WriteLine("G " + h.Run("drag EightCostCard1 PurchasedCards", "look"));
-            Console.WriteLine("H " + h.Run("drag SevenCostCard1 PurchasedCards", "look"));
-            Console.WriteLine("I " + h.Run("click PurchaseCardsButton", "look"));
-            for (int i = 0; i < 8; i++) {
-                string look = h.Look();
-                string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "";
-                string b = line.Substring(9).Split(", ")[0];
-                Console.WriteLine("J" + i + " " + b + " " + h.Run("click " + b, "look"));
-            }
+            Arrange(gc, Major, 4, 12);
+            DemandDeck(gc, Escape).DeleteAllCards();
+            DemandDeck(gc, Escape).AddCard(4, true);
+            string look = Concede(h, Major);
+            look = h.Run("click TrophyDisplayDialogOkButton", "look");
+            Assert.Contains("SecretPassageText: Secret Passage: /  / The abductor is attempting to find a secret way out. /  / 10 Red Terror Cards Remaining. /  / Rolling 5 dice.", look);
+            look = h.Run("click SecretPassageOkButton", "look");
+            Assert.Contains("ThreatRollResultText: Secret Passage: /  / The abductor is attempting to find a secret way out. /  / The abductor has failed.", look);
+            h.Run("click ThreatRollOkButton");
+            Assert.Equal(0, Value(gc.heldHostageCounter));
+            Assert.NotEqual(GameControl.GameStates.GameOver, gc.gameState);
+        }
+    }
+
+    // Food is conceded only when a card's result ends the conversation: conceding it keeps the
+    // conversation going and takes that card out of the game. "Minor extraction" (card 11) put in
+    // the hand (arranged); the roll of seed 2 has no success: a hostage killed, conversation over.
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ConcedingFoodKeepsTheConversationGoing(bool concede) {
+        using (GameHarness h = new GameHarness(null, 2)) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, Terror, 21, 0);
+            gc.playerHandGO.GetComponent<Deck>().DeleteCard(1);
+            gc.playerHandGO.GetComponent<Deck>().AddCard(11, true);
+            string look = h.Run("drag PlayerHandCard1 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: A hostage is killed / AND / This conversation ends", look);
+            look = h.Run("click ThreatRollOkButton", "look");
+            look = Dismiss(h);
+            Assert.Contains("ConcedeFoodDialogText", look);
+            look = h.Run("click ConcedeFoodDialog" + (concede ? "Yes" : "No") + "Button", "look");
+            Dismiss(h);
+            Assert.Equal(concede ? 0 : 1, gc.terrorDemandsDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(concede ? 1 : 0, gc.removedCardsDeck.GetComponent<Deck>().cardCount);
+            // Not conceded, the conversation ends and the next one begins.
+            Assert.Equal(concede ? 1 : 2, gc.convCount);
+        }
+    }
+
+    // Company documents: five points now, and after the next buy round two hand cards discarded
+    // in its dialog leave the game.
+    [Fact]
+    public void CompanyDocumentsTakeTwoHandCardsOutOfTheGameAfterTheBuyRound() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, Terror, 28, 0);
+            Concede(h, Terror);
+            Assert.Equal(5, Value(gc.conversationCounter));
+            EndConversation(h);
+            string look = h.Run("click PurchaseCardsButton", "click ConfirmEndPurchasesDialogYesButton", "look");
+            Assert.Contains("CompanyDocumentsDialogText", look);
+            h.Run("drag PlayerHandCard1 PlayArea", "drag PlayerHandCard2 PlayArea");
+            look = h.Look();
+            Assert.Contains("CardRemovedNotify", look);
+            Dismiss(h);
+            Assert.Equal(2, gc.removedCardsDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(4, gc.playerHandGO.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    // Extended Silence, at the beginning of a conversation: six points (or a reorder of the
+    // terror cards), and the conversation ends.
+    [Fact]
+    public void ExtendedSilenceEndsTheConversationWithSixPoints() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, Major, 12, 0);
+            string look = Concede(h, Major);
+            Assert.Contains("EffectOption1Label: +6 Conversation / Points", look);
+            Assert.Contains("EffectOption2Label: Reorder Terror Cards", look);
+            look = h.Run("click EffectOption1Button", "click EffectSelectorOkButton", "look");
+            Assert.Equal(6, Value(gc.conversationCounter));
+            Assert.Equal(GameControl.GameStates.EndOfConversation, gc.gameState);
+            Assert.True(GameHarness.CanPress(look, "PurchaseCardsButton"));
+            Assert.True(gc.majorDemandExtendedSilenceConceded);
+            Assert.Equal(0, gc.majorDemandDeck.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    // We Just Want To Live, at threat S with 10 points: every hostage is released and Rolph and
+    // Dolph surrender. Rolph's expansion is marked bought as its purchase code does.
+    [Fact]
+    public void WeJustWantToLiveWinsTheGame() {
+        using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.GetProductForVillain(GameSettings.VillainIds.Rolph), 1))) {
+            h.Run("click StartButton", "click PlayRolphButton", "click ExpansionsOKButton");
+            // The privacy policy, the introductions and the special rules, then the stats.
+            Dismiss(h);
+            h.Run("tap");
+            GameControl gc = GameHarness.Get<GameControl>("GameControl");
+            Arrange(gc, Major, 13, 10);
+            Set(gc, gc.threatCounter, 0);
+            string look = Concede(h, Major);
+            look = Dismiss(h, "GameOverDialogText");
+            Assert.Contains("GameOverDialogText: All hostages have been saved and Rolph and Dolph have both surrendered.", look);
+            Assert.Equal(0, Value(gc.heldHostageCounter));
+            Assert.Equal(9, Value(gc.escapedHostageCounter));
+            Assert.Equal(GameControl.GameStates.GameOver, gc.gameState);
         }
     }
 }
