@@ -562,4 +562,63 @@ public class DemandTests {
             Assert.Equal(GameControl.GameStates.GameOver, gc.gameState);
         }
     }
+
+    // Demands refused above go through once their condition holds (set on the counters through
+    // their SetValue): New Suit after a hostage is lost (threat down 1); Speedboat with explosives
+    // once no hostage is held, and the boat blows up with the abductor.
+    [Theory]
+    [InlineData(Terror, 27)]
+    [InlineData(Escape, 7)]
+    public void ConditionalDemandsAreConcededOnceTheirConditionHolds(int kind, int cardId) {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = NewGame(h);
+            Arrange(gc, kind, cardId, 4);
+            Set(gc, cardId == 27 ? gc.killedHostageCounter : gc.heldHostageCounter, cardId == 27 ? 1 : 0);
+            string look = Concede(h, kind);
+            Assert.DoesNotContain("CardSelectionInfoText", look);
+            look = Dismiss(h, "GameOverDialogText");
+            Assert.Equal(0, DemandDeck(gc, kind).cardCount);
+            if (cardId == 27) {
+                Assert.Equal(3, Value(gc.threatCounter));
+                Assert.Equal(4, Value(gc.conversationCounter));
+            } else {
+                Assert.Equal(0, Value(gc.conversationCounter));
+                Assert.True(gc.escapeDemandSpeedboatExplosivesConceded);
+                Assert.Contains("GameOverDialogText: You have rescued at least half of the hostages and have eliminated the abductor.", look);
+            }
+        }
+    }
+
+    // Gonzalo's demands hang on his bus: a new game starts with it moving. Refuel and the faster
+    // bus wait for it to stop; Open The Border needs it moving, the pivotal event revealed (the
+    // terror deck emptied, arranged) and the beginning of the conversation, and costs nothing.
+    // Gonzalo's expansion is marked bought as its purchase code does.
+    [Theory]
+    [InlineData(Terror, 42, false, "You may only concede this demand when the bus is stopped.")]
+    [InlineData(Major, 17, false, "You may only concede this demand when the bus is stopped.")]
+    [InlineData(Escape, 8, false, "This demand can only be conceded if the Pivotal Event has been revealed.")]
+    [InlineData(Escape, 8, true, null)]
+    public void GonzalosDemandsDependOnHisBus(int kind, int cardId, bool terrorDeckEmpty, string refusal) {
+        using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.GetProductForVillain(GameSettings.VillainIds.Gonzalo), 1))) {
+            h.Run("click StartButton", "click PlayGonzaloButton", "click ExpansionsOKButton");
+            Dismiss(h);
+            h.Run("tap");
+            Dismiss(h);
+            GameControl gc = GameHarness.Get<GameControl>("GameControl");
+            Assert.True(gc.gonzalosBusMoving);
+            Arrange(gc, kind, cardId, Value(gc.conversationCounter));
+            if (terrorDeckEmpty) {
+                gc.terrorDeck.GetComponent<Deck>().DeleteAllCards();
+            }
+            string look = Concede(h, kind);
+            if (refusal != null) {
+                Assert.Contains("CardSelectionInfoText: " + refusal, look);
+                Assert.Equal(1, DemandDeck(gc, kind).cardCount);
+            } else {
+                Assert.DoesNotContain("CardSelectionInfoText", look);
+                Assert.True(gc.escapeDemandOpenTheBorderConceded);
+                Assert.Equal(0, DemandDeck(gc, kind).cardCount);
+            }
+        }
+    }
 }
