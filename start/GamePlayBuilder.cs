@@ -136,7 +136,7 @@ public static class GamePlayBuilder {
         villainAnims.effectsAudio = sounds;
         Deck majorDeck = MakeDeck<MajorDemandDeck>("MajorDemandDeck", board, 15, 40, majorCount, typeof(MajorDemandDeckCard), majorDict, DeckCard.CardType.MajorDemand);
         Deck escapeDeck = MakeDeck<EscapeDemandDeck>("EscapeDemandDeck", board, 30, 40, escapeCount, typeof(EscapeDemandDeckCard), escapeDict, DeckCard.CardType.EscapeDemand);
-        Deck terrorDemands = MakeDeck<TerrorDemandDeck>("TerrorDemandsDeck", board, 45, 40, Count(terrorDemandDict), typeof(TerrorDemandDeckCard), terrorDemandDict, DeckCard.CardType.Terror);
+        Deck terrorDemands = MakeDeck<TerrorDemandDeck>("TerrorDemandsDeck", board, 45, 40, Count(terrorDemandDict), typeof(TerrorDemandDeckCard), terrorDemandDict, DeckCard.CardType.TerrorDemand);
         // The terror deck holds the terror cards dealt to it, the pivotal event and the villain
         // specials; TerrorDeck.DealToDeck looks the discards up by the name "TerrorDiscards".
         Deck terrorDeck = MakeDeck<TerrorDeck>("TerrorDeck", board, 60, 20, terrorCount + pivotalCount, typeof(TerrorDeckCard), terrorDict, DeckCard.CardType.Terror);
@@ -577,7 +577,7 @@ public static class GamePlayBuilder {
         numDice.worsenToTwoDiceTexture = numDice.improveToTwoDiceTexture; numDice.worsenToOneDieTexture = Tex("OneDie");
         gc.numDiceChangeNotify = numDice.gameObject;
         gc.openBorderHostageResultsNotify = Notify<OpenBorderHostageResultsNotify>("OpenBorderResultsNotify", "").gameObject;
-        gc.buyYouSomeTimeNotify = Notify<BuyYouMoreTimeNotify>("BuyYouMoreTimeNotify", "Buy you more time: the demand gives you extra conversation points to spend in the next purchase round.").gameObject;
+        gc.buyYouSomeTimeNotify = Notify<BuyYouMoreTimeNotify>("BuyYouMoreTimeNotify", "Buy you more time: demands cost less to concede during this conversation.").gameObject;
         GameObject busGO = Dialog("GonzaloBusNotify", "");
         GonzaloBusNotify bus = busGO.AddComponent<GonzaloBusNotify>();
         Pic("GonzaloBusImage", busGO);
