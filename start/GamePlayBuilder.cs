@@ -171,6 +171,7 @@ public static class GamePlayBuilder {
         for (int i = 0; i < 5; i++) {
             dice.dice[i] = At(Obj("Die" + (i + 1), diceGO, false), i * 4, 0);
             dice.dice[i].AddComponent<Die>();
+            dice.dice[i].AddComponent<LightweightHighlighter>();
             dice.dice[i].AddComponent<TextMesh>().text = "1";
             dice.dice[i].SetActive(i < 3);
         }
