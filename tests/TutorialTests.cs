@@ -119,6 +119,36 @@ public class TutorialTests {
     }
 
     [Fact]
+    public void RerollAndFoodDemandAdviceFollowTheHandAndTheDemandsInPlay() {
+        using (GameHarness h = new GameHarness(null, 2)) {
+            NewGame(h);
+            h.Run("click TutorialGameplayButton");
+            // Food on the board and a Minor extraction plus a reroll card in hand are out of reach
+            // of a first conversation; they are laid out with the decks' own AddCard.
+            GameControl gc = GameHarness.Get<GameControl>("GameControl");
+            gc.terrorDemandsDeck.GetComponent<Deck>().AddCard(21, true);
+            gc.playerHandGO.GetComponent<Deck>().AddCard(11, true);
+            gc.playerHandGO.GetComponent<Deck>().AddCard(7, true);
+            // The extraction fails (3 and 2); with 7 hostages held a reroll is not worth a card.
+            string look = h.Run("tap", "click TutorialAdviceDialogOkButton", "drag PlayerHandCard7 PlayArea", "look");
+            Assert.Contains("ThreatRollResultText: A hostage is killed / AND / This conversation ends", look);
+            Assert.True(GameHarness.CanPress(look, "ThreatRollRerollButton"));
+            Assert.Contains("TutorialThreatRollAdviceText: We should not Reroll here.", look);
+            // The first kill has its lesson, then the hang-up may be cancelled by conceding Food:
+            // the abductor is not about to escape, so the advice is to keep Food for later.
+            look = h.Run("click ThreatRollOkButton", "look");
+            Assert.Contains("TutorialScriptedText: Bad news. Arkayne has just eliminated his first hostage.", look);
+            NextAll(h);
+            look = h.Look();
+            Assert.Contains("ConcedeFoodDialogText", look);
+            Assert.Contains("TutorialFoodDemandAdviceText: We should not concede the Food demand here.", look);
+            look = h.Run("click ConcedeFoodDialogNoButton", "look");
+            Assert.DoesNotContain("TutorialFoodDemandAdviceText", look);
+            Assert.Equal(1, gc.terrorDemandsDeck.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    [Fact]
     public void CompletedLessonsAreKeptAndALaterTutorialOffersAReview() {
         using (GameHarness h = new GameHarness()) {
             NewGame(h);
