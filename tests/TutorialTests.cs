@@ -25,6 +25,27 @@ public class TutorialTests {
         return steps;
     }
 
+    // Goes on through lessons, notices, rolls and reveals (the first demand) until the game waits
+    // for a play; returns the lesson steps shown.
+    static List<string> PlayOn(GameHarness h) {
+        List<string> steps = new List<string>();
+        string[] oks = { "TutorialNextButton", "TutorialAdviceDialogOkButton", "ThreatRollOkButton", "SelectionCard1",
+                         "RevealDemandDialogOkButton", "ShowTerrorCardDialogOkButton", "TutorialPurchaseAdviceDialogOkButton" };
+        for (string look = h.Look(); ; look = h.Look()) {
+            string ok = System.Array.Find(oks, b => GameHarness.CanPress(look, b));
+            if (ok == "TutorialNextButton") {
+                steps.Add(GameHarness.Get<TutorialAdviceScripted>("GameControl").currentStep.ToString());
+            }
+            if (ok != null) {
+                h.Run("click " + ok);
+            } else if (look.Contains("ConversationStatsHint: Tap to continue.")) {
+                h.Run("tap");
+            } else {
+                return steps;
+            }
+        }
+    }
+
     [Fact]
     public void RulesTutorialTeachesEachSetupStepWhereTheGameReachesIt() {
         using (GameHarness h = new GameHarness()) {
@@ -149,20 +170,56 @@ public class TutorialTests {
     }
 
     [Fact]
+    public void RulesTutorialTeachesEachLessonWhenThePlayFirstNeedsIt() {
+        using (GameHarness h = new GameHarness()) {
+            NewGame(h);
+            h.Run("click TutorialRulesButton");
+            PlayOn(h);
+            // What are your demands? rolls a 4 and a failure: the convert lesson comes first.
+            h.Run("drag PlayerHandCard3 PlayArea");
+            Assert.Equal("Section18_1 Section18_2 Section18_3 Section18_4 Section18_5 Section18_6", string.Join(" ", NextAll(h)));
+            string look = h.Look();
+            Assert.Contains("TutorialThreatRollAdviceText: ", look);
+            Assert.Contains("Convert a Partial Success.", look);
+            Assert.True(GameHarness.CanPress(look, "ThreatRollConvertFourButton"));
+            PlayOn(h);
+            // Small talk gains the point lost; ended with no points, the skipped buy phase, the
+            // market and the terror phase are explained, then the first rescue (Hostage Escape Attempt).
+            h.Run("drag PlayerHandCard1 PlayArea");
+            PlayOn(h);
+            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+            Assert.Equal("Section9_1 Section10_1 Section11_1 Section20_1", string.Join(" ", PlayOn(h)));
+            // The first demand revealed: the demand lessons, before and after its details.
+            h.Run("drag PlayerHandCard4 PlayArea");
+            List<string> steps = PlayOn(h);
+            Assert.Equal("Section13_1", steps[0]);
+            Assert.Equal("Section14_8", steps[steps.Count - 1]);
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorialDemandTaught"));
+            Assert.Equal(0, PlayerPrefs.GetInt("tutorialPurchaseTaught"));
+            // Two Keep cool and a Small talk leave a point: the purchase lesson, then its advice.
+            h.Run("drag PlayerHandCard5 PlayArea");
+            PlayOn(h);
+            h.Run("drag PlayerHandCard2 PlayArea");
+            PlayOn(h);
+            h.Run("drag PlayerHandCard6 PlayArea", "click ThreatRollOkButton");
+            steps = NextAll(h);
+            Assert.Equal("Section12_1", steps[0]);
+            Assert.Equal("Section12_9", steps[steps.Count - 1]);
+            Assert.Equal(1, PlayerPrefs.GetInt("tutorialPurchaseTaught"));
+            Assert.Contains("TutorialPurchaseAdviceText: ", h.Look());
+        }
+    }
+
+    [Fact]
     public void CompletedLessonsAreKeptAndALaterTutorialOffersAReview() {
         using (GameHarness h = new GameHarness()) {
             NewGame(h);
             h.Run("click TutorialRulesButton");
-            NextAll(h);
-            // The roll (4 and a failure) gains nothing: the convert lesson, then its advice.
-            string look = h.Run("tap", "click TutorialAdviceDialogOkButton", "drag PlayerHandCard3 PlayArea", "look");
+            PlayOn(h);
+            // The convert lesson is marked done as it starts.
+            string look = h.Run("drag PlayerHandCard3 PlayArea", "look");
             Assert.Contains("TutorialScriptedText: I'm about to ask you to Convert a Partial Success for the first time.", look);
             Assert.Equal(1, PlayerPrefs.GetInt("tutorialConvert4Taught"));
-            List<string> steps = NextAll(h);
-            Assert.Equal("Section18_6", steps[steps.Count - 1]);
-            look = h.Look();
-            Assert.Contains("Convert a Partial Success.", look);
-            Assert.DoesNotContain("should not", look);
 
             // Relaunched, a new rules tutorial asks first; new lessons only skips the basics.
             h.Restart();
