@@ -19,6 +19,7 @@ public class TutorialTests {
         TutorialAdviceScripted t = GameHarness.Get<TutorialAdviceScripted>("GameControl");
         List<string> steps = new List<string>();
         while (GameHarness.CanPress(h.Look(), "TutorialNextButton")) {
+            Assert.True(steps.Count < 200, "the lesson never ends");
             steps.Add(t.currentStep.ToString());
             h.Run("click TutorialNextButton");
         }
@@ -31,7 +32,9 @@ public class TutorialTests {
         List<string> steps = new List<string>();
         string[] oks = { "TutorialNextButton", "TutorialAdviceDialogOkButton", "ThreatRollOkButton", "SelectionCard1",
                          "RevealDemandDialogOkButton", "ShowTerrorCardDialogOkButton", "TutorialPurchaseAdviceDialogOkButton" };
-        for (string look = h.Look(); ; look = h.Look()) {
+        for (int i = 0; ; i++) {
+            Assert.True(i < 500, "the game never waits for a play");
+            string look = h.Look();
             string ok = System.Array.Find(oks, b => GameHarness.CanPress(look, b));
             if (ok == "TutorialNextButton") {
                 steps.Add(GameHarness.Get<TutorialAdviceScripted>("GameControl").currentStep.ToString());
