@@ -1,0 +1,209 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Each villain's own rules, played from a new game against that villain.</summary>
+public class VillainTests {
+    /// <summary>A new game against the villain, played to the first card; a paid villain is marked bought first.</summary>
+    static GameHarness NewGame(string villain, int seed = 1, string jackson = "LtJacksonNormalButton") {
+        // The flag the purchase flow writes for the villain's expansion (none for the free villains).
+        string product = Purchaser.GetProductForVillain((GameSettings.VillainIds)Enum.Parse(typeof(GameSettings.VillainIds), villain));
+        GameHarness h = new GameHarness(() => { if (product != "") PlayerPrefs.SetInt(product, 1); }, seed);
+        string look = h.Run("click StartButton", "click Play" + villain + "Button", "look");
+        if (GameHarness.CanPress(look, "ExpansionsOKButton")) h.Run("click ExpansionsOKButton");
+        for (int i = 0; i < 20; i++) {
+            look = h.Look();
+            string b = look.Split('\n').First(l => l.StartsWith("Buttons:"));
+            if (b.Contains("EndConversationButton")) return h;
+            if (b.Contains("LtJacksonNormalButton")) { h.Run("click " + jackson); continue; }
+            string ok = b.Substring(9).Split(", ").FirstOrDefault(x => x.EndsWith("OkButton") || x == "NoTutorialButton");
+            h.Run(ok == null ? "tap" : "click " + ok);
+        }
+        throw new Exception("game did not start: " + look);
+    }
+
+    static string FirstHandCard() {
+        Deck hand = GameHarness.Get<Deck>("PlayerHand");
+        return hand.cards.First(c => c.activeSelf).name;
+    }
+
+    static string[] Buttons(string look) {
+        string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: "));
+        return line == null ? new string[0] : line.Substring(9).Trim().Split(", ");
+    }
+
+    /// <summary>Closes notices (OK), picks the first card offered and taps on until the player may act again; returns all it saw.</summary>
+    static string Settle(GameHarness h) {
+        string seen = "";
+        for (int i = 0; i < 40; i++) {
+            string look = h.Look();
+            seen += look;
+            string[] b = Buttons(look);
+            string ok = b.FirstOrDefault(x => x.EndsWith("OkButton"));
+            if (ok != null) { h.Run("click " + ok); continue; }
+            if (b.Contains("EndConversationButton") || b.Contains("PurchaseCardsButton") || b.Any(x => x.EndsWith("YesButton") || x.EndsWith("ExitButton"))) return seen;
+            if (b.Contains("SelectionCard1")) { h.Run("click SelectionCard1"); continue; }
+            h.Run("tap");
+        }
+        return seen;
+    }
+
+    /// <summary>
+    /// Puts the terror card face up on top of the terror deck, with the deck's own methods: the
+    /// terror draw swaps a face-down top card with a random one, a face-up one is drawn as it is.
+    /// </summary>
+    static void TopTerror(int cardId) {
+        Deck terror = GameHarness.Get<GameControl>("GameControl").terrorDeck.GetComponent<Deck>();
+        terror.DeleteCard(terror.GetTopCard().cardId);
+        terror.AddCard(cardId, true);
+    }
+
+    static GameControl GC() { return GameHarness.Get<GameControl>("GameControl"); }
+
+    static int Value(string counter) { return GameHarness.Get<Counter>(counter).GetValue(); }
+
+    /// <summary>Ends the conversation (confirming) and plays on to the next conversation.</summary>
+    static string EndConversation(GameHarness h) {
+        string seen = h.Run("click EndConversationButton", "look");
+        if (GameHarness.CanPress(seen, "ConfirmEndConversationDialogYesButton")) h.Run("click ConfirmEndConversationDialogYesButton");
+        seen += Settle(h);
+        // The buy round: nothing is bought.
+        for (int i = 0; i < 3 && GameHarness.CanPress(h.Look(), "PurchaseCardsButton"); i++) {
+            seen += h.Run("click PurchaseCardsButton", "look");
+            if (GameHarness.CanPress(seen, "ConfirmEndPurchasesDialogYesButton")) h.Run("click ConfirmEndPurchasesDialogYesButton");
+            seen += Settle(h);
+        }
+        return seen;
+    }
+
+    static string Play(GameHarness h) {
+        return h.Run("drag " + FirstHandCard() + " PlayArea") + Settle(h);
+    }
+
+    [Fact]
+    public void ArkayneIsDealtWithTheSecondInCommandUnderHim() {
+        using (GameHarness h = NewGame("Arkayne")) {
+            GameControl gc = GC();
+            Deck villains = gc.villainDeck.GetComponent<Deck>();
+            VillainCardDictionary dict = gc.villainDictionary.GetComponent<VillainCardDictionary>();
+            Assert.Equal(2, villains.cardCount);
+            Assert.Equal(GameSettings.VillainIds.SecondInCommand, dict.GetVillainId(villains.cards[0].GetComponent<DeckCard>().cardId));
+            Assert.Equal(GameSettings.VillainIds.Arkayne, dict.GetVillainId(villains.GetTopCard().cardId));
+            Assert.Equal(0, gc.masterSecondInCommandDeck.GetComponent<Deck>().cardCount);
+            // A kill against Arkayne kills: no special rule stands in the way.
+            TopTerror(5);
+            EndConversation(h);
+            Assert.Equal(1, Value("KilledHostagesCounter"));
+            Assert.Equal(6, Value("HeldHostagesCounter"));
+        }
+    }
+
+    [Fact]
+    public void ConnorWarnsAndStopsListeningAfterFourCards() {
+        using (GameHarness h = NewGame("Connor")) {
+            string seen = Play(h) + Play(h);
+            Assert.Contains("ConnorWarningNotifyText: Connor is losing patience. /  / You may play at most 4 conversation cards", seen);
+            seen = Play(h) + Play(h);
+            Assert.Contains("Connor will not listen to any more this conversation.", seen);
+            // The hand is locked: a fifth card stays in the hand.
+            int inHand = GC().playerHandGO.GetComponent<Deck>().cardCount;
+            Assert.True(inHand >= 1);
+            h.Run("drag " + FirstHandCard() + " PlayArea");
+            Settle(h);
+            Assert.Equal(inHand, GC().playerHandGO.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    [Fact]
+    public void DonnaKillsOnTwoOnesAndReleasesOnTwoSixes() {
+        // Seeds whose first rolls hold two 1s (3) and two 6s (8).
+        using (GameHarness h = NewGame("Donna", 3)) {
+            string seen = Play(h) + Play(h) + Play(h);
+            Assert.Contains("DonnaKillNotifyText", seen);
+            Assert.Equal(1, Value("KilledHostagesCounter"));
+        }
+        using (GameHarness h = NewGame("Donna", 8)) {
+            string seen = Play(h) + Play(h) + Play(h);
+            Assert.Contains("DonnaReleaseNotifyText", seen);
+            Assert.True(Value("EscapedHostagesCounter") >= 1);
+        }
+    }
+
+    [Fact]
+    public void QuinnRaisesTheThreatInsteadOfKillingAndEscapesAtSeven() {
+        using (GameHarness h = NewGame("Quinn")) {
+            // A kill card: the threat rises by the kill and by the hidden demands' penalty.
+            TopTerror(5);
+            string seen = EndConversation(h);
+            Assert.Contains("QuinnKillNotifyText", seen);
+            Assert.Equal(5, Value("ThreatCounter"));
+            Assert.Equal(6, Value("HeldHostagesCounter"));
+            Assert.Equal(0, Value("KilledHostagesCounter"));
+            TopTerror(5);
+            seen = EndConversation(h);
+            Assert.Contains("QuinnThreatAtMaxNotifyText", seen);
+            Assert.Contains("Quinn has escaped.", seen);
+            Assert.Equal(6, Value("KilledHostagesCounter"));
+        }
+    }
+
+    [Fact]
+    public void JacksonDifficultySetsTheStockholmCardsAndTheCardTurnsAHostage() {
+        // Seed 3: the Stockholm Syndrome roll meets the threat.
+        using (GameHarness h = NewGame("Jackson", 3, "LtJacksonHardButton")) {
+            GameControl gc = GC();
+            Assert.Equal(LtJacksonDifficultySelectDialog.UserChoices.Hard, gc.ltJacksonDifficultySelectionDialog.GetComponent<LtJacksonDifficultySelectDialog>().userChoice);
+            Assert.Equal(0, gc.masterStockholmSyndromeDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(15, gc.terrorDeck.GetComponent<Deck>().cardCount);
+            // One hostage starts on Jackson's side.
+            Assert.Equal(1, Value("StockholmSyndromeCounter"));
+            Assert.Equal(5, Value("HeldHostagesCounter"));
+            TopTerror(35);
+            EndConversation(h);
+            Assert.Equal(2, Value("StockholmSyndromeCounter"));
+        }
+    }
+
+    [Fact]
+    public void GonzalosBusMovesAndReportsWhereItIs() {
+        using (GameHarness h = NewGame("Gonzalo")) {
+            GameControl gc = GC();
+            Assert.Equal(0, gc.masterLocationDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(3, gc.locationDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(1, gc.locationDiscards.GetComponent<Deck>().cardCount);
+            // Two He's On The Move cards join the ten terror cards and the pivotal event.
+            Assert.Equal(13, gc.terrorDeck.GetComponent<Deck>().cardCount);
+            // The moving bus costs a conversation point at the start of the conversation.
+            Assert.Equal(-1, Value("ConversationCounter"));
+            string look = h.Run("tap BusLocationInset", "look");
+            Assert.Contains("GonzaloBusNotifyText: Gonzalo's bus is moving. / Location: ", look);
+            h.Run("click GonzaloBusNotifyOkButton");
+            TopTerror(43);
+            string seen = EndConversation(h);
+            Assert.Contains("The bus moves on.", seen);
+            Deck discards = gc.locationDiscards.GetComponent<Deck>();
+            Assert.True(discards.cardCount >= 2, "location discards: " + discards.cardCount);
+            Assert.Equal(4, gc.locationDeck.GetComponent<Deck>().cardCount + discards.cardCount);
+            Assert.Equal(discards.GetTopCard().cardId, gc.busLocationInset.GetComponent<BusLocationInset>().locationCardId);
+        }
+    }
+
+    [Fact]
+    public void RolphCanBeReasonedWithAtSeven() {
+        using (GameHarness h = NewGame("Rolph")) {
+            // Shots Fired twice: 4 + 2 + 2, held at 7.
+            TopTerror(3);
+            EndConversation(h);
+            TopTerror(3);
+            string seen = EndConversation(h);
+            Assert.Contains("ReasonWithRolphNotifyText", seen);
+            Assert.Equal(7, Value("ThreatCounter"));
+            int inHand = GC().playerHandGO.GetComponent<Deck>().cardCount;
+            h.Run("drag " + FirstHandCard() + " VillainDeck");
+            Settle(h);
+            Assert.Equal(6, Value("ThreatCounter"));
+            Assert.Equal(inHand - 1, GC().playerHandGO.GetComponent<Deck>().cardCount);
+        }
+    }
+}
