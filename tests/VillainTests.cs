@@ -40,7 +40,7 @@ public class VillainTests {
             string look = h.Look();
             seen += look;
             string[] b = Buttons(look);
-            string ok = b.FirstOrDefault(x => x.EndsWith("OkButton"));
+            string ok = b.FirstOrDefault(x => x.EndsWith("OkButton") || x == "CloseStatsButton");
             if (ok != null) { h.Run("click " + ok); continue; }
             if (b.Contains("EndConversationButton") || b.Contains("PurchaseCardsButton") || b.Any(x => x.EndsWith("YesButton") || x.EndsWith("ExitButton"))) return seen;
             if (b.Contains("SelectionCard1")) { h.Run("click SelectionCard1"); continue; }
@@ -79,6 +79,22 @@ public class VillainTests {
 
     static string Play(GameHarness h) {
         return h.Run("drag " + FirstHandCard() + " PlayArea") + Settle(h);
+    }
+
+    /// <summary>
+    /// Takes the conversation card from the market into the hand in place of a hand card, with the
+    /// decks' own methods (what the market offers is dealt at random); returns the hand slot.
+    /// </summary>
+    static string GiveCard(int cardId) {
+        Transform market = GC().availableCardsDeck.transform;
+        for (int i = 0; i < market.childCount; i++) {
+            Deck sub = market.GetChild(i).GetComponent<Deck>();
+            if (sub != null && sub.GetCardIdxForId(cardId) != -1) sub.DeleteCard(cardId);
+        }
+        Deck hand = GC().playerHandGO.GetComponent<Deck>();
+        hand.DeleteCard(hand.GetTopCard().cardId);
+        hand.AddCard(cardId, true);
+        return hand.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId == cardId).name;
     }
 
     [Fact]
@@ -204,6 +220,44 @@ public class VillainTests {
             Settle(h);
             Assert.Equal(6, Value("ThreatCounter"));
             Assert.Equal(inHand - 1, GC().playerHandGO.GetComponent<Deck>().cardCount);
+        }
+    }
+
+    [Fact]
+    public void EliminatingArkayneBringsOnTheSecondInCommand() {
+        // Seed 1: Storm the building rolls one success, a hostage is killed and the abductor eliminated.
+        using (GameHarness h = NewGame("Arkayne")) {
+            GameControl gc = GC();
+            Deck villains = gc.villainDeck.GetComponent<Deck>();
+            int arkayne = villains.GetTopCard().cardId;
+            string seen = h.Run("drag " + GiveCard(20) + " PlayArea") + Settle(h);
+            Assert.Contains("AbductorEliminatedNotifyText", seen);
+            Assert.Contains("SecondInCommandAppearanceNotifyText", seen);
+            Assert.True(gc.IsAbductorEliminated());
+            // Arkayne's card, under the crosshairs, leaves the game; the Second in Command is left.
+            Assert.True(villains.GetComponent<VillainEffectAnims>().crosshairs[1].activeSelf);
+            Assert.Equal(1, villains.cardCount);
+            Assert.Equal(GameSettings.VillainIds.SecondInCommand, gc.villainDictionary.GetComponent<VillainCardDictionary>().GetVillainId(villains.GetTopCard().cardId));
+            Assert.Equal(arkayne, GameHarness.Get<Deck>("RemovedVillainCards").GetTopCard().cardId);
+        }
+    }
+
+    [Fact]
+    public void EliminatingRolphHandsOverToDolph() {
+        // Seed 1: Storm the building rolls one success, a hostage is killed and Rolph eliminated.
+        using (GameHarness h = NewGame("Rolph")) {
+            GameControl gc = GC();
+            Deck villains = gc.villainDeck.GetComponent<Deck>();
+            Assert.Equal(3, villains.cardCount);
+            int rolph = villains.GetTopCard().cardId;
+            string seen = h.Run("drag " + GiveCard(20) + " PlayArea") + Settle(h);
+            Assert.Contains("DolphTakeoverNotifyText: Dolph Is Taking Over /  / All remaining hostages are killed.", seen);
+            Assert.Equal(GameSettings.VillainIds.Dolph, gc.activeVillain);
+            Assert.True(villains.GetComponent<VillainEffectAnims>().crosshairs[2].activeSelf);
+            Assert.Equal(rolph, GameHarness.Get<Deck>("RemovedVillainCards").GetTopCard().cardId);
+            Assert.Equal(2, villains.cardCount);
+            // Dolph kills the hostages: more than half are lost, and so is the game.
+            Assert.Contains("GameOverDialogText: You have lost over half of the hostages.", seen);
         }
     }
 }
