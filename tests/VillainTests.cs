@@ -40,9 +40,10 @@ public class VillainTests {
             string look = h.Look();
             seen += look;
             string[] b = Buttons(look);
-            string ok = b.FirstOrDefault(x => x.EndsWith("OkButton") || x == "CloseStatsButton");
+            string ok = b.FirstOrDefault(x => x.EndsWith("OkButton"));
             if (ok != null) { h.Run("click " + ok); continue; }
-            if (b.Contains("EndConversationButton") || b.Contains("PurchaseCardsButton") || b.Any(x => x.EndsWith("YesButton") || x.EndsWith("ExitButton"))) return seen;
+            // The end of game stats wait (CloseStatsButton) so the game's counters can still be read.
+            if (b.Contains("CloseStatsButton") || b.Contains("EndConversationButton") || b.Contains("PurchaseCardsButton") || b.Any(x => x.EndsWith("YesButton") || x.EndsWith("ExitButton"))) return seen;
             if (b.Contains("SelectionCard1")) { h.Run("click SelectionCard1"); continue; }
             h.Run("tap");
         }
