@@ -261,4 +261,60 @@ public class VillainTests {
             Assert.Contains("GameOverDialogText: You have lost over half of the hostages.", seen);
         }
     }
+
+    /// <summary>Moves the bus to the location (1 City, 2 Cliffs, 3 Desert, 4 Forest): the location draw is random.</summary>
+    static void BusAt(int locationId) {
+        Deck discards = GC().locationDiscards.GetComponent<Deck>();
+        discards.DeleteCard(discards.GetTopCard().cardId);
+        discards.AddCard(locationId, true);
+    }
+
+    [Fact]
+    public void GonzalosBusPenalisesEachLocation() {
+        using (GameHarness h = NewGame("Gonzalo")) {
+            // Forest: no face-down cards.
+            BusAt(4);
+            int inHand = GC().playerHandGO.GetComponent<Deck>().cardCount;
+            string seen = h.Run("drag " + FirstHandCard() + " ConversationCounter") + Settle(h);
+            Assert.Contains("GonzaloBusInForestNotifyText", seen);
+            Assert.Equal(inHand, GC().playerHandGO.GetComponent<Deck>().cardCount);
+            Assert.Equal(-1, Value("ConversationCounter"));
+            // Near the cliffs: a terror phase that leaves the threat as it was raises it by one.
+            BusAt(2);
+            TopTerror(8);
+            seen = EndConversation(h);
+            Assert.Contains("GonzaloBusNearCliffsNotifyText", seen);
+            Assert.Equal(5, Value("ThreatCounter"));
+            // City: Gonzalo may take another hostage on a roll of 1 or 2.
+            BusAt(1);
+            TopTerror(8);
+            int held = Value("HeldHostagesCounter");
+            seen = EndConversation(h);
+            Assert.Contains("GonzaloBusInCityNotifyText: Gonzalo may take another hostage", seen);
+            Assert.Equal(held - 1 + (seen.Contains("Gonzalo takes one more hostage") ? 1 : 0), Value("HeldHostagesCounter"));
+            // Desert: the conversation points cannot be spent.
+            BusAt(3);
+            while (Value("ConversationCounter") < 1) h.Run("drag " + FirstHandCard() + " ConversationCounter");
+            int points = Value("ConversationCounter");
+            seen = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton") + Settle(h);
+            Assert.Contains("GonzaloDesertNoPurchaseNotifyText", seen);
+            // The buy round opens with nothing to spend: only free cards can be taken.
+            Assert.True(GameHarness.CanPress(h.Look(), "PurchaseCardsButton"));
+            Assert.Equal(0, Value("BuyBoardConversationPointCounter"));
+            Assert.Equal(points, Value("ConversationCounter"));
+        }
+    }
+
+    [Fact]
+    public void PullingOverStopsGonzalosBus() {
+        using (GameHarness h = NewGame("Gonzalo")) {
+            string seen = h.Run("drag " + GiveCard(32) + " PlayArea") + Settle(h);
+            Assert.True(GameHarness.CanPress(seen, "ForceBusToStopDialogYesButton"), seen);
+            seen = h.Run("click ForceBusToStopDialogYesButton", "look");
+            Assert.Contains("GonzaloBusNotifyText: Gonzalo's bus is stopped.", seen);
+            Settle(h);
+            Assert.False(GC().gonzalosBusMoving);
+            Assert.False(GC().busLocationInset.GetComponent<BusLocationInset>().busMoving);
+        }
+    }
 }
