@@ -34,12 +34,13 @@ public class VillainTests {
     }
 
     /// <summary>Closes notices (OK), picks the first card offered and taps on until the player may act again; returns all it saw.</summary>
-    static string Settle(GameHarness h) {
+    static string Settle(GameHarness h, string stopAt = null) {
         string seen = "";
         for (int i = 0; i < 40; i++) {
             string look = h.Look();
             seen += look;
             string[] b = Buttons(look);
+            if (stopAt != null && b.Contains(stopAt)) return seen;
             string ok = b.FirstOrDefault(x => x.EndsWith("OkButton"));
             if (ok != null) { h.Run("click " + ok); continue; }
             // The end of game stats wait (CloseStatsButton) so the game's counters can still be read.
@@ -315,6 +316,36 @@ public class VillainTests {
             Settle(h);
             Assert.False(GC().gonzalosBusMoving);
             Assert.False(GC().busLocationInset.GetComponent<BusLocationInset>().busMoving);
+        }
+    }
+
+    [Fact]
+    public void AngryDolphStandsDownForACostlyCardOrRaisesTheThreat() {
+        using (GameHarness h = NewGame("Rolph")) {
+            // A card of cost 2 in hand lets Dolph stand down.
+            string costly = GiveCard(9);
+            int inHand = GC().playerHandGO.GetComponent<Deck>().cardCount;
+            TopTerror(29);
+            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+            string seen = Settle(h, "SelectionCard2");
+            Assert.Contains("CardSelectionTitle: Select Dolph is ANGRY Option", seen);
+            seen = h.Run("click SelectionCard2", "look");
+            Assert.Contains("DolphAngryStandDownDialogText", seen);
+            h.Run("drag " + costly + " PlayArea");
+            Settle(h);
+            Assert.Equal(4, Value("ThreatCounter"));
+            Assert.Equal(inHand - 1, GC().playerHandGO.GetComponent<Deck>().cardCount);
+            Assert.False(GC().dolphAngryStandDownDialog.activeSelf);
+
+            // With no such card, Dolph's anger costs three threat less one per card discarded.
+            TopTerror(29);
+            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+            Settle(h, "SelectionCard2");
+            seen = h.Run("click SelectionCard2") + Settle(h, "DolphAngryDialogExitButton");
+            Assert.Contains("DolphAngryDialogText", seen);
+            h.Run("drag " + FirstHandCard() + " PlayArea", "click DolphAngryDialogExitButton");
+            Settle(h);
+            Assert.Equal(6, Value("ThreatCounter"));
         }
     }
 }
