@@ -348,4 +348,30 @@ public class VillainTests {
             Assert.Equal(6, Value("ThreatCounter"));
         }
     }
+
+    [Fact]
+    public void ConcedingTheEvidenceToAbsolveJacksonBringsAHostageBack() {
+        using (GameHarness h = NewGame("Jackson")) {
+            // Jackson's major demand, revealed (the demands are dealt at random).
+            Deck majors = GC().majorDemandDeck.GetComponent<Deck>();
+            majors.DeleteCard(majors.GetTopCard().cardId);
+            majors.AddCard(15, true);
+            string slot = majors.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId == 15).name;
+            string look = h.Run("tap " + slot, "look");
+            string choice = look.Split('\n').Select(l => l.Trim()).First(l => l.EndsWith("Name: Evidence To Absolve Me"));
+            look = h.Run("click " + choice.Substring(0, choice.IndexOf("Name:")), "click ConcedeDemandButton", "look");
+            Assert.Contains("AbsolveJacksonDialogText", look);
+            int inHand = GC().playerHandGO.GetComponent<Deck>().cardCount;
+            h.Run("drag " + FirstHandCard() + " PlayArea");
+            h.Run("drag " + FirstHandCard() + " PlayArea");
+            Settle(h);
+            Assert.False(GC().absolveJacksonDialog.activeSelf);
+            Assert.Equal(inHand - 2, GC().playerHandGO.GetComponent<Deck>().cardCount);
+            // The last sympathiser is back with the hostages and the Stockholm panel slides away.
+            Assert.Equal(0, GC().GetComponent<StockholmSyndromeCounter>().GetValue());
+            Assert.Null(GameObject.Find("StockholmSyndromePanel"));
+            Assert.Equal(6, Value("HeldHostagesCounter"));
+            Assert.True(GC().majorDemandEvidenceToAbsolveConceded);
+        }
+    }
 }
