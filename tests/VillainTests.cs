@@ -349,17 +349,24 @@ public class VillainTests {
         }
     }
 
+    /// <summary>
+    /// Reveals the villain's major demand in place of a dealt one (the demands are dealt at random)
+    /// and concedes it from the demands panel, as a player taps it; returns what the game showed.
+    /// </summary>
+    static string ConcedeMajor(GameHarness h, int demandId, string name) {
+        Deck majors = GC().majorDemandDeck.GetComponent<Deck>();
+        majors.DeleteCard(majors.GetCardIdxForId(demandId) != -1 ? demandId : majors.GetTopCard().cardId);
+        majors.AddCard(demandId, true);
+        string slot = majors.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId == demandId).name;
+        string look = h.Run("tap " + slot, "look");
+        string choice = look.Split('\n').Select(l => l.Trim()).First(l => l.EndsWith("Name: " + name));
+        return h.Run("click " + choice.Substring(0, choice.IndexOf("Name:")), "click ConcedeDemandButton", "look");
+    }
+
     [Fact]
     public void ConcedingTheEvidenceToAbsolveJacksonBringsAHostageBack() {
         using (GameHarness h = NewGame("Jackson")) {
-            // Jackson's major demand, revealed (the demands are dealt at random).
-            Deck majors = GC().majorDemandDeck.GetComponent<Deck>();
-            majors.DeleteCard(majors.GetTopCard().cardId);
-            majors.AddCard(15, true);
-            string slot = majors.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId == 15).name;
-            string look = h.Run("tap " + slot, "look");
-            string choice = look.Split('\n').Select(l => l.Trim()).First(l => l.EndsWith("Name: Evidence To Absolve Me"));
-            look = h.Run("click " + choice.Substring(0, choice.IndexOf("Name:")), "click ConcedeDemandButton", "look");
+            string look = ConcedeMajor(h, 15, "Evidence To Absolve Me");
             Assert.Contains("AbsolveJacksonDialogText", look);
             int inHand = GC().playerHandGO.GetComponent<Deck>().cardCount;
             h.Run("drag " + FirstHandCard() + " PlayArea");
@@ -372,6 +379,29 @@ public class VillainTests {
             Assert.Null(GameObject.Find("StockholmSyndromePanel"));
             Assert.Equal(6, Value("HeldHostagesCounter"));
             Assert.True(GC().majorDemandEvidenceToAbsolveConceded);
+        }
+    }
+
+    [Fact]
+    public void RolphsDrugsCostAThreatWhenNoPointIsSpent() {
+        using (GameHarness h = NewGame("Rolph")) {
+            // Two face-down cards give the two points the demand costs.
+            h.Run("drag " + FirstHandCard() + " ConversationCounter");
+            h.Run("drag " + FirstHandCard() + " ConversationCounter");
+            Assert.Equal(2, Value("ConversationCounter"));
+            string look = ConcedeMajor(h, 11, "Return The Drugs");
+            Assert.True(GameHarness.CanPress(look, "EffectOption1Button"), look);
+            Assert.Contains("EffectOption1Label: -1 Threat", look);
+            h.Run("click EffectOption1Button", "click EffectSelectorOkButton");
+            Settle(h);
+            Assert.True(GC().majorDemandDrugsConceded);
+            Assert.Equal(3, Value("ThreatCounter"));
+            Assert.Equal(0, Value("ConversationCounter"));
+            // No point left to spend at the end of the conversation: the threat rises.
+            TopTerror(8);
+            string seen = EndConversation(h);
+            Assert.Contains("RolphDrugsThreatNotifyText: Return the drugs /  / You", seen);
+            Assert.Equal(4, Value("ThreatCounter"));
         }
     }
 }
