@@ -383,7 +383,7 @@ public class VillainTests {
     }
 
     [Fact]
-    public void RolphsDrugsCostAThreatWhenNoPointIsSpent() {
+    public void RolphsDrugsCostAThreatOrOfferTheLastPointBack() {
         using (GameHarness h = NewGame("Rolph")) {
             // Two face-down cards give the two points the demand costs.
             h.Run("drag " + FirstHandCard() + " ConversationCounter");
@@ -402,6 +402,21 @@ public class VillainTests {
             string seen = EndConversation(h);
             Assert.Contains("RolphDrugsThreatNotifyText: Return the drugs /  / You", seen);
             Assert.Equal(4, Value("ThreatCounter"));
+
+            // A purchase that would spend the last point is offered back.
+            h.Run("drag " + FirstHandCard() + " ConversationCounter");
+            TopTerror(8);
+            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+            Settle(h, "PurchaseCardsButton");
+            Assert.Equal(1, Value("BuyBoardConversationPointCounter"));
+            Deck oneCost = GameHarness.Get<Deck>("OneCostCards");
+            string card = oneCost.cards.First(c => c.activeSelf).name;
+            look = h.Run("drag " + card + " PurchasedCards", "look");
+            Assert.True(GameHarness.CanPress(look, "RolphDrugsDialogYesButton"), look);
+            h.Run("click RolphDrugsDialogYesButton");
+            Settle(h, "PurchaseCardsButton");
+            Assert.Equal(0, GC().purchasedCardsDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(1, Value("BuyBoardConversationPointCounter"));
         }
     }
 }
