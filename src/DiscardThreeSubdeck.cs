@@ -4,10 +4,11 @@
 /// </summary>
 public class DiscardThreeSubdeck : CardsAvailableSubdeck {
     /// <summary>
-    /// A card here can be bought only while the hand holds at least three cards to discard.
+    /// A card here can be bought only while the hand holds at least three cards to discard; the
+    /// points, even below zero as Gonzalo's moving bus leaves them, do not count.
     /// </summary>
     public override void MaskUnaffordableCards(int buyPoints) {
         int handCount = gameControlGO.GetComponent<GameControl>().playerHandGO.GetComponent<Deck>().cardCount;
-        MaskWhere(cost => cost > buyPoints || handCount < 3);
+        MaskWhere(cost => handCount < 3);
     }
 }

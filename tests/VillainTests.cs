@@ -419,4 +419,31 @@ public class VillainTests {
             Assert.Equal(1, Value("BuyBoardConversationPointCounter"));
         }
     }
+
+    [Fact]
+    public void TheDetourIsPaidForWithThreeDiscards() {
+        using (GameHarness h = NewGame("Gonzalo")) {
+            // The moving bus leaves the points below zero; the Detour costs none.
+            TopTerror(8);
+            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+            Settle(h, "PurchaseCardsButton");
+            Assert.Equal(-1, Value("BuyBoardConversationPointCounter"));
+            Deck pile = GameHarness.Get<Deck>("DiscardThreeCostCards");
+            string detour = pile.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId == 30).name;
+            string seen = h.Run("drag " + detour + " PurchasedCards") + Settle(h, "DetourPurchaseDialogText");
+            Assert.Contains("PurchaseDetourNotifyText", seen);
+            if (GameHarness.CanPress(h.Look(), "PurchaseCardsButton")) h.Run("click PurchaseCardsButton");
+            Assert.Contains("DetourPurchaseDialogText", h.Look());
+            Deck hand = GC().playerHandGO.GetComponent<Deck>();
+            Assert.Equal(7, hand.cardCount);
+            for (int i = 0; i < 3; i++) {
+                h.Run("drag " + hand.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId != 30).name + " PlayArea");
+            }
+            Settle(h);
+            Assert.False(GC().completeDetourCardPurchaseDialog.activeSelf);
+            Assert.False(GC().fieldTacticsDetourPurchased);
+            Assert.Equal(4, hand.cardCount);
+            Assert.NotEqual(-1, hand.GetCardIdxForId(30));
+        }
+    }
 }
