@@ -591,7 +591,7 @@ public static class GamePlayBuilder {
         gc.quinnKillNotify = Note("QuinnKillNotify", "Edward Quinn does not kill while his son gets care: the threat rises instead.");
         gc.quinnThreatAtMaxNotify = Note("QuinnThreatAtMaxNotify", "The threat reached its maximum: Edward Quinn loses control.");
         gc.noRedTerrorNotify = Note("NoRedTerrorNotify", "There are no red terror cards left to discard.");
-        gc.abductorEliminatedNotify = Note("AbductorEliminatedNotify", "The abductor has already been eliminated.");
+        gc.abductorEliminatedNotify = Note("AbductorEliminatedNotify", "The abductor has been eliminated.");
         gc.secondInCommandKillNotify = Note("SecondInCommandKillNotify", "The Second in Command kills a hostage for each point of threat increase.");
         gc.secondInCommandCancelledKillNotify = Note("SecondInCommandCancelledKillNotify", "The Second in Command will not kill the last hostage.");
         gc.secondInCommandAppearanceNotify = Note("SecondInCommandAppearanceNotify", "The Second in Command takes over. All demands are cleared and every concession is void.");

@@ -233,7 +233,7 @@ public class VillainTests {
             Deck villains = gc.villainDeck.GetComponent<Deck>();
             int arkayne = villains.GetTopCard().cardId;
             string seen = h.Run("drag " + GiveCard(20) + " PlayArea") + Settle(h);
-            Assert.Contains("AbductorEliminatedNotifyText", seen);
+            Assert.Contains("AbductorEliminatedNotifyText: The abductor has been eliminated.", seen);
             Assert.Contains("SecondInCommandAppearanceNotifyText", seen);
             Assert.True(gc.IsAbductorEliminated());
             // Arkayne's card, under the crosshairs, leaves the game; the Second in Command is left.
@@ -444,6 +444,33 @@ public class VillainTests {
             Assert.False(GC().fieldTacticsDetourPurchased);
             Assert.Equal(4, hand.cardCount);
             Assert.NotEqual(-1, hand.GetCardIdxForId(30));
+        }
+    }
+
+    [Fact]
+    public void OpeningTheBorderLetsTheHostagesRunForItWhenGonzaloFalls() {
+        // Seed 1: Storm the building eliminates Gonzalo; the hostages' rolls then lose the game.
+        using (GameHarness h = NewGame("Gonzalo")) {
+            // The last conversation: the terror deck is used up (emptied here with the deck's own
+            // method), and the escape demand is Open The Border, revealed.
+            GameControl gc = GC();
+            gc.terrorDeck.GetComponent<Deck>().DeleteAllCards();
+            Deck escapes = gc.escapeDemandDeck.GetComponent<Deck>();
+            escapes.DeleteCard(escapes.GetTopCard().cardId);
+            escapes.AddCard(8, true);
+            string slot = escapes.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId == 8).name;
+            string look = h.Run("tap " + slot, "look");
+            string choice = look.Split('\n').Select(l => l.Trim()).First(l => l.EndsWith("Name: Open The Border"));
+            h.Run("click " + choice.Substring(0, choice.IndexOf("Name:")), "click ConcedeDemandButton");
+            Settle(h);
+            Assert.True(gc.escapeDemandOpenTheBorderConceded);
+            string seen = h.Run("drag " + GiveCard(20) + " PlayArea") + Settle(h);
+            // The moving bus does not save him once the border is open.
+            Assert.Contains("AbductorEliminatedNotifyText: The abductor has been eliminated.", seen);
+            Assert.Contains("OpenBorderResultsNotifyText: Open The Border Conceded and Gonzalo has been eliminated. Hostages are trying to escape the bus. /  / There are 7 escapes to resolve. /  / You will win if 4 succeed.", seen);
+            Assert.Contains("GameOverDialogText: You have eliminated Gonzalo but lost over half of the hostages.", seen);
+            Assert.True(Value("KilledHostagesCounter") >= 4);
+            Assert.Equal(7, Value("KilledHostagesCounter") + Value("EscapedHostagesCounter") + Value("HeldHostagesCounter"));
         }
     }
 }
