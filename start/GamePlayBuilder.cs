@@ -587,7 +587,7 @@ public static class GamePlayBuilder {
         gc.killWithZeroHostageNotify = Note("NoHostagesToKillNotify", "There are no hostages left to kill: a red terror card is discarded instead.");
         gc.donnaKillNotify = Note("DonnaKillNotify", "Donna's special rule: two or more 1s were rolled, so a hostage is killed.");
         gc.donnaReleaseNotify = Note("DonnaReleaseNotify", "Donna's special rule: two or more 6s were rolled, so a hostage is released.");
-        gc.quinnHostagesReleasedNotify = Note("QuinnHostagesReleasedNotify", "Edward Quinn is out of the way: the hostages he held are released.");
+        gc.quinnHostagesReleasedNotify = Note("QuinnHostagesReleasedNotify", "Every hostage is free: Edward Quinn surrenders.");
         gc.quinnKillNotify = Note("QuinnKillNotify", "Edward Quinn does not kill while his son gets care: the threat rises instead.");
         gc.quinnThreatAtMaxNotify = Note("QuinnThreatAtMaxNotify", "The threat reached its maximum: Edward Quinn loses control.");
         gc.noRedTerrorNotify = Note("NoRedTerrorNotify", "There are no red terror cards left to discard.");

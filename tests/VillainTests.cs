@@ -473,4 +473,23 @@ public class VillainTests {
             Assert.Equal(7, Value("KilledHostagesCounter") + Value("EscapedHostagesCounter") + Value("HeldHostagesCounter"));
         }
     }
+
+    [Fact]
+    public void QuinnSurrendersWhenTheLastHostageIsFree() {
+        using (GameHarness h = NewGame("Quinn")) {
+            // Five of the six hostages already rescued, set on the counters as the game sets them.
+            GameControl gc = GC();
+            gc.StartCoroutine(gc.heldHostageCounter.GetComponent<Counter>().SetValue(1));
+            gc.StartCoroutine(gc.escapedHostageCounter.GetComponent<Counter>().SetValue(5));
+            Settle(h);
+            // Show Of Goodwill frees the last one.
+            TopTerror(8);
+            string seen = EndConversation(h);
+            Assert.Contains("QuinnHostagesReleasedNotifyText: Every hostage is free: Edward Quinn surrenders.", seen);
+            Assert.Contains("GameOverDialogText: All hostages have been saved and Edward Quinn has surrendered.", seen);
+            Assert.Equal(6, Value("EscapedHostagesCounter"));
+            h.Run("click CloseStatsButton");
+            Assert.Equal(1, PlayerPrefs.GetInt("QuinnWin"));
+        }
+    }
 }
