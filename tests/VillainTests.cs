@@ -241,6 +241,8 @@ public class VillainTests {
             Assert.Equal(1, villains.cardCount);
             Assert.Equal(GameSettings.VillainIds.SecondInCommand, gc.villainDictionary.GetComponent<VillainCardDictionary>().GetVillainId(villains.GetTopCard().cardId));
             Assert.Equal(arkayne, GameHarness.Get<Deck>("RemovedVillainCards").GetTopCard().cardId);
+            // Arkayne's own trophy: eliminated with two or more hostages still held.
+            Assert.True(gc.GetComponent<AchievementSystem>().arkayneElimObtained);
         }
     }
 
