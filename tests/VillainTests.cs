@@ -303,7 +303,7 @@ public class VillainTests {
             Assert.Contains("GonzaloDesertNoPurchaseNotifyText", seen);
             // The buy round opens with nothing to spend: only free cards can be taken.
             Assert.True(GameHarness.CanPress(h.Look(), "PurchaseCardsButton"));
-            Assert.Equal(0, Value("BuyBoardConversationPointCounter"));
+            Assert.Equal(0, Value("BuyBoardConversationCounter"));
             Assert.Equal(points, Value("ConversationCounter"));
         }
     }
@@ -410,7 +410,7 @@ public class VillainTests {
             TopTerror(8);
             h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
             Settle(h, "PurchaseCardsButton");
-            Assert.Equal(1, Value("BuyBoardConversationPointCounter"));
+            Assert.Equal(1, Value("BuyBoardConversationCounter"));
             Deck oneCost = GameHarness.Get<Deck>("OneCostCards");
             string card = oneCost.cards.First(c => c.activeSelf).name;
             look = h.Run("drag " + card + " PurchasedCards", "look");
@@ -418,7 +418,7 @@ public class VillainTests {
             h.Run("click RolphDrugsDialogYesButton");
             Settle(h, "PurchaseCardsButton");
             Assert.Equal(0, GC().purchasedCardsDeck.GetComponent<Deck>().cardCount);
-            Assert.Equal(1, Value("BuyBoardConversationPointCounter"));
+            Assert.Equal(1, Value("BuyBoardConversationCounter"));
         }
     }
 
@@ -429,7 +429,7 @@ public class VillainTests {
             TopTerror(8);
             h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
             Settle(h, "PurchaseCardsButton");
-            Assert.Equal(-1, Value("BuyBoardConversationPointCounter"));
+            Assert.Equal(-1, Value("BuyBoardConversationCounter"));
             Deck pile = GameHarness.Get<Deck>("DiscardThreeCostCards");
             string detour = pile.cards.First(c => c.activeSelf && c.GetComponent<DeckCard>().cardId == 30).name;
             string seen = h.Run("drag " + detour + " PurchasedCards") + Settle(h, "DetourPurchaseDialogText");
