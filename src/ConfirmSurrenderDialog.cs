@@ -1,27 +1,5 @@
-using UnityEngine;
-
 /// <summary>
-/// Asks whether to surrender the game.
+/// Asks whether to surrender the game (Yes surrenders, No goes on playing).
 /// </summary>
-public class ConfirmSurrenderDialog : MonoBehaviour {
-    public enum UserChoices { None, Yes, No };
-
-    public UserChoices userChoice;
-
-    // Cleared on each show so the waiting caller reads only a fresh answer.
-    private void OnEnable() {
-        userChoice = UserChoices.None;
-    }
-
-    // Surrender.
-    public void YesButtonPressed() {
-        userChoice = UserChoices.Yes;
-        gameObject.SetActive(false);
-    }
-
-    // Go on playing.
-    public void NoButtonPressed() {
-        userChoice = UserChoices.No;
-        gameObject.SetActive(false);
-    }
+public class ConfirmSurrenderDialog : YesNoDialog {
 }

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneParts;
 
 /// <summary>
 /// Builds the "GamePlay" scene in code: the board (counters, decks with their card slots, dice),
@@ -13,7 +14,7 @@ using UnityEngine.UI;
 public static class GamePlayBuilder {
     const int CardsLayer = 8;           // LayerMask "Cards"
     const float CardSpeed = 1000f;      // ObjectAnimator units per second
-    static GameObject gcGO, sounds, buttonAudio, dialogs, removedNotify;
+    static GameObject gcGO, sounds, dialogs, removedNotify;
     static GameControl gc;
     static int largestDeck;
 
@@ -813,45 +814,14 @@ public static class GamePlayBuilder {
 
     static GameObject StatsDialog() {
         GameObject d = Dialog("NegotiatorStatsDialog", null);
-        NegotiatorStatsDialog s = d.AddComponent<NegotiatorStatsDialog>();
-        s.arkayneTexture = Tex("Arkayne"); s.donnaTexture = Tex("Donna"); s.edTexture = Tex("Quinn");
-        s.connorTexture = Tex("Connor"); s.rolphDolphTexture = Tex("RolphDolph");
-        s.ltJacksonTexture = Tex("Jackson"); s.gonzaloTexture = Tex("Gonzalo");
-        s.villainImage = Pic("StatsVillainImage", d);
-        s.overallGamesWonTxt = Label("OverallGamesWon", d, "0");
-        s.overallGamesLostTxt = Label("OverallGamesLost", d, "0");
-        s.overallHostagesSavedTxt = Label("OverallHostagesSaved", d, "0");
-        s.overallHostagesKilledTxt = Label("OverallHostagesKilled", d, "0");
-        s.overallRatingTxt = Label("OverallRating", d, "");
-        s.overallStreakTxt = Label("OverallStreak", d, "");
-        s.villainGamesWonTxt = Label("VillainGamesWon", d, "0");
-        s.villainGamesLostTxt = Label("VillainGamesLost", d, "0");
-        s.villainHostagesSavedTxt = Label("VillainHostagesSaved", d, "0");
-        s.villainHostagesKilledTxt = Label("VillainHostagesKilled", d, "0");
-        s.villainRatingTxt = Label("VillainRating", d, "");
-        s.villainStreakTxt = Label("VillainStreak", d, "");
-        Btn("CloseStatsButton", d, () => s.CloseButtonPressed());
+        AddStats(d);
         return d;
     }
 
     /// <summary>The in-game settings; turning the tutorial back on offers a new game.</summary>
     static GameObject SettingsDialog(GameObject music, GameObject privacy) {
         GameObject d = Dialog("SettingsDialog", null);
-        Settings s = d.AddComponent<Settings>();
-        s.musicAudio = music;
-        s.effectsAudio = sounds;
-        s.buttonAudio = buttonAudio;
-        s.tutorialButton = Btn("TutorialButton", d, () => s.TutorialButtonPressed(), "Disable");
-        s.expansionsButton = Btn("ExpansionsButton", d, () => s.OfferExpansionsButtonPressed(), "Don't Select");
-        s.musicVolumeSlider = Obj("MusicVolumeSlider", d);
-        s.musicVolumeSlider.AddComponent<Slider>();
-        s.musicVolumeSlider.AddComponent<MusicVolumeSlider>().settings = d;
-        s.effectsVolumeSlider = Obj("EffectsVolumeSlider", d);
-        s.effectsVolumeSlider.AddComponent<Slider>();
-        s.effectsVolumeSlider.AddComponent<EffectVolumeSlider>().settings = d;
-        Btn("ResetStatsButton", d, () => s.ResetStatsButtonPressed());
-        Btn("PrivacyButton", d, () => s.PrivacyButtonPressed());
-        Btn("CloseSettingsButton", d, () => s.ExitButtonPressed());
+        Settings s = AddSettings(d, music, sounds);
         s.privacyDialog = privacy;
         GameObject again = Dialog("TutorialReenableDialog", "The tutorial is on again. Start a new tutorial game now?");
         TutorialReenableDialog tr = again.AddComponent<TutorialReenableDialog>();
@@ -863,18 +833,6 @@ public static class GamePlayBuilder {
 
     // ---- small object helpers ----
 
-    /// <summary>A new object under parent (null: scene root); UI objects get a RectTransform.</summary>
-    static GameObject Obj(string name, GameObject parent, bool ui = true) {
-        GameObject go = new GameObject(name);
-        if (ui) {
-            go.AddComponent<RectTransform>();
-        }
-        if (parent != null) {
-            go.transform.SetParent(parent.transform, false);
-        }
-        return go;
-    }
-
     static GameObject At(GameObject go, float x, float y) {
         go.transform.localPosition = new Vector3(x, y, 0);
         return go;
@@ -882,18 +840,6 @@ public static class GamePlayBuilder {
 
     static GameObject Off(GameObject go) {
         go.SetActive(false);
-        return go;
-    }
-
-    static GameObject Label(string name, GameObject parent, string text) {
-        GameObject go = Obj(name, parent);
-        go.AddComponent<Text>().text = text;
-        return go;
-    }
-
-    static GameObject Pic(string name, GameObject parent) {
-        GameObject go = Obj(name, parent);
-        go.AddComponent<RawImage>();
         return go;
     }
 
@@ -917,42 +863,5 @@ public static class GamePlayBuilder {
         GameObject go = Mesh(name, parent);
         go.AddComponent<LightweightHighlighter>();
         return go;
-    }
-
-    /// <summary>A button (with a label child when given); a press plays the click, then the handler.</summary>
-    static GameObject Btn(string name, GameObject parent, Action onClick, string label = null) {
-        GameObject go = Obj(name, parent);
-        Button b = go.AddComponent<Button>();
-        SoundAudio click = buttonAudio.GetComponent<SoundAudio>();
-        b.onClick.AddListener(() => click.PlayButtonSound());
-        if (onClick != null) {
-            b.onClick.AddListener(() => onClick());
-        }
-        if (label != null) {
-            Label(name + "Label", go, label);
-        }
-        return go;
-    }
-
-    static GameObject SoundObject(string name) {
-        GameObject go = Obj(name, null, false);
-        go.AddComponent<AudioSource>();
-        SoundAudio s = go.AddComponent<SoundAudio>();
-        s.buttonPress = Clip("ButtonPress", 0.2f); s.counterChange = Clip("CounterChange", 0.5f);
-        s.disaster = Clip("Disaster", 2f); s.swoosh = Clip("Swoosh", 0.5f); s.cardFlip = Clip("CardFlip", 0.3f);
-        s.cardDrop = Clip("CardDrop", 0.3f); s.diceShake = Clip("DiceShake", 1f); s.cardsShuffle = Clip("CardsShuffle", 1f);
-        s.hostageKill = Clip("HostageKill", 1f); s.hostageSave = Clip("HostageSave", 1f); s.gameWon = Clip("GameWon", 3f);
-        s.busMoving = Clip("BusMoving", 2f); s.busStopping = Clip("BusStopping", 1f); s.busCrash = Clip("BusCrash", 2f);
-        return go;
-    }
-
-    static Texture Tex(string name) {
-        Texture2D t = new Texture2D(1, 1);
-        t.name = name;
-        return t;
-    }
-
-    static AudioClip Clip(string name, float seconds) {
-        return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false);
     }
 }

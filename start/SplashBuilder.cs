@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneParts;
 using Lean.Touch;
 
 /// <summary>
@@ -9,7 +10,6 @@ using Lean.Touch;
 /// with their components, field values, active states and button handlers.
 /// </summary>
 public static class SplashBuilder {
-    static GameObject buttonAudio;
 
     public static void Build() {
         // Kept across scenes by GameSettings itself, which also removes a second copy.
@@ -38,7 +38,7 @@ public static class SplashBuilder {
         GameObject errorDialog = Obj("PurchaseErrorDialog", null);
         Label("PurchaseErrorText", errorDialog, "");
         NotifyDialog errorNotify = errorDialog.AddComponent<NotifyDialog>();
-        Btn("PurchaseErrorOKButton", errorDialog, "OK", () => errorNotify.CloseButtonPressed());
+        Btn("PurchaseErrorOKButton", errorDialog, () => errorNotify.CloseButtonPressed(), "OK");
         errorDialog.SetActive(false);
         purchaser.errorDialog = errorDialog;
         GameObject[] purchasePanels = new GameObject[4];
@@ -69,12 +69,12 @@ public static class SplashBuilder {
         // Main menu, faded in at the end of the intro.
         GameObject mainUI = Obj("MainUI", null);
         mainUI.AddComponent<CanvasGroup>();
-        GameObject startButton = Btn("StartButton", mainUI, "Start", () => mainControlGO.GetComponent<MainStartButton>().ButtonPressed());
-        GameObject resumeButton = Btn("ResumeButton", mainUI, "Resume", () => mc.ResumeGame());
-        Btn("SettingsButton", mainUI, "Settings", () => mc.ShowSettings());
-        Btn("TrophiesButton", mainUI, "Trophies", () => mc.ShowTrophyCase());
-        Btn("CreditsButton", mainUI, "Credits", () => mc.ShowCredits());
-        GameObject restoreButton = Btn("RestorePurchasesButton", mainUI, "Restore Purchases", () => purchaser.RestorePurchases());
+        GameObject startButton = Btn("StartButton", mainUI, () => mainControlGO.GetComponent<MainStartButton>().ButtonPressed(), "Start");
+        GameObject resumeButton = Btn("ResumeButton", mainUI, () => mc.ResumeGame(), "Resume");
+        Btn("SettingsButton", mainUI, () => mc.ShowSettings(), "Settings");
+        Btn("TrophiesButton", mainUI, () => mc.ShowTrophyCase(), "Trophies");
+        Btn("CreditsButton", mainUI, () => mc.ShowCredits(), "Credits");
+        GameObject restoreButton = Btn("RestorePurchasesButton", mainUI, () => purchaser.RestorePurchases(), "Restore Purchases");
         mainUI.SetActive(false);
         start.mainUI = mainUI;
 
@@ -82,7 +82,7 @@ public static class SplashBuilder {
         GameObject header = Obj("VillainSelectionHeader", null);
         header.AddComponent<CanvasGroup>();
         Label("VillainSelectionTitle", header, "Choose Your Opponent");
-        GameObject backButton = Btn("BackButton", header, "Back", () => mainControlGO.GetComponent<BackButton>().ButtonPressed());
+        GameObject backButton = Btn("BackButton", header, () => mainControlGO.GetComponent<BackButton>().ButtonPressed(), "Back");
         header.SetActive(false);
         GameObject selection = Obj("VillainSelection", null);
         selection.AddComponent<CanvasGroup>();
@@ -100,7 +100,7 @@ public static class SplashBuilder {
         GameObject advice = Obj("NewPlayerAdvicePanel", selection);
         advice.AddComponent<CanvasGroup>();
         Label("NewPlayerAdviceText", advice, "New negotiator? Start against Arkayne, and keep the tutorial on in Settings.");
-        Btn("CloseAdviceButton", advice, "OK", () => advice.SetActive(false));
+        Btn("CloseAdviceButton", advice, () => advice.SetActive(false), "OK");
         advice.SetActive(false);
         selection.SetActive(false);
         GameObject footer = Obj("VillainSelectionFooter", null);
@@ -119,7 +119,7 @@ public static class SplashBuilder {
             string n = "Expansion" + (i + 1);
             expPanels[i] = Obj(n + "Panel", expansions);
             expTexts[i] = Label(n + "Text", expPanels[i], "Expansion " + (i + 1));
-            GameObject b = Btn(n + "Button", expPanels[i], null, null);
+            GameObject b = Btn(n + "Button", expPanels[i], null);
             ExpansionEnabledButton eb = b.AddComponent<ExpansionEnabledButton>();
             b.GetComponent<Button>().onClick.AddListener(() => eb.ButtonPressed());
             expButtons[i] = b;
@@ -128,7 +128,7 @@ public static class SplashBuilder {
         sel.expansion2Panel = expPanels[1]; sel.expansion2Txt = expTexts[1]; sel.expansion2Button = expButtons[1];
         sel.expansion3Panel = expPanels[2]; sel.expansion3Txt = expTexts[2]; sel.expansion3Button = expButtons[2];
         sel.expansion4Panel = expPanels[3]; sel.expansion4Txt = expTexts[3]; sel.expansion4Button = expButtons[3];
-        sel.startButton = Btn("ExpansionsOKButton", expansions, "Start", () => sel.OKButtonPressed());
+        sel.startButton = Btn("ExpansionsOKButton", expansions, () => sel.OKButtonPressed(), "Start");
         expansions.SetActive(false);
 
         GameObject wait = Obj("PleaseWaitDialog", null);
@@ -149,12 +149,12 @@ public static class SplashBuilder {
         // Credits: the close button hides them and brings the main menu back.
         GameObject credits = Obj("CreditsScreen", null);
         Label("CreditsText", credits, "Credits\nGame design, art, music and programming by the original development team.\nThank you for playing!");
-        Btn("CloseCreditsButton", credits, "Close", () => {
+        Btn("CloseCreditsButton", credits, () => {
             credits.SetActive(false);
             mainUI.GetComponent<CanvasGroup>().alpha = 1f;
             mainScreen.SetActive(true);
             mainUI.SetActive(true);
-        });
+        }, "Close");
         credits.SetActive(false);
 
         mc.mainScreenUI = mainUI;
@@ -186,13 +186,13 @@ public static class SplashBuilder {
         VillainSelectPanel vsp = panel.AddComponent<VillainSelectPanel>();
         vsp.villainId = id;
         Label(n + "Name", panel, title);
-        GameObject play = Btn("Play" + n + "Button", panel, "Play", null);
+        GameObject play = Btn("Play" + n + "Button", panel, null, "Play");
         play.AddComponent<CanvasGroup>();
         VillainSelectButton vsb = play.AddComponent<VillainSelectButton>();
         vsb.mainControlGO = mainControlGO;
         vsb.villainId = id;
         play.GetComponent<Button>().onClick.AddListener(() => vsb.ButtonPressed());
-        GameObject stats = Btn(n + "StatsButton", panel, "Stats", null);
+        GameObject stats = Btn(n + "StatsButton", panel, null, "Stats");
         VillainStatsButton vst = stats.AddComponent<VillainStatsButton>();
         vst.mainControl = mainControlGO;
         vst.villainId = id;
@@ -204,7 +204,7 @@ public static class SplashBuilder {
         }
         vsp.lockIcon = Obj(n + "Lock", panel);
         vsp.lockIcon.AddComponent<RawImage>().texture = Tex("Lock");
-        GameObject buy = Btn("Buy" + n + "Button", panel, "Buy Expansion", null);
+        GameObject buy = Btn("Buy" + n + "Button", panel, null, "Buy Expansion");
         buy.AddComponent<CanvasGroup>();
         VillainPurchaseButton vpb = buy.AddComponent<VillainPurchaseButton>();
         vpb.purchasePanel = purchasePanel;
@@ -224,57 +224,25 @@ public static class SplashBuilder {
         epp.productId = product;
         Label(n + "PurchaseTitle", panel, "Unlock a new villain with " + n);
         epp.statusText = Label(n + "PurchaseStatus", panel, "");
-        epp.buyButton = Btn("Buy" + n + "Button", panel, "Buy", () => epp.BuyButtonPressed());
-        Btn("Close" + n + "Button", panel, "Close", () => epp.CloseButtonPressed());
+        epp.buyButton = Btn("Buy" + n + "Button", panel, () => epp.BuyButtonPressed(), "Buy");
+        Btn("Close" + n + "Button", panel, () => epp.CloseButtonPressed(), "Close");
         panel.SetActive(false);
         return panel;
     }
 
     static GameObject StatsDialog() {
         GameObject d = Obj("StatsDialog", null);
-        NegotiatorStatsDialog s = d.AddComponent<NegotiatorStatsDialog>();
-        s.arkayneTexture = Tex("Arkayne"); s.donnaTexture = Tex("Donna"); s.edTexture = Tex("Quinn");
-        s.connorTexture = Tex("Connor"); s.rolphDolphTexture = Tex("RolphDolph");
-        s.ltJacksonTexture = Tex("Jackson"); s.gonzaloTexture = Tex("Gonzalo");
-        s.villainImage = Obj("StatsVillainImage", d);
-        s.villainImage.AddComponent<RawImage>();
-        s.overallGamesWonTxt = Label("OverallGamesWon", d, "0");
-        s.overallGamesLostTxt = Label("OverallGamesLost", d, "0");
-        s.overallHostagesSavedTxt = Label("OverallHostagesSaved", d, "0");
-        s.overallHostagesKilledTxt = Label("OverallHostagesKilled", d, "0");
-        s.overallRatingTxt = Label("OverallRating", d, "");
-        s.overallStreakTxt = Label("OverallStreak", d, "");
-        s.villainGamesWonTxt = Label("VillainGamesWon", d, "0");
-        s.villainGamesLostTxt = Label("VillainGamesLost", d, "0");
-        s.villainHostagesSavedTxt = Label("VillainHostagesSaved", d, "0");
-        s.villainHostagesKilledTxt = Label("VillainHostagesKilled", d, "0");
-        s.villainRatingTxt = Label("VillainRating", d, "");
-        s.villainStreakTxt = Label("VillainStreak", d, "");
-        Btn("CloseStatsButton", d, "Close", () => s.CloseButtonPressed());
+        AddStats(d);
         d.SetActive(false);
         return d;
     }
 
     static GameObject SettingsDialog(GameObject music, GameObject effects) {
         GameObject d = Obj("SettingsDialog", null);
-        Settings s = d.AddComponent<Settings>();
-        s.musicAudio = music;
-        s.effectsAudio = effects;
-        s.buttonAudio = buttonAudio;
-        s.tutorialButton = Btn("TutorialButton", d, "Disable", () => s.TutorialButtonPressed());
-        s.expansionsButton = Btn("ExpansionsButton", d, "Don't Select", () => s.OfferExpansionsButtonPressed());
-        s.musicVolumeSlider = Obj("MusicVolumeSlider", d);
-        s.musicVolumeSlider.AddComponent<Slider>();
-        s.musicVolumeSlider.AddComponent<MusicVolumeSlider>().settings = d;
-        s.effectsVolumeSlider = Obj("EffectsVolumeSlider", d);
-        s.effectsVolumeSlider.AddComponent<Slider>();
-        s.effectsVolumeSlider.AddComponent<EffectVolumeSlider>().settings = d;
-        Btn("ResetStatsButton", d, "Reset Stats", () => s.ResetStatsButtonPressed());
-        Btn("PrivacyButton", d, "Privacy", () => s.PrivacyButtonPressed());
-        Btn("CloseSettingsButton", d, "Close", () => s.ExitButtonPressed());
+        Settings s = AddSettings(d, music, effects);
         s.privacyDialog = Obj("PrivacyDialog", d);
         Label("PrivacyText", s.privacyDialog, "This game collects no personal data. Settings, stats and trophies stay on this device.");
-        Btn("ClosePrivacyButton", s.privacyDialog, "Close", () => s.privacyDialog.SetActive(false));
+        Btn("ClosePrivacyButton", s.privacyDialog, () => s.privacyDialog.SetActive(false), "Close");
         s.privacyDialog.SetActive(false);
         d.SetActive(false);
         return d;
@@ -289,7 +257,7 @@ public static class SplashBuilder {
         td.achievementImage = Obj("TrophyImage", display);
         td.achievementImage.AddComponent<RawImage>();
         td.hardImage = Tex("HardTrophy"); td.mediumImage = Tex("MediumTrophy"); td.easyImage = Tex("EasyTrophy");
-        Btn("CloseTrophyButton", display, "Close", () => td.CloseButtonPressed());
+        Btn("CloseTrophyButton", display, () => td.CloseButtonPressed(), "Close");
         display.SetActive(false);
 
         GameObject d = Obj("TrophyCase", null);
@@ -300,7 +268,7 @@ public static class SplashBuilder {
         string[] villains = { "Arkayne", "Donna", "Quinn", "Connor", "Rolph", "Jackson", "Gonzalo" };
         for (int i = 0; i < all.Length; i++) {
             AchievementSystem.Achievements a = (AchievementSystem.Achievements) all.GetValue(i);
-            GameObject t = Btn(a + "Trophy", d, null, null);
+            GameObject t = Btn(a + "Trophy", d, null);
             Achievement ach = t.AddComponent<Achievement>();
             ach.achievement = a;
             foreach (string v in villains) {
@@ -316,45 +284,12 @@ public static class SplashBuilder {
             t.GetComponent<Button>().onClick.AddListener(() => ach.AchievementButtonPressed());
             tc.trophies[i] = t;
         }
-        Btn("CloseTrophiesButton", d, "Close", () => tc.CloseButtonPressed());
+        Btn("CloseTrophiesButton", d, () => tc.CloseButtonPressed(), "Close");
         d.SetActive(false);
         return d;
     }
 
     // ---- small object helpers ----
-
-    /// <summary>A new object under parent (null: scene root); UI objects get a RectTransform.</summary>
-    static GameObject Obj(string name, GameObject parent, bool ui = true) {
-        GameObject go = new GameObject(name);
-        if (ui) {
-            go.AddComponent<RectTransform>();
-        }
-        if (parent != null) {
-            go.transform.SetParent(parent.transform, false);
-        }
-        return go;
-    }
-
-    static GameObject Label(string name, GameObject parent, string text) {
-        GameObject go = Obj(name, parent);
-        go.AddComponent<Text>().text = text;
-        return go;
-    }
-
-    /// <summary>A button with an optional label child; a press plays the click, then the handler.</summary>
-    static GameObject Btn(string name, GameObject parent, string label, Action onClick) {
-        GameObject go = Obj(name, parent);
-        Button b = go.AddComponent<Button>();
-        SoundAudio click = buttonAudio.GetComponent<SoundAudio>();
-        b.onClick.AddListener(() => click.PlayButtonSound());
-        if (onClick != null) {
-            b.onClick.AddListener(() => onClick());
-        }
-        if (label != null) {
-            Label(name + "Label", go, label);
-        }
-        return go;
-    }
 
     /// <summary>A 3D intro piece with a renderer; hidden until the intro shows it.</summary>
     static GameObject Piece(string name, GameObject parent, bool rendered) {
@@ -364,27 +299,5 @@ public static class SplashBuilder {
         }
         go.SetActive(false);
         return go;
-    }
-
-    static GameObject SoundObject(string name) {
-        GameObject go = Obj(name, null, false);
-        go.AddComponent<AudioSource>();
-        SoundAudio s = go.AddComponent<SoundAudio>();
-        s.buttonPress = Clip("ButtonPress", 0.2f); s.counterChange = Clip("CounterChange", 0.5f);
-        s.disaster = Clip("Disaster", 2f); s.swoosh = Clip("Swoosh", 0.5f); s.cardFlip = Clip("CardFlip", 0.3f);
-        s.cardDrop = Clip("CardDrop", 0.3f); s.diceShake = Clip("DiceShake", 1f); s.cardsShuffle = Clip("CardsShuffle", 1f);
-        s.hostageKill = Clip("HostageKill", 1f); s.hostageSave = Clip("HostageSave", 1f); s.gameWon = Clip("GameWon", 3f);
-        s.busMoving = Clip("BusMoving", 2f); s.busStopping = Clip("BusStopping", 1f); s.busCrash = Clip("BusCrash", 2f);
-        return go;
-    }
-
-    static Texture Tex(string name) {
-        Texture2D t = new Texture2D(1, 1);
-        t.name = name;
-        return t;
-    }
-
-    static AudioClip Clip(string name, float seconds) {
-        return AudioClip.Create(name, (int) (seconds * 44100), 1, 44100, false);
     }
 }
