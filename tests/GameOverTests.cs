@@ -69,6 +69,24 @@ public class GameOverTests {
         }
     }
 
+    [Fact]
+    public void WinsAgainstTheThreeFreeVillainsUnlockConnor() {
+        using (GameHarness h = new GameHarness(() => {
+            AllTrophiesOwned();
+            foreach (string win in new[] { "ArkayneWin", "DonnaWin", "QuinnWin" }) PlayerPrefs.SetInt(win, 1);
+        })) {
+            GameControl gc = NewGame(h);
+            End(h, gc, GameOverDialog.DialogModes.GameWon, Captured);
+            string look = h.Run("click GameOverDialogOkButton", "click CloseStatsButton", "look");
+            Assert.Contains("ConnorUnlockNotifyText", look);
+            Assert.Equal(0, PlayerPrefs.GetInt(Purchaser.expansion1));
+            h.Run("click ConnorUnlockNotifyOkButton");
+            Assert.Equal(1, PlayerPrefs.GetInt(Purchaser.expansion1));
+            // Back on the splash, Connor can be played.
+            Assert.True(GameHarness.CanPress(h.Run("click StartButton", "look"), "PlayConnorButton"));
+        }
+    }
+
     /// <summary>The stats dialog's lines of a `look`.</summary>
     static string StatsLines(string look) {
         return string.Join("\n", Array.FindAll(look.Split('\n'), l => Regex.IsMatch(l, @"^\s+(Overall|Villain)(Games|Hostages|Rating|Streak)")));
