@@ -7,17 +7,14 @@ using UnityEngine;
 
 namespace Lean.Touch {
     public class LeanFinger {
-        public int Index;
-        public bool Down, Set, Up, Tap;
-        public int TapCount;
         /// <summary>True when the finger started on a UI object (one with a RectTransform).</summary>
         public bool StartedOverGui;
-        public Vector2 StartScreenPosition, ScreenPosition, ScreenDelta;
+        public Vector2 ScreenPosition, ScreenDelta;
         internal GameObject start, over;
 
         /// <summary>Ray through the finger now (the camera is not needed).</summary>
-        public Ray GetRay(Camera camera = null) { return new Ray(ScreenPosition, Vector3.zero) { target = over }; }
-        public Ray GetStartRay(Camera camera = null) { return new Ray(StartScreenPosition, Vector3.zero) { target = start }; }
+        public Ray GetRay(Camera camera = null) { return new Ray { target = over }; }
+        public Ray GetStartRay(Camera camera = null) { return new Ray { target = start }; }
     }
 
     public static class LeanGesture {
@@ -29,16 +26,15 @@ namespace Lean.Touch {
         }
     }
 
-    /// <summary>Selected while a finger that started on its object is down.</summary>
+    /// <summary>Never selected here: the console's fingers select nothing.</summary>
     public class LeanSelectable : MonoBehaviour {
-        public bool IsSelected { get; private set; }
-        public void Select() { IsSelected = true; }
-        public void Deselect() { IsSelected = false; }
+        public bool IsSelected { get { return false; } }
+        public void Deselect() { }
     }
 
     public class LeanTouch : MonoBehaviour {
         public static List<LeanFinger> Fingers = new List<LeanFinger>();
-        public static event Action<LeanFinger> OnFingerDown, OnFingerSet, OnFingerUp, OnFingerTap;
+        public static event Action<LeanFinger> OnFingerUp, OnFingerTap;
 
         /// <summary>The fingers down now, without those that started over the UI when asked; none
         /// unless there are exactly requiredFingerCount (when that is above 0).</summary>
@@ -50,14 +46,12 @@ namespace Lean.Touch {
 
         internal static void ResetAll() {
             Fingers.Clear();
-            OnFingerDown = OnFingerSet = OnFingerUp = OnFingerTap = null;
+            OnFingerUp = OnFingerTap = null;
         }
 
         /// <summary>`tap NAME`: down, tap and up on the object, within one moment.</summary>
         internal static void SimulateTap(GameObject target) {
             LeanFinger f = Press(target);
-            f.Tap = true;
-            f.TapCount = 1;
             Fire(OnFingerTap, f);
             Release(f);
         }
@@ -67,14 +61,12 @@ namespace Lean.Touch {
         internal static void SimulateDrag(GameObject from, GameObject onto, int steps = 5) {
             LeanFinger f = Press(from);
             Engine.Frame();
-            f.Down = false;
             Vector2 a = f.ScreenPosition, b = onto.transform.position;
             for (int i = 1; i <= steps; i++) {
                 Vector2 p = a + (b - a) * (i / (float)steps);
                 f.ScreenDelta = p - f.ScreenPosition;
                 f.ScreenPosition = p;
                 if (i == steps) f.over = onto;
-                Fire(OnFingerSet, f);
                 Engine.Frame();
             }
             f.ScreenDelta = Vector2.zero;
@@ -82,23 +74,16 @@ namespace Lean.Touch {
         }
 
         static LeanFinger Press(GameObject target) {
-            LeanFinger f = new LeanFinger { start = target, over = target, Down = true, Set = true };
+            LeanFinger f = new LeanFinger { start = target, over = target };
             f.StartedOverGui = target.transform is RectTransform;
-            f.StartScreenPosition = f.ScreenPosition = target.transform.position;
+            f.ScreenPosition = target.transform.position;
             Fingers.Add(f);
-            LeanSelectable s = target.GetComponent<LeanSelectable>();
-            if (s != null) s.Select();
-            Fire(OnFingerDown, f);
             return f;
         }
 
         static void Release(LeanFinger f) {
-            f.Down = f.Set = f.Tap = false;
-            f.Up = true;
             Fire(OnFingerUp, f);
             Fingers.Remove(f);
-            LeanSelectable s = f.start == null ? null : f.start.GetComponent<LeanSelectable>();
-            if (s != null) s.Deselect();
         }
 
         static void Fire(Action<LeanFinger> handlers, LeanFinger f) {
@@ -110,15 +95,12 @@ namespace Lean.Touch {
         }
     }
 
-    /// <summary>Moves its object with the fingers' screen delta (screen x/y = world x/y here).</summary>
+    /// <summary>The settings the game's drag scripts read; they move their objects in their own Update.</summary>
     public class LeanTranslate : MonoBehaviour {
         public bool IgnoreGuiFingers = true;
         public int RequiredFingerCount;
         public LeanSelectable RequiredSelectable;
 
-        protected virtual void Update() {
-            if (RequiredSelectable != null && !RequiredSelectable.IsSelected) return;
-            transform.position += (Vector3)LeanGesture.GetScreenDelta(LeanTouch.GetFingers(IgnoreGuiFingers, RequiredFingerCount));
-        }
+        protected virtual void Update() { }
     }
 }

@@ -22,9 +22,6 @@ namespace UnityEngine {
     /// <summary>A ray from a touch; it carries the object under the finger.</summary>
     public struct Ray {
         internal GameObject target;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; target = null; }
-        public Vector3 origin { get; set; }
-        public Vector3 direction { get; set; }
     }
 
     public struct RaycastHit {
