@@ -30,11 +30,9 @@ namespace UnityEngine {
     }
 
     public static class Physics {
-        public const int DefaultRaycastLayers = -5;
-
         /// <summary>Hits the ray's object when it is active, has an enabled collider and its layer
         /// is in the mask.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) {
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) {
             hitInfo = new RaycastHit();
             GameObject go = ray.target;
             if (go == null || !go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) return false;
@@ -54,14 +52,12 @@ namespace UnityEngine {
 
     public class BoxCollider : Collider { }
 
-    /// <summary>Moves its object by velocity each frame, slowed by drag (no gravity, no collisions).</summary>
+    /// <summary>Moves its object by velocity each frame (no drag, no gravity, no collisions).</summary>
     public class Rigidbody : Component {
         public Vector3 velocity { get; set; }
-        public float drag { get; set; }
         internal void Step(float dt) {
             if (dead || !gameObject.activeInHierarchy || velocity == Vector3.zero) return;
             transform.position += velocity * dt;
-            if (drag > 0f) velocity *= Mathf.Clamp01(1f - drag * dt);
         }
     }
 
@@ -70,9 +66,7 @@ namespace UnityEngine {
     public class Texture : Object { }
 
     public class Texture2D : Texture {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public int width { get; }
-        public int height { get; }
+        public Texture2D(int width, int height) { }
     }
 
     public class Mesh : Object { }
@@ -128,8 +122,7 @@ namespace UnityEngine {
         bool on;
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool isPlaying { get { return on && (loop || Engine.time < end); } }
+        public bool isPlaying { get { return on && Engine.time < end; } }
         public void Play() { PlayDelayed(0f); }
         public void PlayDelayed(float delay) {
             on = clip != null;

@@ -12,7 +12,6 @@ namespace UnityEngine {
         public static float time { get { return (float)Engine.time; } }
         public static float deltaTime { get { return Engine.FrameStep; } }
         public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelLoadTime); } }
-        public static int frameCount { get { return Engine.frame; } }
     }
 
     /// <summary>The console's bare `tap` presses the mouse button for one frame.</summary>

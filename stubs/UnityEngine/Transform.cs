@@ -13,7 +13,6 @@ namespace UnityEngine {
 
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
 
         public Vector3 position {
@@ -85,12 +84,8 @@ namespace UnityEngine {
         }
     }
 
-    /// <summary>The Transform of a UI object. anchoredPosition is the local x/y.</summary>
+    /// <summary>The Transform of a UI object.</summary>
     public class RectTransform : Transform {
         public Vector2 sizeDelta = new Vector2(100f, 100f);
-        public Vector2 anchoredPosition {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
     }
 }

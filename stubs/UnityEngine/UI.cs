@@ -4,35 +4,21 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     /// <summary>Listeners added in code, called in order.</summary>
     public class UnityEvent {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { calls.Add(call); }
-        public void RemoveListener(UnityAction call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
         public void Invoke() { foreach (UnityAction call in calls.ToArray()) call(); }
-    }
-
-    public class UnityEvent<T0> {
-        readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
-        public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { calls.Remove(call); }
-        public void RemoveAllListeners() { calls.Clear(); }
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in calls.ToArray()) call(arg0); }
     }
 }
 
 namespace UnityEngine.EventSystems {
-    public class UIBehaviour : MonoBehaviour { }
-    public interface IEventSystemHandler { }
     /// <summary>Called by the console's `slide` after the value is set.</summary>
-    public interface IPointerUpHandler : IEventSystemHandler {
+    public interface IPointerUpHandler {
         void OnPointerUp(PointerEventData eventData);
     }
-    public class BaseEventData { }
-    public class PointerEventData : BaseEventData { }
+    public class PointerEventData { }
 }
 
 namespace UnityEngine.UI {
@@ -41,24 +27,22 @@ namespace UnityEngine.UI {
 
     /// <summary>Adding any graphic or selectable makes the object a UI object (RectTransform).</summary>
     [RequireComponent(typeof(RectTransform))]
-    public class Graphic : UIBehaviour {
+    public class Graphic : MonoBehaviour {
         public Color color = Color.white;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Text : MaskableGraphic {
+    public class Text : Graphic {
         public string text = "";
     }
 
-    public class RawImage : MaskableGraphic {
+    public class RawImage : Graphic {
         public Texture texture;
     }
 
-    public class Image : MaskableGraphic { }
+    public class Image : Graphic { }
 
     [RequireComponent(typeof(RectTransform))]
-    public class Selectable : UIBehaviour {
+    public class Selectable : MonoBehaviour {
         public bool interactable = true;
     }
 
@@ -68,20 +52,9 @@ namespace UnityEngine.UI {
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    /// <summary>value is clamped to [minValue, maxValue]; a change fires onValueChanged.</summary>
+    /// <summary>value is clamped to [0, 1].</summary>
     public class Slider : Selectable {
-        public class SliderEvent : UnityEvent<float> { }
         float current;
-        public float minValue = 0f, maxValue = 1f;
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float value {
-            get { return current; }
-            set {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (v == current) return;
-                current = v;
-                onValueChanged.Invoke(v);
-            }
-        }
+        public float value { get { return current; } set { current = Mathf.Clamp01(value); } }
     }
 }
