@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine), written for this project: physics as far as the
 // console's touches need it, renderers, audio, and blank assets (textures, materials, meshes, clips).
-using System.Collections.Generic;
 
 namespace UnityEngine {
     /// <summary>Layer bit mask. Layers by name: Default 0, TransparentFX 1, Ignore Raycast 2,
@@ -8,7 +7,6 @@ namespace UnityEngine {
     public struct LayerMask {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Cards" };
         int mask;
-        public int value { get { return mask; } set { mask = value; } }
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int bits) { return new LayerMask { mask = bits }; }
         public static int NameToLayer(string layerName) { return string.IsNullOrEmpty(layerName) ? -1 : System.Array.IndexOf(names, layerName); }
@@ -26,7 +24,6 @@ namespace UnityEngine {
 
     public struct RaycastHit {
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics {
@@ -71,9 +68,8 @@ namespace UnityEngine {
 
     public class Mesh : Object { }
 
-    /// <summary>Keeps its colour, texture and float properties.</summary>
+    /// <summary>Keeps its colour and texture; float properties are not kept (nothing reads them).</summary>
     public class Material : Object {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public Color color = Color.white;
         public Texture mainTexture;
         public Material() { }
@@ -81,10 +77,8 @@ namespace UnityEngine {
             name = source.name;
             color = source.color;
             mainTexture = source.mainTexture;
-            foreach (KeyValuePair<string, float> kv in source.floats) floats[kv.Key] = kv.Value;
         }
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
+        public void SetFloat(string name, float value) { }
     }
 
     /// <summary>`material` is this renderer's own copy of sharedMaterial, made on first use.</summary>

@@ -49,7 +49,6 @@ namespace UnityEngine {
     }
 
     public class UnityException : Exception {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 
@@ -128,7 +127,7 @@ namespace UnityEngine {
         }
     }
 
-    /// <summary>Seeded generator with Unity's ranges: int max exclusive, float max inclusive.</summary>
+    /// <summary>Seeded generator; Range, as in Unity, excludes its max.</summary>
     public static class Random {
         static System.Random rng = new System.Random();
         /// <summary>Set by a test's Engine.Reset: the game's own InitState (from the clock) then keeps
@@ -139,7 +138,6 @@ namespace UnityEngine {
             if (minInclusive == maxExclusive) return minInclusive;
             return minInclusive < maxExclusive ? rng.Next(minInclusive, maxExclusive) : rng.Next(maxExclusive + 1, minInclusive + 1);
         }
-        public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (maxInclusive - minInclusive) * value; }
         /// <summary>0 to 1, both included.</summary>
         public static float value { get { return rng.Next(0, 0x1000001) / (float)0x1000000; } }
     }

@@ -51,7 +51,6 @@ namespace UnityEngine {
         bool active = true;
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components) {
             this.name = name;
             transform = new Transform();
