@@ -143,10 +143,10 @@ namespace UnityEngine {
             foreach (Transform t in go.transform.children.ToArray()) RefreshTree(t.gameObject);
         }
 
-        /// <summary>Every object in hierarchy order; activeOnly skips inactive subtrees.</summary>
-        internal static List<GameObject> Walk(bool activeOnly) {
+        /// <summary>Every active object in hierarchy order (inactive subtrees are skipped).</summary>
+        internal static List<GameObject> Walk() {
             List<GameObject> list = new List<GameObject>();
-            foreach (GameObject go in roots.ToArray()) Collect(go, list, activeOnly);
+            foreach (GameObject go in roots.ToArray()) Collect(go, list, true);
             return list;
         }
         internal static List<GameObject> Under(GameObject go) {
@@ -340,7 +340,7 @@ namespace UnityEngine {
 
         /// <summary>Active objects with this name (exact, else ignoring case), in hierarchy order.</summary>
         static List<GameObject> AllNamed(string name) {
-            List<GameObject> all = Walk(true), exact = all.FindAll(g => g.name == name);
+            List<GameObject> all = Walk(), exact = all.FindAll(g => g.name == name);
             return exact.Count > 0 ? exact : all.FindAll(g => string.Equals(g.name, name, StringComparison.OrdinalIgnoreCase));
         }
 
@@ -384,7 +384,7 @@ namespace UnityEngine {
         static void Look() {
             List<string> pressable = new List<string>(), greyed = new List<string>();
             Print("Scene: " + activeScene);
-            foreach (GameObject go in Walk(true)) {
+            foreach (GameObject go in Walk()) {
                 foreach (Component c in go.components) {
                     string text = c is Text t && t.enabled ? t.text : c is TextMesh m ? m.text : null;
                     if (!string.IsNullOrWhiteSpace(text)) {

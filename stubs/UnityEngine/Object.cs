@@ -132,7 +132,7 @@ namespace UnityEngine {
 
         /// <summary>The first active object with this name (inactive ones are not found, as in Unity).</summary>
         public static GameObject Find(string name) {
-            foreach (GameObject go in Engine.Walk(true)) if (go.name == name) return go;
+            foreach (GameObject go in Engine.Walk()) if (go.name == name) return go;
             return null;
         }
 
