@@ -1,8 +1,7 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing), written for this project: a billing stand-in
 // that answers unpaid. Products are listed with plain metadata and owned by nobody (no receipts),
 // a purchase fails with PaymentDeclined and a restore finds nothing. Answers come on the next
-// frame, as from a real store. Only a test's own call to StandInStore.MarkBought lets a purchase
-// succeed.
+// frame, as from a real store.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +12,7 @@ namespace UnityEngine.Purchasing {
 
     public enum InitializationFailureReason { PurchasingUnavailable }
 
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
 
     public interface IPurchasingModule { }
 
@@ -53,7 +52,7 @@ namespace UnityEngine.Purchasing {
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type) {
-            definitions.Add(new ProductDefinition(id, type));
+            definitions.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -61,18 +60,15 @@ namespace UnityEngine.Purchasing {
     public class ProductDefinition {
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
-        public ProductType type { get; private set; }
 
-        internal ProductDefinition(string id, ProductType type) {
+        internal ProductDefinition(string id) {
             this.id = id;
             storeSpecificId = id;
-            this.type = type;
         }
     }
 
     public class ProductMetadata {
         public string localizedPriceString { get; internal set; }
-        public string localizedTitle { get; internal set; }
         public string localizedDescription { get; internal set; }
         public string isoCurrencyCode { get; internal set; }
     }
@@ -81,14 +77,12 @@ namespace UnityEngine.Purchasing {
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get { return true; } }
-        public bool hasReceipt { get; internal set; }
-        public string receipt { get { return null; } }
 
         internal Product(ProductDefinition definition) {
             this.definition = definition;
             metadata = new ProductMetadata {
                 localizedPriceString = "$0.99", isoCurrencyCode = "USD",
-                localizedTitle = definition.id, localizedDescription = "Stand-in product " + definition.id
+                localizedDescription = "Stand-in product " + definition.id
             };
         }
     }
@@ -107,10 +101,6 @@ namespace UnityEngine.Purchasing {
 
     public class PurchaseEventArgs {
         public Product purchasedProduct { get; private set; }
-
-        internal PurchaseEventArgs(Product product) {
-            purchasedProduct = product;
-        }
     }
 
     public static class UnityPurchasing {
@@ -121,9 +111,8 @@ namespace UnityEngine.Purchasing {
         }
     }
 
-    /// <summary>Not a Unity IAP API: the stand-in store, its extensions and the test hook.</summary>
+    /// <summary>Not a Unity IAP API: the stand-in store and its extensions.</summary>
     public sealed class StandInStore : IStoreController, IExtensionProvider, IAppleExtensions {
-        static readonly HashSet<string> bought = new HashSet<string>();
         static readonly List<Action> pending = new List<Action>();
         static GameObject host;
         readonly IStoreListener listener;
@@ -135,18 +124,9 @@ namespace UnityEngine.Purchasing {
             products = new ProductCollection(all);
         }
 
-        /// <summary>For tests only: the next purchase of productId succeeds.</summary>
-        public static void MarkBought(string productId) {
-            bought.Add(productId);
-        }
-
+        /// <summary>Every purchase is declined.</summary>
         public void InitiatePurchase(Product product) {
-            if (product != null && bought.Remove(product.definition.id)) {
-                product.hasReceipt = true;
-                Later(() => listener.ProcessPurchase(new PurchaseEventArgs(product)), listener);
-            } else {
-                Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined), listener);
-            }
+            Later(() => listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined), listener);
         }
 
         public T GetExtension<T>() where T : IStoreExtension {
