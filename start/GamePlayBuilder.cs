@@ -20,12 +20,7 @@ public static class GamePlayBuilder {
 
     public static void Build() {
         // ---- audio, cameras ----
-        GameObject music = Obj("MusicAudio", null, false);
-        music.AddComponent<AudioSource>();
-        MusicAudio musicAudio = music.AddComponent<MusicAudio>();
-        musicAudio.playerWinning = Clip("PlayerWinning", 60f);
-        musicAudio.playerLosing = Clip("PlayerLosing", 60f);
-        musicAudio.playerDrawnGame = Clip("PlayerDrawnGame", 60f);
+        GameObject music = MusicObject();
         sounds = SoundObject("SoundEffects");
         buttonAudio = SoundObject("ButtonAudio");
 
@@ -545,11 +540,7 @@ public static class GamePlayBuilder {
         food.tutorialFoodDemandAdviceDialog = foodAdvice;
         gc.concedeFoodDialog = food.gameObject;
         gc.rolphDrugsConvDecreaseNotify = YesNo<RolphDrugsConvDecreaseDialog>("RolphDrugsDialog", "Return the drugs: take the card back instead of spending a conversation point?", d => d.YesButtonPressed(), d => d.NoButtonPressed()).gameObject;
-        GameObject nag = Dialog("AppRatingDialog", "Enjoying the game? Would you rate it?");
-        AppReviewNagDialog arn = nag.AddComponent<AppReviewNagDialog>();
-        Btn("AppRatingDialogYesButton", nag, () => arn.YesButtonPressed());
-        Btn("AppRatingDialogNoButton", nag, () => arn.NoButtonPressed());
-        gc.appRatingDialog = nag;
+        gc.appRatingDialog = YesNo<AppReviewNagDialog>("AppRatingDialog", "Enjoying the game? Would you rate it?", d => d.YesButtonPressed(), d => d.NoButtonPressed()).gameObject;
         GameObject parachute = Dialog("GoldenParachuteDialog", "");
         GoldenParachuteDialog gpd = parachute.AddComponent<GoldenParachuteDialog>();
         Btn("GoldenParachuteLessButton", parachute, () => gpd.LessButtonPressed());
@@ -654,12 +645,7 @@ public static class GamePlayBuilder {
         gc.gameOverDialog = over.gameObject;
         gc.endOfGameStatsDialog = StatsDialog();
         GameObject trophy = Dialog("TrophyDisplayDialog", null);
-        TrophyDisplayDialog tdd = trophy.AddComponent<TrophyDisplayDialog>();
-        tdd.titleText = Label("TrophyTitle", trophy, "");
-        tdd.descriptionText = Label("TrophyDescription", trophy, "");
-        tdd.achievementImage = Pic("TrophyImage", trophy);
-        tdd.hardImage = Tex("HardTrophy"); tdd.mediumImage = Tex("MediumTrophy"); tdd.easyImage = Tex("EasyTrophy");
-        Btn("TrophyDisplayDialogOkButton", trophy, () => tdd.CloseButtonPressed());
+        AddTrophyDisplay(trophy, "TrophyDisplayDialogOkButton", null);
         GameObject gained = Dialog("TrophyAchievedNotify", "Trophy earned!");
         gained.AddComponent<TrophyAchievementNotify>().duration = 0.5f;
         achievements.trophyDialog = trophy;
@@ -823,11 +809,7 @@ public static class GamePlayBuilder {
         GameObject d = Dialog("SettingsDialog", null);
         Settings s = AddSettings(d, music, sounds);
         s.privacyDialog = privacy;
-        GameObject again = Dialog("TutorialReenableDialog", "The tutorial is on again. Start a new tutorial game now?");
-        TutorialReenableDialog tr = again.AddComponent<TutorialReenableDialog>();
-        Btn("TutorialReenableDialogYesButton", again, () => tr.YesButtonPressed());
-        Btn("TutorialReenableDialogNoButton", again, () => tr.NoButtonPressed());
-        s.tutorialReenableDialog = again;
+        s.tutorialReenableDialog = YesNo<TutorialReenableDialog>("TutorialReenableDialog", "The tutorial is on again. Start a new tutorial game now?", d => d.YesButtonPressed(), d => d.NoButtonPressed()).gameObject;
         return d;
     }
 

@@ -49,6 +49,17 @@ public static class SceneParts {
         return go;
     }
 
+    /// <summary>The scene's music source with its three game-end tunes.</summary>
+    public static GameObject MusicObject() {
+        GameObject music = Obj("MusicAudio", null, false);
+        music.AddComponent<AudioSource>();
+        MusicAudio musicAudio = music.AddComponent<MusicAudio>();
+        musicAudio.playerWinning = Clip("PlayerWinning", 60f);
+        musicAudio.playerLosing = Clip("PlayerLosing", 60f);
+        musicAudio.playerDrawnGame = Clip("PlayerDrawnGame", 60f);
+        return music;
+    }
+
     public static GameObject SoundObject(string name) {
         GameObject go = Obj(name, null, false);
         go.AddComponent<AudioSource>();
@@ -92,6 +103,17 @@ public static class SceneParts {
         s.villainStreakTxt = Label("VillainStreak", d, "");
         Btn("CloseStatsButton", d, () => s.CloseButtonPressed(), "Close");
         return s;
+    }
+
+    /// <summary>The trophy detail dialog's title, description, picture and close button, on d.</summary>
+    public static TrophyDisplayDialog AddTrophyDisplay(GameObject d, string closeButton, string closeLabel) {
+        TrophyDisplayDialog td = d.AddComponent<TrophyDisplayDialog>();
+        td.titleText = Label("TrophyTitle", d, "");
+        td.descriptionText = Label("TrophyDescription", d, "");
+        td.achievementImage = Pic("TrophyImage", d);
+        td.hardImage = Tex("HardTrophy"); td.mediumImage = Tex("MediumTrophy"); td.easyImage = Tex("EasyTrophy");
+        Btn(closeButton, d, () => td.CloseButtonPressed(), closeLabel);
+        return td;
     }
 
     /// <summary>The settings dialog's controls on d: tutorial, expansions, the volume sliders,

@@ -23,12 +23,7 @@ public static class SplashBuilder {
         SplashLayoutManager layout = mainControlGO.AddComponent<SplashLayoutManager>();
 
         // Audio: music, effects and the button click source.
-        GameObject music = Obj("MusicAudio", null, false);
-        music.AddComponent<AudioSource>();
-        MusicAudio musicAudio = music.AddComponent<MusicAudio>();
-        musicAudio.playerWinning = Clip("PlayerWinning", 60f);
-        musicAudio.playerLosing = Clip("PlayerLosing", 60f);
-        musicAudio.playerDrawnGame = Clip("PlayerDrawnGame", 60f);
+        GameObject music = MusicObject();
         GameObject effects = SoundObject("SoundAudio");
         buttonAudio = SoundObject("ButtonAudio");
 
@@ -137,8 +132,7 @@ public static class SplashBuilder {
         pw.arkayneTexture = Tex("Arkayne"); pw.donnaTexture = Tex("Donna"); pw.quinnTexture = Tex("Quinn");
         pw.connorTexture = Tex("Connor"); pw.rolphTexture = Tex("Rolph"); pw.jacksonTexture = Tex("Jackson");
         pw.gonzaloTexture = Tex("Gonzalo");
-        pw.villainImage = Obj("PleaseWaitImage", wait);
-        pw.villainImage.AddComponent<RawImage>();
+        pw.villainImage = Pic("PleaseWaitImage", wait);
         pw.textField = Label("PleaseWaitText", wait, "");
         wait.SetActive(false);
 
@@ -202,8 +196,8 @@ public static class SplashBuilder {
         if (purchasePanel == null) {
             return;
         }
-        vsp.lockIcon = Obj(n + "Lock", panel);
-        vsp.lockIcon.AddComponent<RawImage>().texture = Tex("Lock");
+        vsp.lockIcon = Pic(n + "Lock", panel);
+        vsp.lockIcon.GetComponent<RawImage>().texture = Tex("Lock");
         GameObject buy = Btn("Buy" + n + "Button", panel, null, "Buy Expansion");
         buy.AddComponent<CanvasGroup>();
         VillainPurchaseButton vpb = buy.AddComponent<VillainPurchaseButton>();
@@ -251,13 +245,7 @@ public static class SplashBuilder {
     /// <summary>Trophy case with one trophy button per achievement, and the trophy detail dialog.</summary>
     static GameObject TrophyCase() {
         GameObject display = Obj("TrophyDisplayDialog", null);
-        TrophyDisplayDialog td = display.AddComponent<TrophyDisplayDialog>();
-        td.titleText = Label("TrophyTitle", display, "");
-        td.descriptionText = Label("TrophyDescription", display, "");
-        td.achievementImage = Obj("TrophyImage", display);
-        td.achievementImage.AddComponent<RawImage>();
-        td.hardImage = Tex("HardTrophy"); td.mediumImage = Tex("MediumTrophy"); td.easyImage = Tex("EasyTrophy");
-        Btn("CloseTrophyButton", display, () => td.CloseButtonPressed(), "Close");
+        AddTrophyDisplay(display, "CloseTrophyButton", "Close");
         display.SetActive(false);
 
         GameObject d = Obj("TrophyCase", null);
@@ -277,8 +265,7 @@ public static class SplashBuilder {
                     ach.villain = (GameSettings.VillainIds) Enum.Parse(typeof(GameSettings.VillainIds), v);
                 }
             }
-            ach.achievementImage = Obj(a + "Image", t);
-            ach.achievementImage.AddComponent<RawImage>();
+            ach.achievementImage = Pic(a + "Image", t);
             ach.achivementTitle = Label(a + "Title", t, "");
             ach.trophyDisplayDialog = display;
             t.GetComponent<Button>().onClick.AddListener(() => ach.AchievementButtonPressed());
