@@ -275,13 +275,12 @@ public static class GamePlayBuilder {
         GameObject expanded = Obj("ExpandedButtonPanel", hud);
         buttonPanel.expandedEndTurnButton = Btn("ExpandedEndConversationButton", expanded, () => gc.StartCoroutine(gc.EndConversation(false, false, -1)));
         buttonPanel.expandedBuyCardsButton = Btn("ExpandedBuyConversationCardsButton", expanded, () => gc.StartCoroutine(gc.PurchaseCards(true)));
-        buttonPanel.expandedViewMarketButton = Btn("ExpandedViewMarketButton", expanded, () => { buttonPanel.ShrinkButtonPanel(); gc.ViewMarket(); });
+        Btn("ExpandedViewMarketButton", expanded, () => { buttonPanel.ShrinkButtonPanel(); gc.ViewMarket(); });
         GameObject surrender = Btn("SurrenderButton", expanded, null);
         SurrenderButton sb = surrender.AddComponent<SurrenderButton>();
         sb.gameControl = gcGO;
         surrender.GetComponent<Button>().onClick.AddListener(() => { buttonPanel.ShrinkButtonPanel(); sb.ButtonPressed(); });
-        buttonPanel.expandedSurrenderButton = surrender;
-        buttonPanel.expandedExitGameButton = Btn("ExitGameButton", expanded, () => gc.ExitGame());
+        Btn("ExitGameButton", expanded, () => gc.ExitGame());
         Btn("ShrinkButtonPanelButton", expanded, () => buttonPanel.ShrinkButtonPanel());
         expanded.SetActive(false);
         buttonPanel.endTurnButton = endConv; buttonPanel.viewMarketButton = viewMarket;
@@ -375,7 +374,6 @@ public static class GamePlayBuilder {
         scripted.tutorialText = Label("TutorialScriptedText", scriptedDialog, "");
         scripted.nextButton = Btn("TutorialNextButton", scriptedDialog, () => scripted.NextButtonPressed());
         scripted.prevButton = Btn("TutorialPrevButton", scriptedDialog, () => scripted.PrevButtonPressed());
-        gc.tutorialScriptedAdviceDialog = scriptedDialog;
         GameObject props = Obj("TutorialProps", board, false);
         scripted.topVillainCard = villainDeck.gameObject;
         scripted.topMajorDemandCard = majorDeck.cards[0];
@@ -460,7 +458,7 @@ public static class GamePlayBuilder {
         trr.textField = Label("ThreatRollResultText", threatRoll, "");
         trr.image = Pic("ThreatRollResultImage", threatRoll);
         trr.conversationCardDictionary = convDict; trr.terrorCardDictionary = terrorDict; trr.escapeDemandDictionary = escapeDict;
-        trr.playerHandGO = hand.gameObject; trr.dice = diceGO; trr.gameController = gcGO; trr.uiCamera = cam;
+        trr.playerHandGO = hand.gameObject; trr.dice = diceGO; trr.gameController = gcGO;
         trr.rerollButton = Btn("ThreatRollRerollButton", threatRoll, () => trr.RerollButtonPressed());
         trr.convertPartialSuccessButton = Btn("ThreatRollConvertFourButton", threatRoll, () => trr.ConvertFourButtonPressed());
         Btn("ThreatRollOkButton", threatRoll, () => trr.OkButtonPressed());

@@ -108,21 +108,21 @@ public static class SplashBuilder {
         expansions.AddComponent<CanvasGroup>();
         SelectExpansionDialog sel = expansions.AddComponent<SelectExpansionDialog>();
         sel.selectExpansionsDialog = expansions;
-        sel.dialogHeaderTxt = Label("SelectExpansionHeader", expansions, "Select Expansions");
-        GameObject[] expPanels = new GameObject[4], expTexts = new GameObject[4], expButtons = new GameObject[4];
+        Label("SelectExpansionHeader", expansions, "Select Expansions");
+        GameObject[] expPanels = new GameObject[4], expButtons = new GameObject[4];
         for (int i = 0; i < 4; i++) {
             string n = "Expansion" + (i + 1);
             expPanels[i] = Obj(n + "Panel", expansions);
-            expTexts[i] = Label(n + "Text", expPanels[i], "Expansion " + (i + 1));
+            Label(n + "Text", expPanels[i], "Expansion " + (i + 1));
             GameObject b = Btn(n + "Button", expPanels[i], null);
             ExpansionEnabledButton eb = b.AddComponent<ExpansionEnabledButton>();
             b.GetComponent<Button>().onClick.AddListener(() => eb.ButtonPressed());
             expButtons[i] = b;
         }
-        sel.expansion1Panel = expPanels[0]; sel.expansion1Txt = expTexts[0]; sel.expansion1Button = expButtons[0];
-        sel.expansion2Panel = expPanels[1]; sel.expansion2Txt = expTexts[1]; sel.expansion2Button = expButtons[1];
-        sel.expansion3Panel = expPanels[2]; sel.expansion3Txt = expTexts[2]; sel.expansion3Button = expButtons[2];
-        sel.expansion4Panel = expPanels[3]; sel.expansion4Txt = expTexts[3]; sel.expansion4Button = expButtons[3];
+        sel.expansion1Panel = expPanels[0]; sel.expansion1Button = expButtons[0];
+        sel.expansion2Panel = expPanels[1]; sel.expansion2Button = expButtons[1];
+        sel.expansion3Panel = expPanels[2]; sel.expansion3Button = expButtons[2];
+        sel.expansion4Panel = expPanels[3]; sel.expansion4Button = expButtons[3];
         sel.startButton = Btn("ExpansionsOKButton", expansions, () => sel.OKButtonPressed(), "Start");
         expansions.SetActive(false);
 
