@@ -266,20 +266,17 @@ public static class GamePlayBuilder {
         GameObject hud = Obj("HUD", null);
         GameObject endConv = Btn("EndConversationButton", hud, () => gc.StartCoroutine(gc.EndConversation(false, false, -1)));
         GameObject buyCards = Off(Btn("BuyConversationCardsButton", hud, () => gc.StartCoroutine(gc.PurchaseCards(true))));
-        GameObject viewMarket = Btn("ViewMarketButton", hud, null);
-        ViewMarketButton vmb = viewMarket.AddComponent<ViewMarketButton>();
+        ViewMarketButton vmb = Btn<ViewMarketButton>("ViewMarketButton", hud, v => v.ButtonPressed());
         vmb.gameControl = gcGO;
-        viewMarket.GetComponent<Button>().onClick.AddListener(() => vmb.ButtonPressed());
+        GameObject viewMarket = vmb.gameObject;
         gc.expandButtonPanelButton = Btn("ExpandButtonPanelButton", hud, () => buttonPanel.ExpandButtonPanel());
         Btn("SettingsButton", hud, () => gc.ShowSettingsDialog());
         GameObject expanded = Obj("ExpandedButtonPanel", hud);
         buttonPanel.expandedEndTurnButton = Btn("ExpandedEndConversationButton", expanded, () => gc.StartCoroutine(gc.EndConversation(false, false, -1)));
         buttonPanel.expandedBuyCardsButton = Btn("ExpandedBuyConversationCardsButton", expanded, () => gc.StartCoroutine(gc.PurchaseCards(true)));
         Btn("ExpandedViewMarketButton", expanded, () => { buttonPanel.ShrinkButtonPanel(); gc.ViewMarket(); });
-        GameObject surrender = Btn("SurrenderButton", expanded, null);
-        SurrenderButton sb = surrender.AddComponent<SurrenderButton>();
+        SurrenderButton sb = Btn<SurrenderButton>("SurrenderButton", expanded, s => { buttonPanel.ShrinkButtonPanel(); s.ButtonPressed(); });
         sb.gameControl = gcGO;
-        surrender.GetComponent<Button>().onClick.AddListener(() => { buttonPanel.ShrinkButtonPanel(); sb.ButtonPressed(); });
         Btn("ExitGameButton", expanded, () => gc.ExitGame());
         Btn("ShrinkButtonPanelButton", expanded, () => buttonPanel.ShrinkButtonPanel());
         expanded.SetActive(false);
@@ -294,10 +291,9 @@ public static class GamePlayBuilder {
         GameObject returnToGame = Off(Btn("ReturnToGameButton", buyHud, () => gc.ReturnToGame()));
         GameObject zeroPanel = Obj("PurchaseAllZeroesDialog", buyHud);
         Label("PurchaseAllZeroesDialogText", zeroPanel, "Zero-cost cards are free: buy them all at once, or drag single cards onto the PurchasedCards.");
-        GameObject buyZeros = Btn("BuyAllZeroCostCardsButton", zeroPanel, null);
-        BuyZeroCostCards bz = buyZeros.AddComponent<BuyZeroCostCards>();
+        BuyZeroCostCards bz = Btn<BuyZeroCostCards>("BuyAllZeroCostCardsButton", zeroPanel, z => z.ButtonPressed());
         bz.gameControl = gcGO;
-        buyZeros.GetComponent<Button>().onClick.AddListener(() => bz.ButtonPressed());
+        GameObject buyZeros = bz.gameObject;
         zeroPanel.SetActive(false);
         gc.purchaseAllZeroesDialog = zeroPanel;
         layout.endConversationButton = endConv; layout.buyConversationCardsButton = buyCards;
@@ -479,11 +475,9 @@ public static class GamePlayBuilder {
         es.buttonPanel = Obj("EffectOptions", selector);
         es.buttons = new GameObject[EffectSelector.maxButtons];
         for (int i = 0; i < es.buttons.Length; i++) {
-            GameObject b = Btn("EffectOption" + (i + 1) + "Button", es.buttonPanel, null);
+            GameObject b = Btn<EffectSelectorButton>("EffectOption" + (i + 1) + "Button", es.buttonPanel, e => e.ButtonPressed()).gameObject;
             Label("EffectOption" + (i + 1) + "Label", b, "");          // child 0: the text
             Off(Pic("EffectOption" + (i + 1) + "Icon", b));            // child 1: the icon
-            EffectSelectorButton esb = b.AddComponent<EffectSelectorButton>();
-            b.GetComponent<Button>().onClick.AddListener(() => esb.ButtonPressed());
             es.buttons[i] = Off(b);
         }
         es.okButtonPanel = Obj("EffectSelectorOkPanel", selector);
@@ -658,7 +652,8 @@ public static class GamePlayBuilder {
         csp.titleText = Label("CardSelectionTitle", panel, "");
         csp.cardSlots = new GameObject[largestDeck];
         for (int i = 0; i < largestDeck; i++) {
-            GameObject slot = Btn("SelectionCard" + (i + 1), panel, null);
+            int index = i;
+            GameObject slot = Btn("SelectionCard" + (i + 1), panel, () => csp.CardPressed(index));
             slot.AddComponent<RawImage>();
             Label("SelectionCard" + (i + 1) + "Name", slot, "");
             CardSelectionCardController ctl = slot.AddComponent<CardSelectionCardController>();
@@ -666,8 +661,6 @@ public static class GamePlayBuilder {
             ctl.terrorCardDictionary = terrorDict; ctl.conversationCardDictionary = convDict;
             ctl.villainCardDictionary = villainDict; ctl.pivotalEventCardDictionary = pivotalDict;
             ctl.decideCardDictionary = decisionDict; ctl.locationCardDictionary = locationDict;
-            int index = i;
-            slot.GetComponent<Button>().onClick.AddListener(() => csp.CardPressed(index));
             csp.cardSlots[i] = Off(slot);
         }
         csp.exitButtonPanel = Obj("CardSelectionExitPanel", panel);

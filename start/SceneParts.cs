@@ -60,6 +60,14 @@ public static class SceneParts {
         return music;
     }
 
+    /// <summary>A button with a component T on it that a press (after the click) goes to.</summary>
+    public static T Btn<T>(string name, GameObject parent, Action<T> onClick, string label = null) where T : Component {
+        GameObject go = Btn(name, parent, null, label);
+        T c = go.AddComponent<T>();
+        go.GetComponent<Button>().onClick.AddListener(() => onClick(c));
+        return c;
+    }
+
     public static GameObject SoundObject(string name) {
         GameObject go = Obj(name, null, false);
         go.AddComponent<AudioSource>();

@@ -114,10 +114,7 @@ public static class SplashBuilder {
             string n = "Expansion" + (i + 1);
             expPanels[i] = Obj(n + "Panel", expansions);
             Label(n + "Text", expPanels[i], "Expansion " + (i + 1));
-            GameObject b = Btn(n + "Button", expPanels[i], null);
-            ExpansionEnabledButton eb = b.AddComponent<ExpansionEnabledButton>();
-            b.GetComponent<Button>().onClick.AddListener(() => eb.ButtonPressed());
-            expButtons[i] = b;
+            expButtons[i] = Btn<ExpansionEnabledButton>(n + "Button", expPanels[i], e => e.ButtonPressed()).gameObject;
         }
         sel.expansion1Panel = expPanels[0]; sel.expansion1Button = expButtons[0];
         sel.expansion2Panel = expPanels[1]; sel.expansion2Button = expButtons[1];
@@ -180,17 +177,15 @@ public static class SplashBuilder {
         VillainSelectPanel vsp = panel.AddComponent<VillainSelectPanel>();
         vsp.villainId = id;
         Label(n + "Name", panel, title);
-        GameObject play = Btn("Play" + n + "Button", panel, null, "Play");
-        play.AddComponent<CanvasGroup>();
-        VillainSelectButton vsb = play.AddComponent<VillainSelectButton>();
+        VillainSelectButton vsb = Btn<VillainSelectButton>("Play" + n + "Button", panel, v => v.ButtonPressed(), "Play");
         vsb.mainControlGO = mainControlGO;
         vsb.villainId = id;
-        play.GetComponent<Button>().onClick.AddListener(() => vsb.ButtonPressed());
-        GameObject stats = Btn(n + "StatsButton", panel, null, "Stats");
-        VillainStatsButton vst = stats.AddComponent<VillainStatsButton>();
+        GameObject play = vsb.gameObject;
+        play.AddComponent<CanvasGroup>();
+        VillainStatsButton vst = Btn<VillainStatsButton>(n + "StatsButton", panel, v => v.ButtonPressed(), "Stats");
         vst.mainControl = mainControlGO;
         vst.villainId = id;
-        stats.GetComponent<Button>().onClick.AddListener(() => vst.ButtonPressed());
+        GameObject stats = vst.gameObject;
         vsp.playButton = play;
         vsp.statsButton = stats;
         if (purchasePanel == null) {
@@ -198,14 +193,12 @@ public static class SplashBuilder {
         }
         vsp.lockIcon = Pic(n + "Lock", panel);
         vsp.lockIcon.GetComponent<RawImage>().texture = Tex("Lock");
-        GameObject buy = Btn("Buy" + n + "Button", panel, null, "Buy Expansion");
-        buy.AddComponent<CanvasGroup>();
-        VillainPurchaseButton vpb = buy.AddComponent<VillainPurchaseButton>();
+        VillainPurchaseButton vpb = Btn<VillainPurchaseButton>("Buy" + n + "Button", panel, v => v.ButtonPressed(), "Buy Expansion");
         vpb.purchasePanel = purchasePanel;
         vpb.villainSelectPanel = panel;
         vpb.mainControl = mainControlGO;
-        buy.GetComponent<Button>().onClick.AddListener(() => vpb.ButtonPressed());
-        vsp.buyExpansionButton = buy;
+        vpb.gameObject.AddComponent<CanvasGroup>();
+        vsp.buyExpansionButton = vpb.gameObject;
         play.SetActive(false);
         stats.SetActive(false);
     }
@@ -256,8 +249,8 @@ public static class SplashBuilder {
         string[] villains = { "Arkayne", "Donna", "Quinn", "Connor", "Rolph", "Jackson", "Gonzalo" };
         for (int i = 0; i < all.Length; i++) {
             AchievementSystem.Achievements a = (AchievementSystem.Achievements) all.GetValue(i);
-            GameObject t = Btn(a + "Trophy", d, null);
-            Achievement ach = t.AddComponent<Achievement>();
+            Achievement ach = Btn<Achievement>(a + "Trophy", d, x => x.AchievementButtonPressed());
+            GameObject t = ach.gameObject;
             ach.achievement = a;
             foreach (string v in villains) {
                 if (a.ToString().StartsWith(v)) {
@@ -268,7 +261,6 @@ public static class SplashBuilder {
             ach.achievementImage = Pic(a + "Image", t);
             ach.achivementTitle = Label(a + "Title", t, "");
             ach.trophyDisplayDialog = display;
-            t.GetComponent<Button>().onClick.AddListener(() => ach.AchievementButtonPressed());
             tc.trophies[i] = t;
         }
         Btn("CloseTrophiesButton", d, () => tc.CloseButtonPressed(), "Close");
