@@ -254,7 +254,7 @@ public static class CardData {
             card.numHostages = v.Hostages;
             card.numMajorDemands = v.Majors;
             card.numEscapeDemands = v.Escapes;
-            card.back = Blank(v.Name + " back");
+            card.back = SceneParts.Tex(v.Name + " back");
         }
     }
 
@@ -264,7 +264,7 @@ public static class CardData {
             card.cost = m.Cost;
             card.concedable = m.Concedable;
             card.villain = m.Villain;
-            card.back = Blank(m.Villain + " major demand back");
+            card.back = SceneParts.Tex(m.Villain + " major demand back");
         }
     }
 
@@ -306,13 +306,13 @@ public static class CardData {
     private static T Add<T>(GameObject dictionary, int id, string name, int expansion) where T : Card {
         CardDictionary cards = dictionary.GetComponent<CardDictionary>();
         if (cards != null && cards.back == null) {
-            cards.back = Blank(dictionary.name + " back");
+            cards.back = SceneParts.Tex(dictionary.name + " back");
         }
         GameObject child = new GameObject("Card" + id);
         child.transform.SetParent(dictionary.transform);
         T card = child.AddComponent<T>();
         card.cardName = name;
-        card.face = Blank(name);
+        card.face = SceneParts.Tex(name);
         card.expansion = expansion;
         return card;
     }
@@ -325,12 +325,6 @@ public static class CardData {
             case V.Gonzalo: return 4;
             default: return 0;
         }
-    }
-
-    private static Texture Blank(string name) {
-        Texture texture = new Texture();
-        texture.name = name;
-        return texture;
     }
 
     /// <summary>

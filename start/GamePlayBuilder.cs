@@ -68,8 +68,8 @@ public static class GamePlayBuilder {
 
         dialogs = Obj("Dialogs", null);
         // Decks show it when they remove a card from the game, so it comes before the decks.
-        removedNotify = Notify<CardRemovedNotify>("CardRemovedNotify", null).gameObject;
-        CardRemovedNotify crn = removedNotify.GetComponent<CardRemovedNotify>();
+        CardRemovedNotify crn = Notify<CardRemovedNotify>("CardRemovedNotify", null);
+        removedNotify = crn.gameObject;
         crn.image = Pic("CardRemovedNotifyImage", removedNotify);
         crn.textField = Label("CardRemovedNotifyText", removedNotify, "");
         crn.conversationCardDictionary = convDict; crn.terrorCardDictionary = terrorDict;
@@ -197,7 +197,7 @@ public static class GamePlayBuilder {
         afp.conversationCardDictionary = convDict;
         afp.gameControlGO = gcGO;
         int[] perCost = new int[10];          // slots by cost 0..8, and the Discard Three pile (card 30)
-        for (int i = 0; i < convDict.transform.childCount; i++) {
+        for (int i = 0; i < convCount; i++) {
             Transform card = convDict.transform.GetChild(i);
             perCost[card.name == "Card30" ? 9 : card.GetComponent<ConversationCard>().cost]++;
         }
@@ -484,8 +484,8 @@ public static class GamePlayBuilder {
         Btn("EffectSelectorOkButton", es.okButtonPanel, () => es.OkButtonPressed());
         gc.actionSelectorGO = selector;
 
-        GameObject showTerror = Notify<ShowTerrorCardDialog>("ShowTerrorCardDialog", null).gameObject;
-        ShowTerrorCardDialog stc = showTerror.GetComponent<ShowTerrorCardDialog>();
+        ShowTerrorCardDialog stc = Notify<ShowTerrorCardDialog>("ShowTerrorCardDialog", null);
+        GameObject showTerror = stc.gameObject;
         stc.textField = Label("ShowTerrorCardText", showTerror, "");
         stc.image = Pic("ShowTerrorCardImage", showTerror);
         stc.terrorCardDictionary = terrorDict; stc.pivotalEventCardDictionary = pivotalDict;
