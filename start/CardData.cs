@@ -14,7 +14,8 @@ using PE = PivotalEventCard.PivotalEventEffects;
 // villain's game. Only effects bring conversation cards "Speedboat" and "Dolph sniper" and escape
 // demands 7 and 8 into play; the master decks leave them out.
 //
-// How many cards each master deck must hold (slots the scene makes):
+// How many cards each master deck must hold (the scene gives it a slot per card of its
+// dictionary, so at least these):
 //   MasterConversationDeck      33  (31 dealt at most, plus "Speedboat" and "Dolph sniper" that
 //                                    effects add to it)     -> conversation dictionary
 //     purchase subdecks by cost: 0:6  1:4  2:4  3:4  4:6  5:3  6:1  7:1  8:1, Discard Three:1

@@ -8,8 +8,9 @@ using static SceneParts;
 /// the purchase board, the buttons and every dialog and notice that GameControl and the other
 /// game-play components reach through their fields, with the components, field values, active
 /// states and button handlers the scene had. Names are what a player types in the console:
-/// card slots are the deck name plus "Card" and a number (PlayerHandCard1), buttons end in
-/// "Button" and a dialog's buttons start with the dialog's name.
+/// card slots are the deck name without "Deck" or "Cards" plus "Card" and a number
+/// (PlayerHandCard1, VillainCard1; the play area's are PlayedCard1...), buttons end in "Button",
+/// and a notice's or a question's buttons are its name plus "OkButton", "YesButton", "NoButton".
 /// </summary>
 public static class GamePlayBuilder {
     const int CardsLayer = 8;           // LayerMask "Cards"
