@@ -14,7 +14,8 @@ using PE = PivotalEventCard.PivotalEventEffects;
 // villain's game. Only effects bring conversation cards "Speedboat" and "Dolph sniper" and escape
 // demands 7 and 8 into play; the master decks leave them out.
 //
-// How many cards each master deck must hold (slots the scene makes):
+// How many cards each master deck must hold (the scene gives it a slot per card of its
+// dictionary, so at least these):
 //   MasterConversationDeck      33  (31 dealt at most, plus "Speedboat" and "Dolph sniper" that
 //                                    effects add to it)     -> conversation dictionary
 //     purchase subdecks by cost: 0:6  1:4  2:4  3:4  4:6  5:3  6:1  7:1  8:1, Discard Three:1
@@ -254,7 +255,7 @@ public static class CardData {
             card.numHostages = v.Hostages;
             card.numMajorDemands = v.Majors;
             card.numEscapeDemands = v.Escapes;
-            card.back = Blank(v.Name + " back");
+            card.back = SceneParts.Tex(v.Name + " back");
         }
     }
 
@@ -264,7 +265,7 @@ public static class CardData {
             card.cost = m.Cost;
             card.concedable = m.Concedable;
             card.villain = m.Villain;
-            card.back = Blank(m.Villain + " major demand back");
+            card.back = SceneParts.Tex(m.Villain + " major demand back");
         }
     }
 
@@ -306,13 +307,13 @@ public static class CardData {
     private static T Add<T>(GameObject dictionary, int id, string name, int expansion) where T : Card {
         CardDictionary cards = dictionary.GetComponent<CardDictionary>();
         if (cards != null && cards.back == null) {
-            cards.back = Blank(dictionary.name + " back");
+            cards.back = SceneParts.Tex(dictionary.name + " back");
         }
         GameObject child = new GameObject("Card" + id);
         child.transform.SetParent(dictionary.transform);
         T card = child.AddComponent<T>();
         card.cardName = name;
-        card.face = Blank(name);
+        card.face = SceneParts.Tex(name);
         card.expansion = expansion;
         return card;
     }
@@ -325,12 +326,6 @@ public static class CardData {
             case V.Gonzalo: return 4;
             default: return 0;
         }
-    }
-
-    private static Texture Blank(string name) {
-        Texture texture = new Texture();
-        texture.name = name;
-        return texture;
     }
 
     /// <summary>

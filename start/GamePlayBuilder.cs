@@ -8,8 +8,9 @@ using static SceneParts;
 /// the purchase board, the buttons and every dialog and notice that GameControl and the other
 /// game-play components reach through their fields, with the components, field values, active
 /// states and button handlers the scene had. Names are what a player types in the console:
-/// card slots are the deck name plus "Card" and a number (PlayerHandCard1), buttons end in
-/// "Button" and a dialog's buttons start with the dialog's name.
+/// card slots are the deck name without "Deck" or "Cards" plus "Card" and a number
+/// (PlayerHandCard1, VillainCard1; the play area's are PlayedCard1...), buttons end in "Button",
+/// and a notice's or a question's buttons are its name plus "OkButton", "YesButton", "NoButton".
 /// </summary>
 public static class GamePlayBuilder {
     const int CardsLayer = 8;           // LayerMask "Cards"
@@ -20,12 +21,7 @@ public static class GamePlayBuilder {
 
     public static void Build() {
         // ---- audio, cameras ----
-        GameObject music = Obj("MusicAudio", null, false);
-        music.AddComponent<AudioSource>();
-        MusicAudio musicAudio = music.AddComponent<MusicAudio>();
-        musicAudio.playerWinning = Clip("PlayerWinning", 60f);
-        musicAudio.playerLosing = Clip("PlayerLosing", 60f);
-        musicAudio.playerDrawnGame = Clip("PlayerDrawnGame", 60f);
+        GameObject music = MusicObject();
         sounds = SoundObject("SoundEffects");
         buttonAudio = SoundObject("ButtonAudio");
 
@@ -73,8 +69,8 @@ public static class GamePlayBuilder {
 
         dialogs = Obj("Dialogs", null);
         // Decks show it when they remove a card from the game, so it comes before the decks.
-        removedNotify = Notify<CardRemovedNotify>("CardRemovedNotify", null).gameObject;
-        CardRemovedNotify crn = removedNotify.GetComponent<CardRemovedNotify>();
+        CardRemovedNotify crn = Notify<CardRemovedNotify>("CardRemovedNotify", null);
+        removedNotify = crn.gameObject;
         crn.image = Pic("CardRemovedNotifyImage", removedNotify);
         crn.textField = Label("CardRemovedNotifyText", removedNotify, "");
         crn.conversationCardDictionary = convDict; crn.terrorCardDictionary = terrorDict;
@@ -202,7 +198,7 @@ public static class GamePlayBuilder {
         afp.conversationCardDictionary = convDict;
         afp.gameControlGO = gcGO;
         int[] perCost = new int[10];          // slots by cost 0..8, and the Discard Three pile (card 30)
-        for (int i = 0; i < convDict.transform.childCount; i++) {
+        for (int i = 0; i < convCount; i++) {
             Transform card = convDict.transform.GetChild(i);
             perCost[card.name == "Card30" ? 9 : card.GetComponent<ConversationCard>().cost]++;
         }
@@ -271,22 +267,18 @@ public static class GamePlayBuilder {
         GameObject hud = Obj("HUD", null);
         GameObject endConv = Btn("EndConversationButton", hud, () => gc.StartCoroutine(gc.EndConversation(false, false, -1)));
         GameObject buyCards = Off(Btn("BuyConversationCardsButton", hud, () => gc.StartCoroutine(gc.PurchaseCards(true))));
-        GameObject viewMarket = Btn("ViewMarketButton", hud, null);
-        ViewMarketButton vmb = viewMarket.AddComponent<ViewMarketButton>();
+        ViewMarketButton vmb = Btn<ViewMarketButton>("ViewMarketButton", hud, v => v.ButtonPressed());
         vmb.gameControl = gcGO;
-        viewMarket.GetComponent<Button>().onClick.AddListener(() => vmb.ButtonPressed());
+        GameObject viewMarket = vmb.gameObject;
         gc.expandButtonPanelButton = Btn("ExpandButtonPanelButton", hud, () => buttonPanel.ExpandButtonPanel());
         Btn("SettingsButton", hud, () => gc.ShowSettingsDialog());
         GameObject expanded = Obj("ExpandedButtonPanel", hud);
         buttonPanel.expandedEndTurnButton = Btn("ExpandedEndConversationButton", expanded, () => gc.StartCoroutine(gc.EndConversation(false, false, -1)));
         buttonPanel.expandedBuyCardsButton = Btn("ExpandedBuyConversationCardsButton", expanded, () => gc.StartCoroutine(gc.PurchaseCards(true)));
-        buttonPanel.expandedViewMarketButton = Btn("ExpandedViewMarketButton", expanded, () => { buttonPanel.ShrinkButtonPanel(); gc.ViewMarket(); });
-        GameObject surrender = Btn("SurrenderButton", expanded, null);
-        SurrenderButton sb = surrender.AddComponent<SurrenderButton>();
+        Btn("ExpandedViewMarketButton", expanded, () => { buttonPanel.ShrinkButtonPanel(); gc.ViewMarket(); });
+        SurrenderButton sb = Btn<SurrenderButton>("SurrenderButton", expanded, s => { buttonPanel.ShrinkButtonPanel(); s.ButtonPressed(); });
         sb.gameControl = gcGO;
-        surrender.GetComponent<Button>().onClick.AddListener(() => { buttonPanel.ShrinkButtonPanel(); sb.ButtonPressed(); });
-        buttonPanel.expandedSurrenderButton = surrender;
-        buttonPanel.expandedExitGameButton = Btn("ExitGameButton", expanded, () => gc.ExitGame());
+        Btn("ExitGameButton", expanded, () => gc.ExitGame());
         Btn("ShrinkButtonPanelButton", expanded, () => buttonPanel.ShrinkButtonPanel());
         expanded.SetActive(false);
         buttonPanel.endTurnButton = endConv; buttonPanel.viewMarketButton = viewMarket;
@@ -300,10 +292,9 @@ public static class GamePlayBuilder {
         GameObject returnToGame = Off(Btn("ReturnToGameButton", buyHud, () => gc.ReturnToGame()));
         GameObject zeroPanel = Obj("PurchaseAllZeroesDialog", buyHud);
         Label("PurchaseAllZeroesDialogText", zeroPanel, "Zero-cost cards are free: buy them all at once, or drag single cards onto the PurchasedCards.");
-        GameObject buyZeros = Btn("BuyAllZeroCostCardsButton", zeroPanel, null);
-        BuyZeroCostCards bz = buyZeros.AddComponent<BuyZeroCostCards>();
+        BuyZeroCostCards bz = Btn<BuyZeroCostCards>("BuyAllZeroCostCardsButton", zeroPanel, z => z.ButtonPressed());
         bz.gameControl = gcGO;
-        buyZeros.GetComponent<Button>().onClick.AddListener(() => bz.ButtonPressed());
+        GameObject buyZeros = bz.gameObject;
         zeroPanel.SetActive(false);
         gc.purchaseAllZeroesDialog = zeroPanel;
         layout.endConversationButton = endConv; layout.buyConversationCardsButton = buyCards;
@@ -380,7 +371,6 @@ public static class GamePlayBuilder {
         scripted.tutorialText = Label("TutorialScriptedText", scriptedDialog, "");
         scripted.nextButton = Btn("TutorialNextButton", scriptedDialog, () => scripted.NextButtonPressed());
         scripted.prevButton = Btn("TutorialPrevButton", scriptedDialog, () => scripted.PrevButtonPressed());
-        gc.tutorialScriptedAdviceDialog = scriptedDialog;
         GameObject props = Obj("TutorialProps", board, false);
         scripted.topVillainCard = villainDeck.gameObject;
         scripted.topMajorDemandCard = majorDeck.cards[0];
@@ -465,7 +455,7 @@ public static class GamePlayBuilder {
         trr.textField = Label("ThreatRollResultText", threatRoll, "");
         trr.image = Pic("ThreatRollResultImage", threatRoll);
         trr.conversationCardDictionary = convDict; trr.terrorCardDictionary = terrorDict; trr.escapeDemandDictionary = escapeDict;
-        trr.playerHandGO = hand.gameObject; trr.dice = diceGO; trr.gameController = gcGO; trr.uiCamera = cam;
+        trr.playerHandGO = hand.gameObject; trr.dice = diceGO; trr.gameController = gcGO;
         trr.rerollButton = Btn("ThreatRollRerollButton", threatRoll, () => trr.RerollButtonPressed());
         trr.convertPartialSuccessButton = Btn("ThreatRollConvertFourButton", threatRoll, () => trr.ConvertFourButtonPressed());
         Btn("ThreatRollOkButton", threatRoll, () => trr.OkButtonPressed());
@@ -486,19 +476,17 @@ public static class GamePlayBuilder {
         es.buttonPanel = Obj("EffectOptions", selector);
         es.buttons = new GameObject[EffectSelector.maxButtons];
         for (int i = 0; i < es.buttons.Length; i++) {
-            GameObject b = Btn("EffectOption" + (i + 1) + "Button", es.buttonPanel, null);
+            GameObject b = Btn<EffectSelectorButton>("EffectOption" + (i + 1) + "Button", es.buttonPanel, e => e.ButtonPressed()).gameObject;
             Label("EffectOption" + (i + 1) + "Label", b, "");          // child 0: the text
             Off(Pic("EffectOption" + (i + 1) + "Icon", b));            // child 1: the icon
-            EffectSelectorButton esb = b.AddComponent<EffectSelectorButton>();
-            b.GetComponent<Button>().onClick.AddListener(() => esb.ButtonPressed());
             es.buttons[i] = Off(b);
         }
         es.okButtonPanel = Obj("EffectSelectorOkPanel", selector);
         Btn("EffectSelectorOkButton", es.okButtonPanel, () => es.OkButtonPressed());
         gc.actionSelectorGO = selector;
 
-        GameObject showTerror = Notify<ShowTerrorCardDialog>("ShowTerrorCardDialog", null).gameObject;
-        ShowTerrorCardDialog stc = showTerror.GetComponent<ShowTerrorCardDialog>();
+        ShowTerrorCardDialog stc = Notify<ShowTerrorCardDialog>("ShowTerrorCardDialog", null);
+        GameObject showTerror = stc.gameObject;
         stc.textField = Label("ShowTerrorCardText", showTerror, "");
         stc.image = Pic("ShowTerrorCardImage", showTerror);
         stc.terrorCardDictionary = terrorDict; stc.pivotalEventCardDictionary = pivotalDict;
@@ -545,11 +533,7 @@ public static class GamePlayBuilder {
         food.tutorialFoodDemandAdviceDialog = foodAdvice;
         gc.concedeFoodDialog = food.gameObject;
         gc.rolphDrugsConvDecreaseNotify = YesNo<RolphDrugsConvDecreaseDialog>("RolphDrugsDialog", "Return the drugs: take the card back instead of spending a conversation point?", d => d.YesButtonPressed(), d => d.NoButtonPressed()).gameObject;
-        GameObject nag = Dialog("AppRatingDialog", "Enjoying the game? Would you rate it?");
-        AppReviewNagDialog arn = nag.AddComponent<AppReviewNagDialog>();
-        Btn("AppRatingDialogYesButton", nag, () => arn.YesButtonPressed());
-        Btn("AppRatingDialogNoButton", nag, () => arn.NoButtonPressed());
-        gc.appRatingDialog = nag;
+        gc.appRatingDialog = YesNo<AppReviewNagDialog>("AppRatingDialog", "Enjoying the game? Would you rate it?", d => d.YesButtonPressed(), d => d.NoButtonPressed()).gameObject;
         GameObject parachute = Dialog("GoldenParachuteDialog", "");
         GoldenParachuteDialog gpd = parachute.AddComponent<GoldenParachuteDialog>();
         Btn("GoldenParachuteLessButton", parachute, () => gpd.LessButtonPressed());
@@ -654,12 +638,7 @@ public static class GamePlayBuilder {
         gc.gameOverDialog = over.gameObject;
         gc.endOfGameStatsDialog = StatsDialog();
         GameObject trophy = Dialog("TrophyDisplayDialog", null);
-        TrophyDisplayDialog tdd = trophy.AddComponent<TrophyDisplayDialog>();
-        tdd.titleText = Label("TrophyTitle", trophy, "");
-        tdd.descriptionText = Label("TrophyDescription", trophy, "");
-        tdd.achievementImage = Pic("TrophyImage", trophy);
-        tdd.hardImage = Tex("HardTrophy"); tdd.mediumImage = Tex("MediumTrophy"); tdd.easyImage = Tex("EasyTrophy");
-        Btn("TrophyDisplayDialogOkButton", trophy, () => tdd.CloseButtonPressed());
+        AddTrophyDisplay(trophy, "TrophyDisplayDialogOkButton", null);
         GameObject gained = Dialog("TrophyAchievedNotify", "Trophy earned!");
         gained.AddComponent<TrophyAchievementNotify>().duration = 0.5f;
         achievements.trophyDialog = trophy;
@@ -674,7 +653,8 @@ public static class GamePlayBuilder {
         csp.titleText = Label("CardSelectionTitle", panel, "");
         csp.cardSlots = new GameObject[largestDeck];
         for (int i = 0; i < largestDeck; i++) {
-            GameObject slot = Btn("SelectionCard" + (i + 1), panel, null);
+            int index = i;
+            GameObject slot = Btn("SelectionCard" + (i + 1), panel, () => csp.CardPressed(index));
             slot.AddComponent<RawImage>();
             Label("SelectionCard" + (i + 1) + "Name", slot, "");
             CardSelectionCardController ctl = slot.AddComponent<CardSelectionCardController>();
@@ -682,8 +662,6 @@ public static class GamePlayBuilder {
             ctl.terrorCardDictionary = terrorDict; ctl.conversationCardDictionary = convDict;
             ctl.villainCardDictionary = villainDict; ctl.pivotalEventCardDictionary = pivotalDict;
             ctl.decideCardDictionary = decisionDict; ctl.locationCardDictionary = locationDict;
-            int index = i;
-            slot.GetComponent<Button>().onClick.AddListener(() => csp.CardPressed(index));
             csp.cardSlots[i] = Off(slot);
         }
         csp.exitButtonPanel = Obj("CardSelectionExitPanel", panel);
@@ -823,11 +801,7 @@ public static class GamePlayBuilder {
         GameObject d = Dialog("SettingsDialog", null);
         Settings s = AddSettings(d, music, sounds);
         s.privacyDialog = privacy;
-        GameObject again = Dialog("TutorialReenableDialog", "The tutorial is on again. Start a new tutorial game now?");
-        TutorialReenableDialog tr = again.AddComponent<TutorialReenableDialog>();
-        Btn("TutorialReenableDialogYesButton", again, () => tr.YesButtonPressed());
-        Btn("TutorialReenableDialogNoButton", again, () => tr.NoButtonPressed());
-        s.tutorialReenableDialog = again;
+        s.tutorialReenableDialog = YesNo<TutorialReenableDialog>("TutorialReenableDialog", "The tutorial is on again. Start a new tutorial game now?", d => d.YesButtonPressed(), d => d.NoButtonPressed()).gameObject;
         return d;
     }
 

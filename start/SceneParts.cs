@@ -49,6 +49,25 @@ public static class SceneParts {
         return go;
     }
 
+    /// <summary>The scene's music source with its three game-end tunes.</summary>
+    public static GameObject MusicObject() {
+        GameObject music = Obj("MusicAudio", null, false);
+        music.AddComponent<AudioSource>();
+        MusicAudio musicAudio = music.AddComponent<MusicAudio>();
+        musicAudio.playerWinning = Clip("PlayerWinning", 60f);
+        musicAudio.playerLosing = Clip("PlayerLosing", 60f);
+        musicAudio.playerDrawnGame = Clip("PlayerDrawnGame", 60f);
+        return music;
+    }
+
+    /// <summary>A button with a component T on it that a press (after the click) goes to.</summary>
+    public static T Btn<T>(string name, GameObject parent, Action<T> onClick, string label = null) where T : Component {
+        GameObject go = Btn(name, parent, null, label);
+        T c = go.AddComponent<T>();
+        go.GetComponent<Button>().onClick.AddListener(() => onClick(c));
+        return c;
+    }
+
     public static GameObject SoundObject(string name) {
         GameObject go = Obj(name, null, false);
         go.AddComponent<AudioSource>();
@@ -92,6 +111,17 @@ public static class SceneParts {
         s.villainStreakTxt = Label("VillainStreak", d, "");
         Btn("CloseStatsButton", d, () => s.CloseButtonPressed(), "Close");
         return s;
+    }
+
+    /// <summary>The trophy detail dialog's title, description, picture and close button, on d.</summary>
+    public static TrophyDisplayDialog AddTrophyDisplay(GameObject d, string closeButton, string closeLabel) {
+        TrophyDisplayDialog td = d.AddComponent<TrophyDisplayDialog>();
+        td.titleText = Label("TrophyTitle", d, "");
+        td.descriptionText = Label("TrophyDescription", d, "");
+        td.achievementImage = Pic("TrophyImage", d);
+        td.hardImage = Tex("HardTrophy"); td.mediumImage = Tex("MediumTrophy"); td.easyImage = Tex("EasyTrophy");
+        Btn(closeButton, d, () => td.CloseButtonPressed(), closeLabel);
+        return td;
     }
 
     /// <summary>The settings dialog's controls on d: tutorial, expansions, the volume sliders,

@@ -23,12 +23,7 @@ public static class SplashBuilder {
         SplashLayoutManager layout = mainControlGO.AddComponent<SplashLayoutManager>();
 
         // Audio: music, effects and the button click source.
-        GameObject music = Obj("MusicAudio", null, false);
-        music.AddComponent<AudioSource>();
-        MusicAudio musicAudio = music.AddComponent<MusicAudio>();
-        musicAudio.playerWinning = Clip("PlayerWinning", 60f);
-        musicAudio.playerLosing = Clip("PlayerLosing", 60f);
-        musicAudio.playerDrawnGame = Clip("PlayerDrawnGame", 60f);
+        GameObject music = MusicObject();
         GameObject effects = SoundObject("SoundAudio");
         buttonAudio = SoundObject("ButtonAudio");
 
@@ -113,21 +108,18 @@ public static class SplashBuilder {
         expansions.AddComponent<CanvasGroup>();
         SelectExpansionDialog sel = expansions.AddComponent<SelectExpansionDialog>();
         sel.selectExpansionsDialog = expansions;
-        sel.dialogHeaderTxt = Label("SelectExpansionHeader", expansions, "Select Expansions");
-        GameObject[] expPanels = new GameObject[4], expTexts = new GameObject[4], expButtons = new GameObject[4];
+        Label("SelectExpansionHeader", expansions, "Select Expansions");
+        GameObject[] expPanels = new GameObject[4], expButtons = new GameObject[4];
         for (int i = 0; i < 4; i++) {
             string n = "Expansion" + (i + 1);
             expPanels[i] = Obj(n + "Panel", expansions);
-            expTexts[i] = Label(n + "Text", expPanels[i], "Expansion " + (i + 1));
-            GameObject b = Btn(n + "Button", expPanels[i], null);
-            ExpansionEnabledButton eb = b.AddComponent<ExpansionEnabledButton>();
-            b.GetComponent<Button>().onClick.AddListener(() => eb.ButtonPressed());
-            expButtons[i] = b;
+            Label(n + "Text", expPanels[i], "Expansion " + (i + 1));
+            expButtons[i] = Btn<ExpansionEnabledButton>(n + "Button", expPanels[i], e => e.ButtonPressed()).gameObject;
         }
-        sel.expansion1Panel = expPanels[0]; sel.expansion1Txt = expTexts[0]; sel.expansion1Button = expButtons[0];
-        sel.expansion2Panel = expPanels[1]; sel.expansion2Txt = expTexts[1]; sel.expansion2Button = expButtons[1];
-        sel.expansion3Panel = expPanels[2]; sel.expansion3Txt = expTexts[2]; sel.expansion3Button = expButtons[2];
-        sel.expansion4Panel = expPanels[3]; sel.expansion4Txt = expTexts[3]; sel.expansion4Button = expButtons[3];
+        sel.expansion1Panel = expPanels[0]; sel.expansion1Button = expButtons[0];
+        sel.expansion2Panel = expPanels[1]; sel.expansion2Button = expButtons[1];
+        sel.expansion3Panel = expPanels[2]; sel.expansion3Button = expButtons[2];
+        sel.expansion4Panel = expPanels[3]; sel.expansion4Button = expButtons[3];
         sel.startButton = Btn("ExpansionsOKButton", expansions, () => sel.OKButtonPressed(), "Start");
         expansions.SetActive(false);
 
@@ -137,8 +129,7 @@ public static class SplashBuilder {
         pw.arkayneTexture = Tex("Arkayne"); pw.donnaTexture = Tex("Donna"); pw.quinnTexture = Tex("Quinn");
         pw.connorTexture = Tex("Connor"); pw.rolphTexture = Tex("Rolph"); pw.jacksonTexture = Tex("Jackson");
         pw.gonzaloTexture = Tex("Gonzalo");
-        pw.villainImage = Obj("PleaseWaitImage", wait);
-        pw.villainImage.AddComponent<RawImage>();
+        pw.villainImage = Pic("PleaseWaitImage", wait);
         pw.textField = Label("PleaseWaitText", wait, "");
         wait.SetActive(false);
 
@@ -186,32 +177,28 @@ public static class SplashBuilder {
         VillainSelectPanel vsp = panel.AddComponent<VillainSelectPanel>();
         vsp.villainId = id;
         Label(n + "Name", panel, title);
-        GameObject play = Btn("Play" + n + "Button", panel, null, "Play");
-        play.AddComponent<CanvasGroup>();
-        VillainSelectButton vsb = play.AddComponent<VillainSelectButton>();
+        VillainSelectButton vsb = Btn<VillainSelectButton>("Play" + n + "Button", panel, v => v.ButtonPressed(), "Play");
         vsb.mainControlGO = mainControlGO;
         vsb.villainId = id;
-        play.GetComponent<Button>().onClick.AddListener(() => vsb.ButtonPressed());
-        GameObject stats = Btn(n + "StatsButton", panel, null, "Stats");
-        VillainStatsButton vst = stats.AddComponent<VillainStatsButton>();
+        GameObject play = vsb.gameObject;
+        play.AddComponent<CanvasGroup>();
+        VillainStatsButton vst = Btn<VillainStatsButton>(n + "StatsButton", panel, v => v.ButtonPressed(), "Stats");
         vst.mainControl = mainControlGO;
         vst.villainId = id;
-        stats.GetComponent<Button>().onClick.AddListener(() => vst.ButtonPressed());
+        GameObject stats = vst.gameObject;
         vsp.playButton = play;
         vsp.statsButton = stats;
         if (purchasePanel == null) {
             return;
         }
-        vsp.lockIcon = Obj(n + "Lock", panel);
-        vsp.lockIcon.AddComponent<RawImage>().texture = Tex("Lock");
-        GameObject buy = Btn("Buy" + n + "Button", panel, null, "Buy Expansion");
-        buy.AddComponent<CanvasGroup>();
-        VillainPurchaseButton vpb = buy.AddComponent<VillainPurchaseButton>();
+        vsp.lockIcon = Pic(n + "Lock", panel);
+        vsp.lockIcon.GetComponent<RawImage>().texture = Tex("Lock");
+        VillainPurchaseButton vpb = Btn<VillainPurchaseButton>("Buy" + n + "Button", panel, v => v.ButtonPressed(), "Buy Expansion");
         vpb.purchasePanel = purchasePanel;
         vpb.villainSelectPanel = panel;
         vpb.mainControl = mainControlGO;
-        buy.GetComponent<Button>().onClick.AddListener(() => vpb.ButtonPressed());
-        vsp.buyExpansionButton = buy;
+        vpb.gameObject.AddComponent<CanvasGroup>();
+        vsp.buyExpansionButton = vpb.gameObject;
         play.SetActive(false);
         stats.SetActive(false);
     }
@@ -251,13 +238,7 @@ public static class SplashBuilder {
     /// <summary>Trophy case with one trophy button per achievement, and the trophy detail dialog.</summary>
     static GameObject TrophyCase() {
         GameObject display = Obj("TrophyDisplayDialog", null);
-        TrophyDisplayDialog td = display.AddComponent<TrophyDisplayDialog>();
-        td.titleText = Label("TrophyTitle", display, "");
-        td.descriptionText = Label("TrophyDescription", display, "");
-        td.achievementImage = Obj("TrophyImage", display);
-        td.achievementImage.AddComponent<RawImage>();
-        td.hardImage = Tex("HardTrophy"); td.mediumImage = Tex("MediumTrophy"); td.easyImage = Tex("EasyTrophy");
-        Btn("CloseTrophyButton", display, () => td.CloseButtonPressed(), "Close");
+        AddTrophyDisplay(display, "CloseTrophyButton", "Close");
         display.SetActive(false);
 
         GameObject d = Obj("TrophyCase", null);
@@ -268,8 +249,8 @@ public static class SplashBuilder {
         string[] villains = { "Arkayne", "Donna", "Quinn", "Connor", "Rolph", "Jackson", "Gonzalo" };
         for (int i = 0; i < all.Length; i++) {
             AchievementSystem.Achievements a = (AchievementSystem.Achievements) all.GetValue(i);
-            GameObject t = Btn(a + "Trophy", d, null);
-            Achievement ach = t.AddComponent<Achievement>();
+            Achievement ach = Btn<Achievement>(a + "Trophy", d, x => x.AchievementButtonPressed());
+            GameObject t = ach.gameObject;
             ach.achievement = a;
             foreach (string v in villains) {
                 if (a.ToString().StartsWith(v)) {
@@ -277,11 +258,9 @@ public static class SplashBuilder {
                     ach.villain = (GameSettings.VillainIds) Enum.Parse(typeof(GameSettings.VillainIds), v);
                 }
             }
-            ach.achievementImage = Obj(a + "Image", t);
-            ach.achievementImage.AddComponent<RawImage>();
+            ach.achievementImage = Pic(a + "Image", t);
             ach.achivementTitle = Label(a + "Title", t, "");
             ach.trophyDisplayDialog = display;
-            t.GetComponent<Button>().onClick.AddListener(() => ach.AchievementButtonPressed());
             tc.trophies[i] = t;
         }
         Btn("CloseTrophiesButton", d, () => tc.CloseButtonPressed(), "Close");
