@@ -1,14 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// Free-card bonus of a conceded demand (Fugitives, Media Coverage, Armored Truck): counts the
 /// free cards taken; GameControl closes the dialog when the bonus is used up.
 /// </summary>
-public class DemandBuyBonusDialog : MonoBehaviour {
-    // GameControl adds one for each card the player discards while the dialog is open.
-    public int cardsDiscarded;
-
-    private void OnEnable() {
-        cardsDiscarded = 0;
-    }
+public class DemandBuyBonusDialog : DiscardModeDialog {
 }

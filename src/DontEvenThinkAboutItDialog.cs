@@ -1,14 +1,6 @@
-using UnityEngine;
-
 /// <summary>
 /// Terror effect that dumps a market card: the player picks one costing 5 or more, which is
 /// removed from the game; GameControl closes the dialog after the pick.
 /// </summary>
-public class DontEvenThinkAboutItDialog : MonoBehaviour {
-    // GameControl adds one for each card the player discards while the dialog is open.
-    public int cardsDiscarded;
-
-    private void OnEnable() {
-        cardsDiscarded = 0;
-    }
+public class DontEvenThinkAboutItDialog : DiscardModeDialog {
 }
