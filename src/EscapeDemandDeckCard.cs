@@ -1,14 +1,5 @@
-using Lean.Touch;
-
 /// <summary>
-/// An escape demand card on the board; a tap zooms its deck.
+/// An escape demand card on the board; a tap zooms its deck (DeckCard listens for the taps).
 /// </summary>
 public class EscapeDemandDeckCard : DeckCard {
-    void OnEnable() {
-        LeanTouch.OnFingerTap += OnFingerTap;
-    }
-
-    void OnDisable() {
-        LeanTouch.OnFingerTap -= OnFingerTap;
-    }
 }
