@@ -11,10 +11,9 @@ using UnityEngine.UI;
 public class CardEffectAnimations : MonoBehaviour {
     // Optional Text object that shows the running effect, such as "Threat +2".
     public GameObject effectLabel;
-    public float stepTime = 0.25f;
 
-    public string currentEffect = "";
-    public int stepsLeft = 0;
+    private const float StepTime = 0.25f;
+    private int stepsLeft = 0;
 
     public IEnumerator InitThreatUp(int amount) {
         return Init("Threat +" + amount, amount);
@@ -76,11 +75,11 @@ public class CardEffectAnimations : MonoBehaviour {
     private IEnumerator Init(string effect, int amount) {
         stepsLeft = amount;
         ShowLabel(effect);
-        yield return new WaitForSeconds(stepTime);
+        yield return new WaitForSeconds(StepTime);
     }
 
     private IEnumerator Step() {
-        yield return new WaitForSeconds(stepTime);
+        yield return new WaitForSeconds(StepTime);
         if (stepsLeft > 0) {
             stepsLeft--;
         }
@@ -90,7 +89,6 @@ public class CardEffectAnimations : MonoBehaviour {
     }
 
     private void ShowLabel(string effect) {
-        currentEffect = effect;
         if (effectLabel != null) {
             effectLabel.GetComponent<Text>().text = effect;
             effectLabel.SetActive(effect != "");

@@ -20,12 +20,12 @@ public class CardSelectionPanel : MonoBehaviour {
     public GameObject exitButtonPanel;
     public GameObject concedeDemandButton;
     public GameObject gameControl;
-    public float cardSpacing = 220.0f;
 
     public DialogModes dialogMode = DialogModes.Other;
     public int selectedCardId = -1;
     public DeckCard.CardType selectedCardType = DeckCard.CardType.Other;
 
+    private const float CardSpacing = 220.0f;
     private int cardCount = 0;
 
     public void DeleteAllCards() {
@@ -74,7 +74,7 @@ public class CardSelectionPanel : MonoBehaviour {
         int first = System.Math.Max(0, IndexOf(selectedCardId));
         for (int i = 0; i < cardCount; i++) {
             Vector3 position = cardSlots[i].transform.localPosition;
-            cardSlots[i].transform.localPosition = new Vector3((i - first) * cardSpacing, position.y, position.z);
+            cardSlots[i].transform.localPosition = new Vector3((i - first) * CardSpacing, position.y, position.z);
         }
     }
 
@@ -165,7 +165,7 @@ public class CardSelectionPanel : MonoBehaviour {
             case DeckCard.CardType.Location: dictionaryGO = card.locationCardDictionary; break;
         }
         CardDictionary dictionary = dictionaryGO != null ? dictionaryGO.GetComponent<CardDictionary>() : null;
-        if (dictionary == null || dictionary.dict == null || !dictionary.dict.ContainsKey("Card" + card.cardId)) {
+        if (dictionary == null || !dictionary.dict.ContainsKey("Card" + card.cardId)) {
             return "Card " + card.cardId;
         }
         return dictionary.GetCardName(card.cardId);
