@@ -34,7 +34,6 @@ public class DeckCard : MonoBehaviour {
 
     public void EnableMovement() {
         movementEnabled = true;
-        ListenForDrops();
     }
 
     public void DisableMovement() {
