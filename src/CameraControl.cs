@@ -33,7 +33,7 @@ public class CameraControl : MonoBehaviour {
     }
 
     /// <summary>
-    /// The iPad screen is 4:3, so a ratio under 1.4 counts as one.
+    /// The squarest tablets are 4:3, so a ratio under 1.4 counts as one of them.
     /// </summary>
     public static bool IsIPad() {
         return AspectRatio() < 1.4f;
