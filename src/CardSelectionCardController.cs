@@ -74,7 +74,7 @@ public class CardSelectionCardController : MonoBehaviour {
         this.gameObject.SetActive(true);
 
         if (cardType == DeckCard.CardType.MajorDemand) {
-            this.GetComponent<RawImage>().texture = majorDemandsCardDictionary.GetComponent<MajorDemandCardDictionary>().back;
+            this.GetComponent<RawImage>().texture = majorDemandsCardDictionary.GetComponent<MajorDemandCardDictionary>().GetBack(cardId);
         } else if (cardType == DeckCard.CardType.EscapeDemand) {
             this.GetComponent<RawImage>().texture = escapeDemandsCardDictionary.GetComponent<EscapeDemandCardDictionary>().back;
         } else if (cardType == DeckCard.CardType.Terror) {
