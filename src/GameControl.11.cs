@@ -39,7 +39,7 @@ public partial class GameControl : MonoBehaviour
 		// branch below deals a game with fixed debug values.
 		gameSettings = GameObject.Find ("GameSettings");
 		if (gameSettings != null) {
-			// A launch type that is neither New nor Resume does nothing in this block and also
+			// A launch type that is neither StartNew nor Resume does nothing in this block and also
 			// skips the new game sequence below, so only the two final enable calls run.
 			if (gameSettings.GetComponent<GameSettings> ().launchType == GameSettings.LaunchTypes.StartNew) {
 				activeVillain = gameSettings.GetComponent<GameSettings>().villain;
@@ -51,7 +51,7 @@ public partial class GameControl : MonoBehaviour
 			}
 			else if (gameSettings.GetComponent<GameSettings> ().launchType == GameSettings.LaunchTypes.Resume) {
 				// On resume, state comes from LoadGame, and none of the dealing below runs,
-				// because that block needs either a null gameSettings or a New launch type.
+				// because that block needs either a null gameSettings or a StartNew launch type.
 				GetComponent<SaveRestoreGame> ().LoadGame ();
 			}
 		}

@@ -426,8 +426,8 @@ public partial class GameControl : MonoBehaviour
                         }
                     }
 
-                    // The achievements are only awarded while the game is in the Regular state, so
-                    // a rescue that just ended the game earns none.
+                    // The achievements are only awarded while the game is not over, so a rescue
+                    // that just ended the game earns none.
                     if (gameState != GameStates.GameOver &&
                         threatCounter.GetComponent<Counter>().GetValue() >= 7 &&
                         !GetComponent<AchievementSystem>().rescueWhileKObtained)

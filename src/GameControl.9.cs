@@ -56,7 +56,7 @@ public partial class GameControl : MonoBehaviour {
     }
     
     /// <summary>
-    /// This only acts while the game is PLAYING. The conversation ends when the hand is empty and
+    /// This only acts in the Conversation state. The conversation ends when the hand is empty and
     /// nothing can be conceded, unless the terror deck is empty and cards can still be bought.
     /// Otherwise the tutorial steps run.
     /// </summary>

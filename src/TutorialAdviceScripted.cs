@@ -2407,7 +2407,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		TutorialStates startState = currentStep;
 
 		tutorialText.GetComponentInChildren<Text> ().text = "I usually only use Rerolls for the crucial plays and try to keep the cards handy as insurance. However, they are cheap to buy, so you can try to be more aggressive with them if you prefer.";
-		// The practice note is added only when the reroll advice is neither NoneNeeded nor
+		// The practice note is added only when the reroll advice is neither None nor
 		// RerollRecommended.
 		if (rerollAdvice != TutorialMain.RerollRecommendation.None &&
 				rerollAdvice != TutorialMain.RerollRecommendation.RerollRecommended)
