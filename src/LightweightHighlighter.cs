@@ -6,12 +6,12 @@ using UnityEngine;
 /// worked out each frame from the time, so nothing keeps running while it is off.
 /// </summary>
 public class LightweightHighlighter : MonoBehaviour {
-    public bool isFlashing = false;
-    public bool isOn = false;
-    public Color color = Color.yellow;
-    public float intensity = 1.0f;
+    private bool isFlashing = false;
+    private bool isOn = false;
+    private Color color = Color.yellow;
+    private float intensity = 1.0f;
     // Current glow, 0 (none) to intensity.
-    public float level = 0.0f;
+    private float level = 0.0f;
 
     private float flashPeriod = 0.5f;
     private float fadeTime = 0.5f;

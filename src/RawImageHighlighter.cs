@@ -7,12 +7,12 @@ using UnityEngine.UI;
 /// callers switch the component on before and off after, and switching it off clears the frame.
 /// </summary>
 public class RawImageHighlighter : MonoBehaviour {
-    public bool isFlashing = false;
-    public bool isFadingIn = false;
-    public float flashPeriod = 1.0f;
-    public float fadeTime = 0.5f;
+    private bool isFlashing = false;
+    private bool isFadingIn = false;
+    private float flashPeriod = 1.0f;
+    private float fadeTime = 0.5f;
     // Alpha of the frame, 0 to 1.
-    public float alpha = 0.0f;
+    private float alpha = 0.0f;
 
     public void FlashOn() {
         isFadingIn = false;
