@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -71,5 +72,12 @@ public class CardDictionary : MonoBehaviour {
             }
         }
         return found;
+    }
+
+    /// <summary>
+    /// The ids of the cards, lowest first.
+    /// </summary>
+    public IEnumerable<int> CardIds() {
+        return dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id);
     }
 }

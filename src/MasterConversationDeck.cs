@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Linq;
 
 /// <summary>
 /// Every conversation card of the game before it is dealt: Initialize fills it with the cards of
@@ -18,7 +17,7 @@ public class MasterConversationDeck : Deck {
         int speedboatId = dictionary.GetCardIdForName("Speedboat");
         int dolphSniperId = dictionary.GetCardIdForName("Dolph sniper");
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             GameSettings.VillainIds cardVillain = dictionary.GetVillain(cardId);
             bool villainOk = dictionary.UseForAllVillains(cardId) || cardVillain == villain ||
                 (villain == GameSettings.VillainIds.Rolph && cardVillain == GameSettings.VillainIds.Dolph);

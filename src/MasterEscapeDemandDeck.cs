@@ -1,5 +1,3 @@
-using System.Linq;
-
 /// <summary>
 /// The escape demands that can be dealt to the abductor's escape demand deck in this game.
 /// </summary>
@@ -13,7 +11,7 @@ public class MasterEscapeDemandDeck : Deck {
         CardDictionary dictionary = gameControlGO.GetComponent<GameControl>().escapeDemandDictionary.GetComponent<CardDictionary>();
         bool[] expansionUsed = { true, expansion1Used, expansion2Used, false, false };
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             if (expansionUsed[dictionary.dict["Card" + cardId].GetComponent<Card>().expansion] &&
                 cardId != EscapeDemandCardDictionary.SPEEDBOAT_WITH_EXPLOSIVES_07_CARD_ID &&
                 cardId != EscapeDemandCardDictionary.OPEN_THE_BORDER_08_CARD_ID) {

@@ -1,5 +1,3 @@
-using System.Linq;
-
 /// <summary>
 /// Gonzalo's He's On The Move cards; two of them are dealt into the terror deck.
 /// </summary>
@@ -11,7 +9,7 @@ public class MasterHesOnTheMoveDeck : Deck {
     public override void Initialize() {
         TerrorCardDictionary dictionary = gameControlGO.GetComponent<GameControl>().terrorDictionary.GetComponent<TerrorCardDictionary>();
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             if (dictionary.GetTerrorEffect(cardId) == TerrorCard.TerrorCardEffects.HesOnTheMove) {
                 AddCard(cardId, false);
             }

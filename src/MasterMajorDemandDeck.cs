@@ -1,5 +1,3 @@
-using System.Linq;
-
 /// <summary>
 /// The major demands that the chosen villain can make; the villain card says how many are dealt.
 /// </summary>
@@ -11,7 +9,7 @@ public class MasterMajorDemandDeck : Deck {
     public void Initialize(GameSettings.VillainIds villain) {
         MajorDemandCardDictionary dictionary = gameControlGO.GetComponent<GameControl>().majorDemandDictionary.GetComponent<MajorDemandCardDictionary>();
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             GameSettings.VillainIds cardVillain = dictionary.GetVillain(cardId);
             if (dictionary.UseForAllVillains(cardId) || cardVillain == villain ||
                 (villain == GameSettings.VillainIds.Rolph && cardVillain == GameSettings.VillainIds.Dolph)) {

@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Linq;
 
 /// <summary>
 /// The pivotal events of this game; one is dealt to the bottom of the terror deck at setup.
@@ -13,7 +12,7 @@ public class MasterPivotalEventDeck : Deck {
         CardDictionary dictionary = gameControlGO.GetComponent<GameControl>().pivotalEventDictionary.GetComponent<CardDictionary>();
         bool[] expansionUsed = { true, false, false, expansion3Used, expansion4Used };
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             if (expansionUsed[dictionary.dict["Card" + cardId].GetComponent<Card>().expansion]) {
                 AddCard(cardId, false);
             }

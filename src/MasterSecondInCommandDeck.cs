@@ -1,5 +1,3 @@
-using System.Linq;
-
 /// <summary>
 /// Holds the Second-in-Command card, dealt under the abductor on the villain deck at setup.
 /// </summary>
@@ -11,7 +9,7 @@ public class MasterSecondInCommandDeck : Deck {
     public override void Initialize() {
         VillainCardDictionary dictionary = gameControlGO.GetComponent<GameControl>().villainDictionary.GetComponent<VillainCardDictionary>();
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             if (dictionary.GetVillainId(cardId) == GameSettings.VillainIds.SecondInCommand) {
                 AddCard(cardId, false);
             }

@@ -1,5 +1,3 @@
-using System.Linq;
-
 /// <summary>
 /// Lt. Jackson's Stockholm Syndrome cards; two, three or four of them, by difficulty, are dealt
 /// into the terror deck.
@@ -12,7 +10,7 @@ public class MasterStockholmSyndromeDeck : Deck {
     public override void Initialize() {
         TerrorCardDictionary dictionary = gameControlGO.GetComponent<GameControl>().terrorDictionary.GetComponent<TerrorCardDictionary>();
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             if (dictionary.GetTerrorEffect(cardId) == TerrorCard.TerrorCardEffects.StockholmSyndrome) {
                 AddCard(cardId, false);
             }

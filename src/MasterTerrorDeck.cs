@@ -1,5 +1,3 @@
-using System.Linq;
-
 /// <summary>
 /// The terror cards of this game, ten of them dealt to the terror deck at setup.
 /// </summary>
@@ -13,7 +11,7 @@ public class MasterTerrorDeck : Deck {
         TerrorCardDictionary dictionary = gameControlGO.GetComponent<GameControl>().terrorDictionary.GetComponent<TerrorCardDictionary>();
         bool[] expansionUsed = { true, expansion1Used, expansion2Used, expansion3Used, expansion4Used };
 
-        foreach (int cardId in dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id)) {
+        foreach (int cardId in dictionary.CardIds()) {
             GameSettings.VillainIds cardVillain = dictionary.GetVillain(cardId);
             TerrorCard.TerrorCardEffects effect = dictionary.GetTerrorEffect(cardId);
             bool villainOk = dictionary.UseForAllVillains(cardId) || cardVillain == villain ||

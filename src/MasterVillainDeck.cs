@@ -10,7 +10,7 @@ public class MasterVillainDeck : Deck {
     /// </summary>
     public void Initialize(GameSettings.VillainIds villain) {
         VillainCardDictionary dictionary = gameControlGO.GetComponent<GameControl>().villainDictionary.GetComponent<VillainCardDictionary>();
-        int[] cardIds = dictionary.dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id).ToArray();
+        int[] cardIds = dictionary.CardIds().ToArray();
 
         foreach (int cardId in cardIds.Where(id => dictionary.GetVillainId(id) == villain)) {
             AddCard(cardId, false);
