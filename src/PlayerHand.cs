@@ -106,15 +106,7 @@ public class PlayerHand : Deck {
     /// Ids (for UnmaskCards) of the cards of the highest cost in the hand.
     /// </summary>
     public int[] GetMostExpensiveCardIndices() {
-        ConversationCardDictionary dictionary = Dictionary();
-        int maxCost = GetMostExpensiveCardCost();
-        List<int> cardIds = new List<int>();
-        foreach (DeckCard card in ActiveCards()) {
-            if (dictionary.GetCost(card.cardId) == maxCost) {
-                cardIds.Add(card.cardId);
-            }
-        }
-        return cardIds.ToArray();
+        return GetCardIndicesForCost(GetMostExpensiveCardCost());
     }
 
     ConversationCardDictionary Dictionary() {
