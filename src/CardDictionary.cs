@@ -53,6 +53,13 @@ public class CardDictionary : MonoBehaviour {
     }
 
     /// <summary>
+    /// 0 for a card of the base game, otherwise the number of its expansion.
+    /// </summary>
+    public int GetExpansion(int cardId) {
+        return GetCard<Card>(cardId).expansion;
+    }
+
+    /// <summary>
     /// An unknown id gives an empty name, since decks also ask for the ids of their empty slots.
     /// </summary>
     public string GetCardName(int cardId) {

@@ -21,7 +21,7 @@ public class MasterConversationDeck : Deck {
             GameSettings.VillainIds cardVillain = dictionary.GetVillain(cardId);
             bool villainOk = dictionary.UseForAllVillains(cardId) || cardVillain == villain ||
                 (villain == GameSettings.VillainIds.Rolph && cardVillain == GameSettings.VillainIds.Dolph);
-            if (villainOk && expansionUsed[dictionary.dict["Card" + cardId].GetComponent<Card>().expansion] &&
+            if (villainOk && expansionUsed[dictionary.GetExpansion(cardId)] &&
                 cardId != speedboatId && cardId != dolphSniperId) {
                 AddCard(cardId, false);
             }

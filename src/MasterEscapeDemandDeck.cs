@@ -12,7 +12,7 @@ public class MasterEscapeDemandDeck : Deck {
         bool[] expansionUsed = { true, expansion1Used, expansion2Used, false, false };
 
         foreach (int cardId in dictionary.CardIds()) {
-            if (expansionUsed[dictionary.dict["Card" + cardId].GetComponent<Card>().expansion] &&
+            if (expansionUsed[dictionary.GetExpansion(cardId)] &&
                 cardId != EscapeDemandCardDictionary.SPEEDBOAT_WITH_EXPLOSIVES_07_CARD_ID &&
                 cardId != EscapeDemandCardDictionary.OPEN_THE_BORDER_08_CARD_ID) {
                 AddCard(cardId, false);

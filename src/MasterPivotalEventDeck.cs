@@ -13,7 +13,7 @@ public class MasterPivotalEventDeck : Deck {
         bool[] expansionUsed = { true, false, false, expansion3Used, expansion4Used };
 
         foreach (int cardId in dictionary.CardIds()) {
-            if (expansionUsed[dictionary.dict["Card" + cardId].GetComponent<Card>().expansion]) {
+            if (expansionUsed[dictionary.GetExpansion(cardId)]) {
                 AddCard(cardId, false);
             }
         }

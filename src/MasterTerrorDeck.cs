@@ -16,7 +16,7 @@ public class MasterTerrorDeck : Deck {
             TerrorCard.TerrorCardEffects effect = dictionary.GetTerrorEffect(cardId);
             bool villainOk = dictionary.UseForAllVillains(cardId) || cardVillain == villain ||
                 (villain == GameSettings.VillainIds.Rolph && cardVillain == GameSettings.VillainIds.Dolph);
-            if (villainOk && expansionUsed[dictionary.dict["Card" + cardId].GetComponent<Card>().expansion] &&
+            if (villainOk && expansionUsed[dictionary.GetExpansion(cardId)] &&
                 effect != TerrorCard.TerrorCardEffects.StockholmSyndrome && effect != TerrorCard.TerrorCardEffects.HesOnTheMove) {
                 AddCard(cardId, false);
             }
