@@ -27,7 +27,7 @@ public class GonzaloBusNotify : NotifyDialog {
     // A face-down location shows the card back and no name.
     private void ShowLocation(int locationCardId, bool faceUp, string prefix) {
         CardDictionary dictionary = locationCardDictionary.GetComponent<CardDictionary>();
-        GetComponentInChildren<RawImage>().texture = faceUp ? (Texture)dictionary.GetFace(locationCardId) : dictionary.back;
+        GetComponentInChildren<RawImage>().texture = faceUp ? dictionary.GetFace(locationCardId) : dictionary.back;
         GetComponentInChildren<Text>().text = prefix + "Gonzalo's bus is " + (busMoving ? "moving" : "stopped") +
             ".\nLocation: " + (faceUp ? dictionary.GetCardName(locationCardId) : "unknown");
     }

@@ -17,7 +17,7 @@ public class RevealDemandDialog : NotifyDialog {
             tutorialDemandAdviceDialog.SetActive(true);
         }
         ShowDialog();
-        GetComponentInChildren<RawImage>().texture = (Texture)dictionary.GetFace(cardId);
+        GetComponentInChildren<RawImage>().texture = dictionary.GetFace(cardId);
         GetComponentInChildren<Text>().text = "Demand revealed:\n" + dictionary.GetCardName(cardId);
     }
 
