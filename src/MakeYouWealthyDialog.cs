@@ -5,7 +5,7 @@ using UnityEngine;
 /// the die value; GameControl closes the dialog after the pick.
 /// </summary>
 public class MakeYouWealthyDialog : MonoBehaviour {
-    // GameControl adds one for each card the player discards while the dialog is open.
+    // GameControl adds one for each market card the player takes while the dialog is open.
     public int cardsDiscarded;
 
     private void OnEnable() {
