@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -52,6 +53,13 @@ public class CardDictionary : MonoBehaviour {
     }
 
     /// <summary>
+    /// 0 for a card of the base game, otherwise the number of its expansion.
+    /// </summary>
+    public int GetExpansion(int cardId) {
+        return GetCard<Card>(cardId).expansion;
+    }
+
+    /// <summary>
     /// An unknown id gives an empty name, since decks also ask for the ids of their empty slots.
     /// </summary>
     public string GetCardName(int cardId) {
@@ -71,5 +79,12 @@ public class CardDictionary : MonoBehaviour {
             }
         }
         return found;
+    }
+
+    /// <summary>
+    /// The ids of the cards, lowest first.
+    /// </summary>
+    public IEnumerable<int> CardIds() {
+        return dict.Keys.Select(key => int.Parse(key.Substring(4))).OrderBy(id => id);
     }
 }
