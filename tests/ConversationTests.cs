@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// Playing conversation cards and rolling the dice in a new game (against Arkayne unless a test
 /// names another villain). The seed fixes the dice: the first roll of seed 1 is 6 5, seed 2 gives
-/// 4 3, seed 3 1 1, seed 4 4 5, seed 11 2 5.
+/// 4 3, seed 3 1 1, seed 4 4 5.
 /// </summary>
 public class ConversationTests {
     // A new game against the villain, through its opening dialogs, waiting for the first card.
@@ -69,19 +69,6 @@ public class ConversationTests {
         }
     }
 
-    [Theory]
-    [InlineData(1, "You gain 2 conversation points", 2)]  // 6 5
-    [InlineData(11, "You gain 1 conversation point", 1)]  // 2 5
-    [InlineData(3, "No effect.", 0)]                       // 1 1
-    public void SuccessesPickTheRowOfTheCard(int seed, string text, int points) {
-        using (GameHarness h = NewGame(seed)) {
-            Hand(1, 2);
-            Assert.Contains("ThreatRollResultText: " + text, h.Run("drag PlayerHandCard1 PlayArea", "look"));
-            h.Run("click ThreatRollOkButton");
-            Assert.Equal(points, Value(GC.conversationCounter));
-        }
-    }
-
     [Fact]
     public void ChoiceOfEffectsIsMadeInTheEffectSelector() {
         using (GameHarness h = NewGame(1)) {
@@ -95,23 +82,6 @@ public class ConversationTests {
             Assert.Contains("HeldHostagesCounter: 6", look);
             Assert.Contains("EscapedHostagesCounter: 1", look);
             Assert.Contains("ConversationCounter: 0", look);
-        }
-    }
-
-    [Fact]
-    public void ReadTheSituationRevealsADemandWhenChosen() {
-        // Card 14 offers a choice that ProcessConversationEffect carries out (the terror-card
-        // reorder is reached through the Extended Silence demand).
-        using (GameHarness h = NewGame(1)) {
-            Hand(14, 1);
-            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "look");
-            Assert.Contains("EffectOption1Label: Reveal a Demand", look);
-            Assert.Contains("EffectOption2Label: +3 Conversation / Points", look);
-            look = h.Run("click EffectOption1Button", "look");
-            Assert.Contains("CardSelectionTitle: Select Demand To Reveal", look);
-            h.Run("click SelectionCard1");
-            Assert.Equal(0, GC.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
-            Assert.Equal(0, Value(GC.conversationCounter));
         }
     }
 

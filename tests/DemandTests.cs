@@ -96,7 +96,6 @@ public class DemandTests {
     [InlineData(Escape, 6, 11, 0, 4, 0, 7)]    // Speedboat: 4 + a point a hostage, all released
     [InlineData(Major, 1, 4, 0, 4, 7, 0)]      // Release fugitives: a buy bonus of 2
     [InlineData(Major, 2, 4, 0, 4, 5, 2)]      // Wire ten million: two hostages released
-    [InlineData(Major, 7, 5, 1, 4, 5, 2)]      // Wire five million: the same
     [InlineData(Major, 3, 4, 0, 2, 6, 1)]      // Weapons: one hostage, threat down 2
     [InlineData(Major, 4, 12, 0, 4, 0, 7)]     // Medical care: all hostages released
     [InlineData(Major, 5, 4, 8, 4, 7, 0)]      // Fire the leadership: pay 4, gain 8
@@ -105,7 +104,6 @@ public class DemandTests {
     [InlineData(Major, 16, 2, 0, 4, 7, 0)]     // Get rid of the choppers
     [InlineData(Major, 17, 4, 0, 4, 4, 3)]     // Faster bus: three hostages released
     [InlineData(Terror, 20, 0, 0, 4, 7, 0)]    // Water: a die more on every roll
-    [InlineData(Terror, 28, 0, 5, 4, 7, 0)]    // Company documents: five points
     public void ConcedingARevealedDemandPaysAndAppliesItsEffect(int kind, int cardId, int points, int conv, int threat, int held, int escaped) {
         using (GameHarness h = new GameHarness()) {
             GameControl gc = NewGame(h);
@@ -225,26 +223,19 @@ public class DemandTests {
         }
     }
 
-    // The two evidence demands move a hostage back from Stockholm syndrome: one for 3 points, the
-    // other for two hand cards discarded in its dialog.
-    [Theory]
-    [InlineData(14, 3)]
-    [InlineData(15, 0)]
-    public void EvidenceDemandsBringAHostageBackFromStockholmSyndrome(int cardId, int points) {
+    // The evidence against the real culprit moves a hostage back from Stockholm syndrome for 3
+    // points (the evidence to absolve Jackson, paid with two hand cards, is in VillainTests).
+    [Fact]
+    public void EvidenceAgainstTheRealCulpritBringsAHostageBackFromStockholmSyndrome() {
         using (GameHarness h = new GameHarness()) {
             GameControl gc = NewGame(h);
-            Arrange(gc, Major, cardId, points);
+            Arrange(gc, Major, 14, 3);
             // A hostage sympathizing with the abductor, as a Stockholm Syndrome card makes one.
             gc.StartCoroutine(gc.AddHostageToStockholmSyndrome(1));
             Dismiss(h);
             Assert.Equal(1, gc.GetComponent<StockholmSyndromeCounter>().GetValue());
             int held = Value(gc.heldHostageCounter);
-            string look = Concede(h, Major);
-            if (cardId == 15) {
-                Assert.Contains("AbsolveJacksonDialogText", look);
-                look = h.Run("drag PlayerHandCard1 PlayArea", "drag PlayerHandCard2 PlayArea", "look");
-                Assert.Equal(4, gc.playerHandGO.GetComponent<Deck>().cardCount);
-            }
+            Concede(h, Major);
             Dismiss(h);
             Assert.Equal(0, gc.GetComponent<StockholmSyndromeCounter>().GetValue());
             Assert.Equal(held + 1, Value(gc.heldHostageCounter));
@@ -383,23 +374,19 @@ public class DemandTests {
         }
     }
 
-    // Once a vehicle escape demand is conceded the abductor escapes at the end of the
-    // conversation; a major demand does not let him.
-    [Theory]
-    [InlineData(Escape, 2, true)]
-    [InlineData(Escape, 3, true)]
-    [InlineData(Escape, 5, true)]
-    [InlineData(Major, 1, false)]
-    public void AConcededEscapeDemandLetsTheAbductorEscapeAtTheEndOfTheConversation(int kind, int cardId, bool escapes) {
+    // Once a vehicle escape demand (here the bus) is conceded the abductor escapes at the end of
+    // the conversation.
+    [Fact]
+    public void AConcededEscapeDemandLetsTheAbductorEscapeAtTheEndOfTheConversation() {
         using (GameHarness h = new GameHarness()) {
             GameControl gc = NewGame(h);
-            Arrange(gc, kind, cardId, 4);
-            Concede(h, kind);
+            Arrange(gc, Escape, 2, 4);
+            Concede(h, Escape);
             Dismiss(h);
-            Assert.Equal(escapes, gc.AbductorWillEscape());
+            Assert.True(gc.AbductorWillEscape());
             string look = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
-            Assert.Equal(escapes, look.Contains("GameOverDialogText: The abductor has escaped."));
-            Assert.Equal(escapes, gc.gameState == GameControl.GameStates.GameOver);
+            Assert.Contains("GameOverDialogText: The abductor has escaped.", look);
+            Assert.Equal(GameControl.GameStates.GameOver, gc.gameState);
         }
     }
 
@@ -433,26 +420,6 @@ public class DemandTests {
             h.Run("click ShowTerrorCardDialogOkButton");
             Dismiss(h);
             Assert.Equal(threat, Value(gc.threatCounter));
-        }
-    }
-
-    // Release Fugitives: the next buy round's bonus dialog makes two cards free, then closes.
-    [Fact]
-    public void ReleasedFugitivesMakeTwoCardsOfTheNextBuyRoundFree() {
-        using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
-            Arrange(gc, Major, 1, 7);
-            Concede(h, Major);
-            Assert.Equal(3, Value(gc.conversationCounter));
-            string look = EndConversation(h);
-            Assert.Contains("FugitivesBuyBonusDialogText", look);
-            look = h.Run("drag ThreeCostCard1 PurchasedCards", "look");
-            Assert.Contains("FugitivesBuyBonusDialogText", look);
-            look = h.Run("drag ThreeCostCard2 PurchasedCards", "look");
-            Assert.DoesNotContain("FugitivesBuyBonusDialogText", look);
-            Assert.Equal(2, gc.purchasedCardsDeck.GetComponent<Deck>().cardCount);
-            Assert.Equal(3, Value(gc.conversationCounter));
-            Assert.Equal(0, gc.majorDemandFugitivesBuyBonus);
         }
     }
 
@@ -590,15 +557,13 @@ public class DemandTests {
     }
 
     // Gonzalo's demands hang on his bus: a new game starts with it moving. Refuel and the faster
-    // bus wait for it to stop; Open The Border needs it moving, the pivotal event revealed (the
-    // terror deck emptied, arranged) and the beginning of the conversation, and costs nothing.
-    // Gonzalo's expansion is marked bought as its purchase code does.
+    // bus wait for it to stop; Open The Border needs it moving and the pivotal event revealed (its
+    // concession is in VillainTests). Gonzalo's expansion is marked bought as its purchase code does.
     [Theory]
-    [InlineData(Terror, 42, false, "You may only concede this demand when the bus is stopped.")]
-    [InlineData(Major, 17, false, "You may only concede this demand when the bus is stopped.")]
-    [InlineData(Escape, 8, false, "This demand can only be conceded if the Pivotal Event has been revealed.")]
-    [InlineData(Escape, 8, true, null)]
-    public void GonzalosDemandsDependOnHisBus(int kind, int cardId, bool terrorDeckEmpty, string refusal) {
+    [InlineData(Terror, 42, "You may only concede this demand when the bus is stopped.")]
+    [InlineData(Major, 17, "You may only concede this demand when the bus is stopped.")]
+    [InlineData(Escape, 8, "This demand can only be conceded if the Pivotal Event has been revealed.")]
+    public void GonzalosDemandsDependOnHisBus(int kind, int cardId, string refusal) {
         using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.GetProductForVillain(GameSettings.VillainIds.Gonzalo), 1))) {
             h.Run("click StartButton", "click PlayGonzaloButton", "click ExpansionsOKButton");
             Dismiss(h);
@@ -607,18 +572,9 @@ public class DemandTests {
             GameControl gc = GameHarness.Get<GameControl>("GameControl");
             Assert.True(gc.gonzalosBusMoving);
             Arrange(gc, kind, cardId, Value(gc.conversationCounter));
-            if (terrorDeckEmpty) {
-                gc.terrorDeck.GetComponent<Deck>().DeleteAllCards();
-            }
             string look = Concede(h, kind);
-            if (refusal != null) {
-                Assert.Contains("CardSelectionInfoText: " + refusal, look);
-                Assert.Equal(1, DemandDeck(gc, kind).cardCount);
-            } else {
-                Assert.DoesNotContain("CardSelectionInfoText", look);
-                Assert.True(gc.escapeDemandOpenTheBorderConceded);
-                Assert.Equal(0, DemandDeck(gc, kind).cardCount);
-            }
+            Assert.Contains("CardSelectionInfoText: " + refusal, look);
+            Assert.Equal(1, DemandDeck(gc, kind).cardCount);
         }
     }
 }

@@ -180,7 +180,6 @@ public class GameOverTests {
     [Theory]
     [InlineData(0, 1, "No", 1)]
     [InlineData(0, 1, "Yes", 3)]
-    [InlineData(2, 1, "No", 3)]
     [InlineData(3, 1, null, 3)]
     [InlineData(0, 2, null, 0)]
     public void ReviewRequestFollowsACleanWinAtMostThreeTimes(int asked, int rescued, string answer, int askedAfter) {

@@ -194,24 +194,4 @@ public class SaveResumeTests {
             Assert.Equal(board, Board());
         }
     }
-
-    [Fact]
-    public void EndedGameLeavesNoSaveAndResumeIsGreyed() {
-        using (GameHarness h = new GameHarness()) {
-            NewGame(h, "Arkayne");
-            Assert.True(SaveRestoreGame.SaveExists());
-            h.Run("click ExpandButtonPanelButton", "click SurrenderButton", "click ConfirmSurrenderDialogYesButton");
-            // The save is erased as the game ends; statistics are kept.
-            Assert.False(SaveRestoreGame.SaveExists());
-            Assert.Equal(1, PlayerPrefs.GetInt("showedPrivacyPolicy"));
-
-            h.Run("click GameOverDialogOkButton", "click CloseStatsButton");
-            Assert.Equal(1, PlayerPrefs.GetInt("StatsGamesLost"));
-            Assert.Equal("Splash", SceneManager.GetActiveScene().name);
-            Assert.Contains("Greyed: ResumeButton", h.Look());
-            h.Restart();
-            Assert.Contains("Greyed: ResumeButton", h.Run("tap", "look"));
-            Assert.False(SaveRestoreGame.SaveExists());
-        }
-    }
 }

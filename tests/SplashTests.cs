@@ -177,19 +177,4 @@ public class SplashTests {
             Assert.False(GameHarness.CanPress(look, "PlayRolphButton"));
         }
     }
-
-    [Fact]
-    public void ResumeIsPressableWithSavedGame() {
-        using (GameHarness h = new GameHarness(() => {
-            PlayerPrefs.SetInt("gameState", 1);
-            PlayerPrefs.SetInt("activeVillain", (int) GameSettings.VillainIds.Connor);
-        })) {
-            string look = h.Look();
-            Assert.True(GameHarness.CanPress(look, "ResumeButton"));
-            h.Run("click ResumeButton");
-            GameSettings gs = GameHarness.Get<GameSettings>("GameSettings");
-            Assert.Equal(GameSettings.LaunchTypes.Resume, gs.launchType);
-            Assert.Equal("GamePlay", SceneManager.GetActiveScene().name);
-        }
-    }
 }

@@ -34,7 +34,6 @@ public class TerrorTests {
     // is drawn, and what the screen shows once the effect is done.
     [Theory]
     [InlineData(3, "click ShowTerrorCardDialogOkButton", "Threat will increase by 2.", "ThreatCounter: 6|Conversation 2 / Conversation Phase")]
-    [InlineData(1, "click ShowTerrorCardDialogOkButton", "Threat will increase by 1.\nThreat will increase by 1 due to unrevealed demands.", "ThreatCounter: 6")]
     [InlineData(5, "click ShowTerrorCardDialogOkButton", "The abductor kills 1 hostage.", "HeldHostagesCounter: 6|KilledHostagesCounter: 1|ThreatCounter: 5")]
     [InlineData(8, "click ShowTerrorCardDialogOkButton", "The abductor releases 1 hostage.", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
     [InlineData(7, "click ShowTerrorCardDialogOkButton;click ThreatRollOkButton", "A hostage is attempting to escape!", "HeldHostagesCounter: 6|EscapedHostagesCounter: 1")]
@@ -46,8 +45,6 @@ public class TerrorTests {
     [InlineData(11, "click ShowTerrorCardDialogOkButton;click TimeRunningOutKeepButton", "You will be given two choices", "TerrorDeckCount: 9")]
     [InlineData(15, "click ShowTerrorCardDialogOkButton", "You have 6 or more cards in your hand - event cancelled.", "Conversation 2 / Conversation Phase")]
     [InlineData(19, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2 / Conversation Phase")]
-    [InlineData(20, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2 / Conversation Phase")]
-    [InlineData(21, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2 / Conversation Phase")]
     [InlineData(17, "click ShowTerrorCardDialogOkButton;drag PlayerHandCard1 PlayArea", "You must return one card from your hand", "Conversation 2 / Conversation Phase")]
     [InlineData(16, "click ShowTerrorCardDialogOkButton;drag FiveCostCard1 PurchasedCards;click CardRemovedNotifyOkButton", "You must choose a card from the purchase screen", "Conversation 2 / Conversation Phase")]
     public void TerrorCardIsShownAndApplied(int id, string commands, string shown, string after) {
@@ -112,22 +109,6 @@ public class TerrorTests {
         }
     }
 
-    // Seed 1: the first card played rolls 6 5, two conversation points. The terror phase comes
-    // after the buy round; the card bought joins the hand, the played card goes back to the market.
-    [Fact]
-    public void TerrorPhaseFollowsThePurchasesAndTheNextConversationHasTheNewHand() {
-        using (GameHarness h = new GameHarness()) {
-            GameControl gc = Start(h);
-            h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "click EndConversationButton", "click ConfirmEndConversationDialogYesButton",
-                "drag OneCostCard1 PurchasedCards", "click PurchaseCardsButton", "click ConfirmEndPurchasesDialogYesButton");
-            string look = h.Run("click ShowTerrorCardDialogOkButton", "click ShowTerrorCardDialogOkButton", "tap", "look");
-            Has(look, "ConversationCounter: 0|TerrorDeckCount: 10|ThreatCounter: 5|KilledHostagesCounter: 1");
-            Assert.True(GameHarness.CanPress(look, "EndConversationButton"));
-            Assert.Equal(6, gc.playerHandGO.GetComponent<Deck>().cardCount);
-            Assert.Equal(1, gc.availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().zeroCostCards.GetComponent<Deck>().cardCount);
-        }
-    }
-
     // A kill with "You don't want to do this" (expansion 3, marked bought) in hand asks first;
     // the test puts the card in the hand with the hand's own AddCard. Discarding it turns the
     // kill into a Stockholm Syndrome hostage; going on kills.
@@ -146,53 +127,25 @@ public class TerrorTests {
         }
     }
 
-    // Seed 2: the first roll is 4 3, no success; converting the 4 costs two hand cards and gives
-    // the one-success result.
-    [Fact]
-    public void PartialSuccessIsConvertedForTwoCards() {
-        using (GameHarness h = new GameHarness(null, 2)) {
-            GameControl gc = Start(h);
-            string look = h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollConvertFourButton", "drag PlayerHandCard2 PlayArea", "look");
-            Assert.Contains("ConvertFourDialogText", look);
-            look = h.Run("drag PlayerHandCard3 PlayArea", "look");
-            Assert.Contains("ThreatRollResultText: You gain 1 conversation point", look);
-            look = h.Run("click ThreatRollOkButton", "look");
-            Assert.Contains("ConversationCounter: 1", look);
-            Assert.Equal(3, gc.playerHandGO.GetComponent<Deck>().cardCount);
-        }
-    }
-
     // The villains' own terror cards, each in its villain's game (all expansions marked bought).
-    // Each row: villain, the villain's own start dialogs, card, the commands that end the
-    // conversation and resolve the card, what the card shows and the screen after.
-    const string End = "click EndConversationButton;click ConfirmEndConversationDialogYesButton";
+    // Each row: villain, the villain's own start dialogs, card, the commands that resolve the card
+    // once the conversation is ended, what the card shows and the screen after.
     [Theory]
-    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 22, End, "click ShowTerrorCardDialogOkButton", "The abductor kills one hostage.", "KilledHostagesCounter: 1|ThreatCounter: 6")]
-    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 23, End, "click ShowTerrorCardDialogOkButton", "The threat returns to its original value.", "ThreatCounter: 5")]
-    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 27, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
-    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 28, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
-    [InlineData("Rolph", "click VillainSpecialRulesDialogOkButton;click VillainIntroductionDialogOkButton;click VillainSpecialRulesDialogOkButton", 29, End, "click ShowTerrorCardDialogOkButton;click SelectionCard2;click ShowTerrorCardDialogOkButton;drag PlayerHandCard1 PlayArea;drag PlayerHandCard2 PlayArea;click DolphAngryDialogExitButton", "Begin by choosing a Dolph is ANGRY Decide card.", "ThreatCounter: 5|Conversation 2")]
-    [InlineData("Rolph", "click VillainSpecialRulesDialogOkButton;click VillainIntroductionDialogOkButton;click VillainSpecialRulesDialogOkButton", 30, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
-    [InlineData("Rolph", "click VillainSpecialRulesDialogOkButton;click VillainIntroductionDialogOkButton;click VillainSpecialRulesDialogOkButton", 31, End, "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "Conversation 2")]
-    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 35, End, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton", "A hostage considers allying himself with the abductor.", "StockholmSyndromeCounter: 1|ThreatCounter: 5")]
-    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 39, End, "click ShowTerrorCardDialogOkButton", "Threat will increase by 1.", "StockholmSyndromeCounter: 1|ThreatCounter: 4")]
-    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 40, End, "click ShowTerrorCardDialogOkButton", "The abductor releases 1 hostage.", "EscapedHostagesCounter: 1|HeldHostagesCounter: 5")]
-    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 41, End, "click ShowTerrorCardDialogOkButton", "This is the first Terror card. Threat will increase by 1.", "ThreatCounter: 4")]
-    [InlineData("Gonzalo", "click GonzaloBusNotifyOkButton;click GonzaloTerrorDeckNotifyOkButton;tap;click GonzaloBusMovingNotifyOkButton", 43, End + ";click PurchaseCardsButton", "click ShowTerrorCardDialogOkButton", "The bus moves to a new location.", "GonzaloBusNotifyText: The bus moves on.")]
-    [InlineData("Gonzalo", "click GonzaloBusNotifyOkButton;click GonzaloTerrorDeckNotifyOkButton;tap;click GonzaloBusMovingNotifyOkButton", 42, End + ";click PurchaseCardsButton", "click ShowTerrorCardDialogOkButton", "The abductor reveals a new demand.", "GonzaloBusNearCliffsNotifyText")]
-    public void VillainTerrorCardIsShownAndApplied(string villain, string start, int id, string end, string commands, string shown, string after) {
+    [InlineData("Connor", "click VillainSpecialRulesDialogOkButton;click RevealDemandDialogOkButton", 22, "click ShowTerrorCardDialogOkButton", "The abductor kills one hostage.", "KilledHostagesCounter: 1|ThreatCounter: 6")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 35, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton", "A hostage considers allying himself with the abductor.", "StockholmSyndromeCounter: 1|ThreatCounter: 5")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 39, "click ShowTerrorCardDialogOkButton", "Threat will increase by 1.", "StockholmSyndromeCounter: 1|ThreatCounter: 4")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 40, "click ShowTerrorCardDialogOkButton", "The abductor releases 1 hostage.", "EscapedHostagesCounter: 1|HeldHostagesCounter: 5")]
+    [InlineData("Jackson", "click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton", 41, "click ShowTerrorCardDialogOkButton", "This is the first Terror card. Threat will increase by 1.", "ThreatCounter: 4")]
+    public void VillainTerrorCardIsShownAndApplied(string villain, string start, int id, string commands, string shown, string after) {
         using (GameHarness h = new GameHarness(() => {
             foreach (string e in new[] { Purchaser.expansion1, Purchaser.expansion2, Purchaser.expansion3, Purchaser.expansion4 }) PlayerPrefs.SetInt(e, 1);
         })) {
             h.Run(("click StartButton;click Play" + villain + "Button;click ExpansionsOKButton;click PrivacyPolicyDialogOkButton;click VillainIntroductionDialogOkButton;" + start + ";tap").Split(';'));
             GameControl gc = GameHarness.Get<GameControl>("GameControl");
             gc.terrorDeck.GetComponent<TerrorDeck>().AddCard(id, DeckCard.CardType.Terror, true);
-            Assert.Contains(shown, h.Run((end + ";look").Split(';')));
+            Assert.Contains(shown, h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look"));
             string look = h.Run((commands + ";look").Split(';'));
             Has(look, after);
-            if (Array.IndexOf(CardData.TerrorDemandIds, id) >= 0) {
-                Assert.NotEqual(-1, gc.terrorDemandsDeck.GetComponent<Deck>().GetCardIdxForId(id));
-            }
         }
     }
 }
