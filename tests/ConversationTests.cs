@@ -196,7 +196,7 @@ public class ConversationTests {
             h.Run("click ConfirmEndConversationDialogNoButton");
             Assert.Equal(GameControl.GameStates.Conversation, GC.gameState);
             // With no points to spend the terror phase follows, then the next conversation's stats.
-            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+            h.EndConversation();
             Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
             // Things Escalate draws Finger On The Trigger, shown before and after its roll.
             look = h.Run("click ShowTerrorCardDialogOkButton", "click ShowTerrorCardDialogOkButton", "click ShowTerrorCardDialogOkButton", "look");

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,13 +10,6 @@ using Xunit;
 /// </summary>
 public class DemandTests {
     const int Major = 0, Escape = 1, Terror = 2;
-
-    /// <summary>A new game against Arkayne (7 hostages, threat 4), waiting for the first card.</summary>
-    static GameControl NewGame(GameHarness h) {
-        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
-            "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
-        return GameHarness.Get<GameControl>("GameControl");
-    }
 
     static Deck DemandDeck(GameControl gc, int kind) {
         return (kind == Major ? gc.majorDemandDeck : kind == Escape ? gc.escapeDemandDeck : gc.terrorDemandsDeck).GetComponent<Deck>();
@@ -50,8 +42,7 @@ public class DemandTests {
     static string Dismiss(GameHarness h, string until = null) {
         string look = h.Look();
         for (int i = 0; i < 20 && (until == null || !look.Contains(until)); i++) {
-            string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "";
-            string ok = line.Substring(Math.Min(9, line.Length)).Split(", ").FirstOrDefault(b => b.EndsWith("OkButton") && b != "CardSelectionInfoOkButton");
+            string ok = GameHarness.Buttons(look).FirstOrDefault(b => b.EndsWith("OkButton") && b != "CardSelectionInfoOkButton");
             if (ok == null) {
                 break;
             }
@@ -67,7 +58,7 @@ public class DemandTests {
     [Fact]
     public void ConversationCardRevealsTheDemandThePlayerPicks() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Assert.Equal(1, gc.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
             // Hand card 3 is "What are your demands?"; the pinned roll gives two successes.
             string look = h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton", "look");
@@ -106,7 +97,7 @@ public class DemandTests {
     [InlineData(Terror, 20, 0, 0, 4, 7, 0)]    // Water: a die more on every roll
     public void ConcedingARevealedDemandPaysAndAppliesItsEffect(int kind, int cardId, int points, int conv, int threat, int held, int escaped) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, points);
             Assert.True(gc.CanDemandsBeConceded());
             string look = Concede(h, kind);
@@ -141,7 +132,7 @@ public class DemandTests {
     [InlineData(Major, 12, 9, "You may only concede Extended Silence at the beginning of a conversation.")]
     public void ADemandThatCannotBeConcededYetIsRefusedInThePanel(int kind, int cardId, int points, string message) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             if (cardId == 12) {
                 // Extended Silence: a card played first, so the conversation has begun.
                 h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton");
@@ -160,7 +151,7 @@ public class DemandTests {
     [Fact]
     public void AFaceDownDemandCannotBeConceded() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Set(gc, gc.conversationCounter, 9);
             string look = Concede(h, Major);
             Assert.Contains("CardSelectionInfoText: Select a revealed demand to concede.", look);
@@ -179,7 +170,7 @@ public class DemandTests {
     [InlineData(Terror, 19, 0, "MediaCoverageBuyBonusDialogText", 6)] // Media coverage: threat up 2
     public void AFreeMarketCardBonusIsTakenOnThePurchaseScreen(int kind, int cardId, int points, string dialog, int threat) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, points);
             string look = Concede(h, kind);
             Assert.Contains(dialog, look);
@@ -203,7 +194,7 @@ public class DemandTests {
     [InlineData(7, "GoldenParachuteCancelButton", 0, 7)]
     public void GoldenParachuteReleasesHostagesAtThreePointsEach(int points, string buttons, int released, int conv) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Major, 8, points);
             string look = Concede(h, Major);
             if (buttons != "") {
@@ -228,7 +219,7 @@ public class DemandTests {
     [Fact]
     public void EvidenceAgainstTheRealCulpritBringsAHostageBackFromStockholmSyndrome() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Major, 14, 3);
             // A hostage sympathizing with the abductor, as a Stockholm Syndrome card makes one.
             gc.StartCoroutine(gc.AddHostageToStockholmSyndrome(1));
@@ -251,7 +242,7 @@ public class DemandTests {
     [InlineData(2, 0, 5)]
     public void BulletproofVestsAreConcededThroughTheirDecisionCards(int choice, int conv, int threat) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Terror, 30, 2);
             string look = Concede(h, Terror);
             Assert.Contains("CardSelectionTitle: Select Bulletproof Vest Option", look);
@@ -276,7 +267,7 @@ public class DemandTests {
     [InlineData(Major, 11, 5, "1 2", 1, 3, 6)]     // ... both for 4
     public void DemandsWithAChoiceOfEffectsApplyThePickedOnes(int kind, int cardId, int points, string picks, int conv, int threat, int held) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, points);
             string look = Concede(h, kind);
             Assert.Contains("EffectSelectorText", look);
@@ -306,7 +297,7 @@ public class DemandTests {
     [InlineData(18, "Open The Border")]
     public void ASingleFaceDownDemandIsRevealedAtOnceAndActsOnItsReveal(int cardId, string name) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             OnlyFaceDown(gc, Major, cardId);
             string look = h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton", "look");
             Assert.Contains("RevealDemandText: Demand revealed: / " + name, look);
@@ -327,7 +318,7 @@ public class DemandTests {
     [InlineData(2)]
     public void ARevealedSpeedboatIsRiggedOrChased(int choice) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             OnlyFaceDown(gc, Escape, 6);
             h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton");
             string look = h.Run("click RevealDemandDialogOkButton", "look");
@@ -353,7 +344,7 @@ public class DemandTests {
     [Fact]
     public void BuyYouMoreTimeLowersTheCostOfTheDemandConceded() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             // "Let's make a deal" (card 24) put in the hand in place of a Small talk (arranged).
             gc.playerHandGO.GetComponent<Deck>().DeleteCard(1);
             gc.playerHandGO.GetComponent<Deck>().AddCard(24, true);
@@ -379,20 +370,15 @@ public class DemandTests {
     [Fact]
     public void AConcededEscapeDemandLetsTheAbductorEscapeAtTheEndOfTheConversation() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Escape, 2, 4);
             Concede(h, Escape);
             Dismiss(h);
             Assert.True(gc.AbductorWillEscape());
-            string look = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
+            string look = h.EndConversation();
             Assert.Contains("GameOverDialogText: The abductor has escaped.", look);
             Assert.Equal(GameControl.GameStates.GameOver, gc.gameState);
         }
-    }
-
-    /// <summary>Ends the conversation from the button, confirming it.</summary>
-    static string EndConversation(GameHarness h) {
-        return h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
     }
 
     // A terror card with the unrevealed-demand penalty raises the threat one more while a demand
@@ -403,7 +389,7 @@ public class DemandTests {
     [InlineData(true, 5)]
     public void UnrevealedDemandsRaiseTheThreatOfAPenaltyTerrorCard(bool allRevealed, int threat) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Deck terror = gc.terrorDeck.GetComponent<Deck>();
             terror.DeleteCard(terror.GetTopCard().cardId);
             terror.AddCard(1, false);
@@ -414,7 +400,7 @@ public class DemandTests {
                     d.AddCard(id, true);
                 }
             }
-            EndConversation(h);
+            h.EndConversation();
             string look = h.Run("click PurchaseCardsButton", "look");
             Assert.Contains("ShowTerrorCardDialog", look);
             h.Run("click ShowTerrorCardDialogOkButton");
@@ -428,7 +414,7 @@ public class DemandTests {
     [Fact]
     public void ReleasingTheLastHostageWithTheSecretPassageRevealedMakesTheAbductorRollForIt() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Major, 4, 12);
             DemandDeck(gc, Escape).DeleteAllCards();
             DemandDeck(gc, Escape).AddCard(4, true);
@@ -451,7 +437,7 @@ public class DemandTests {
     [InlineData(false)]
     public void ConcedingFoodKeepsTheConversationGoing(bool concede) {
         using (GameHarness h = new GameHarness(null, 2)) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Terror, 21, 0);
             gc.playerHandGO.GetComponent<Deck>().DeleteCard(1);
             gc.playerHandGO.GetComponent<Deck>().AddCard(11, true);
@@ -474,11 +460,11 @@ public class DemandTests {
     [Fact]
     public void CompanyDocumentsTakeTwoHandCardsOutOfTheGameAfterTheBuyRound() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Terror, 28, 0);
             Concede(h, Terror);
             Assert.Equal(5, Value(gc.conversationCounter));
-            EndConversation(h);
+            h.EndConversation();
             string look = h.Run("click PurchaseCardsButton", "click ConfirmEndPurchasesDialogYesButton", "look");
             Assert.Contains("CompanyDocumentsDialogText", look);
             h.Run("drag PlayerHandCard1 PlayArea", "drag PlayerHandCard2 PlayArea");
@@ -495,7 +481,7 @@ public class DemandTests {
     [Fact]
     public void ExtendedSilenceEndsTheConversationWithSixPoints() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Major, 12, 0);
             string look = Concede(h, Major);
             Assert.Contains("EffectOption1Label: +6 Conversation / Points", look);
@@ -538,7 +524,7 @@ public class DemandTests {
     [InlineData(Escape, 7)]
     public void ConditionalDemandsAreConcededOnceTheirConditionHolds(int kind, int cardId) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, 4);
             Set(gc, cardId == 27 ? gc.killedHostageCounter : gc.heldHostageCounter, cardId == 27 ? 1 : 0);
             string look = Concede(h, kind);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -42,6 +43,31 @@ public sealed class GameHarness : IDisposable {
 
     public string Look() {
         return Engine.Execute("look");
+    }
+
+    /// <summary>
+    /// A new game against Arkayne, tutorial declined, waiting for the first card; with an expansion
+    /// bought (expansions), the expansions are confirmed first.
+    /// </summary>
+    public GameControl NewGame(bool expansions = false) {
+        Run("click StartButton", "click PlayArkayneButton");
+        if (expansions) {
+            Run("click ExpansionsOKButton");
+        }
+        Run("click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton", "click VillainSpecialRulesDialogOkButton",
+            "click NoTutorialButton", "tap");
+        return Get<GameControl>("GameControl");
+    }
+
+    /// <summary>Ends the conversation from its button, confirming it; returns the screen then.</summary>
+    public string EndConversation() {
+        return Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
+    }
+
+    /// <summary>The buttons the (first) `Buttons:` line of a `look` lists as ones that can be pressed.</summary>
+    public static string[] Buttons(string look) {
+        string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: "));
+        return line == null ? new string[0] : line.Substring(9).Trim().Split(", ");
     }
 
     /// <summary>True when `look` lists the button as one that can be pressed.</summary>

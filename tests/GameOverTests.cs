@@ -10,13 +10,6 @@ using Xunit;
 public class GameOverTests {
     const string Captured = "You have rescued at least  half of the hostages and have captured the abductor.";
 
-    /// <summary>A new game against Arkayne, without the tutorial, waiting for the first card.</summary>
-    static GameControl NewGame(GameHarness h) {
-        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
-            "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
-        return GameHarness.Get<GameControl>("GameControl");
-    }
-
     /// <summary>Ends the game the way the game's own checks do (GameOver with a mode and its reason);
     /// returns the screen then.</summary>
     static string End(GameHarness h, GameControl gc, GameOverDialog.DialogModes mode, string why) {
@@ -51,7 +44,7 @@ public class GameOverTests {
     [InlineData(GameOverDialog.DialogModes.GameLostGonzaloBorder, "You have eliminated Gonzalo but lost over half of the hostages.", "BusAtBorder", false)]
     public void EachEndingSaysWhyBeforeTheStatsThenReturnsToSplash(GameOverDialog.DialogModes mode, string why, string image, bool won) {
         using (GameHarness h = new GameHarness(AllTrophiesOwned)) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             string look = End(h, gc, mode, why);
             // The result is shown alone: the stats wait until it is closed.
             Assert.Contains("GameOverDialogText: " + why.Replace("\n", " / "), look);
@@ -75,7 +68,7 @@ public class GameOverTests {
             AllTrophiesOwned();
             foreach (string win in new[] { "ArkayneWin", "DonnaWin", "QuinnWin" }) PlayerPrefs.SetInt(win, 1);
         })) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             End(h, gc, GameOverDialog.DialogModes.GameWon, Captured);
             string look = h.Run("click GameOverDialogOkButton", "click CloseStatsButton", "look");
             Assert.Contains("ConnorUnlockNotifyText", look);
@@ -103,7 +96,7 @@ public class GameOverTests {
             PlayerPrefs.SetInt("StatsVillain" + (int)GameSettings.VillainIds.Arkayne + "GamesLost", 1);
             PlayerPrefs.SetInt("StatsVillain" + (int)GameSettings.VillainIds.Arkayne + "StreakCount", 1);
         })) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             // Four hostages rescued and one killed, set on the counters as the game's rescues do.
             gc.StartCoroutine(gc.escapedHostageCounter.GetComponent<Counter>().SetValue(4));
             gc.StartCoroutine(gc.killedHostageCounter.GetComponent<Counter>().SetValue(1));
@@ -129,7 +122,7 @@ public class GameOverTests {
     public void TrophiesOfAWinAreShownAtOnceAndStayInTheCase() {
         // Nine wins stored before: this win is the tenth.
         using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt("Wins", 9))) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             End(h, gc, GameOverDialog.DialogModes.GameWon, Captured);
             h.Run("click GameOverDialogOkButton");
             GameHarness.Get<Button>("CloseStatsButton").onClick.Invoke();
@@ -158,7 +151,7 @@ public class GameOverTests {
     [Fact]
     public void RescueAtThreatSevenEarnsItsTrophyOnceDuringTheGame() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             // Threat at 7 and a rescue, through the game's own counter and rescue routines (what a
             // card effect calls).
             gc.StartCoroutine(gc.threatCounter.GetComponent<Counter>().SetValue(7));
@@ -184,7 +177,7 @@ public class GameOverTests {
     [InlineData(0, 2, null, 0)]
     public void ReviewRequestFollowsACleanWinAtMostThreeTimes(int asked, int rescued, string answer, int askedAfter) {
         using (GameHarness h = new GameHarness(() => { AllTrophiesOwned(); PlayerPrefs.SetInt("rateAppPromptCount", asked); })) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             // A clean win: the terror deck used up (emptied through the deck's own method) and one
             // more hostage rescued than killed, none killed here.
             gc.terrorDeck.GetComponent<Deck>().DeleteAllCards();
@@ -204,7 +197,7 @@ public class GameOverTests {
     [Fact]
     public void SurrenderAsksAndEndsTheGameAsLostOnlyOnYes() {
         using (GameHarness h = new GameHarness(AllTrophiesOwned)) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             string look = h.Run("click ExpandButtonPanelButton", "click SurrenderButton", "look");
             Assert.Contains("ConfirmSurrenderDialogText: Surrender?", look);
             look = h.Run("click ConfirmSurrenderDialogNoButton", "look");
@@ -230,7 +223,7 @@ public class GameOverTests {
     [Fact]
     public void ExitReturnsToSplashWithTheFastIntroAndKeepsTheGame() {
         using (GameHarness h = new GameHarness()) {
-            NewGame(h);
+            h.NewGame();
             Engine.Log.Clear();
             string look = h.Run("click ExpandButtonPanelButton", "click ExitGameButton", "look");
             Assert.Equal("Splash", SceneManager.GetActiveScene().name);
@@ -243,7 +236,7 @@ public class GameOverTests {
     [Fact]
     public void ButtonPanelExpandsAndShrinksAndSettingsOpenOverTheGame() {
         using (GameHarness h = new GameHarness()) {
-            NewGame(h);
+            h.NewGame();
             string look = h.Run("click ExpandButtonPanelButton", "look");
             foreach (string b in new[] { "ExpandedEndConversationButton", "ExpandedViewMarketButton", "SurrenderButton", "ExitGameButton", "ShrinkButtonPanelButton" }) {
                 Assert.True(GameHarness.CanPress(look, b), b);

@@ -11,8 +11,7 @@ public class PurchaseTests {
     /// <summary>A new game against Arkayne, tutorial declined, waiting for the first card.</summary>
     static GameHarness NewGame() {
         GameHarness h = new GameHarness();
-        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
-              "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
+        h.NewGame();
         return h;
     }
 
@@ -21,10 +20,6 @@ public class PurchaseTests {
         for (int i = 0; i < n; i++) {
             h.Run("drag " + GC.playerHandGO.GetComponent<Deck>().cards.First(c => c.activeSelf).name + " ConversationCounter");
         }
-    }
-
-    static string EndConversation(GameHarness h) {
-        return h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
     }
 
     static int[] Ids(GameObject deck) {
@@ -49,7 +44,7 @@ public class PurchaseTests {
     public void PurchasePhaseOpensWithThePointsEarnedAndShowsTheMarketByCost() {
         using (GameHarness h = NewGame()) {
             PlayFaceDown(h, 3);
-            string look = EndConversation(h);
+            string look = h.EndConversation();
             Assert.Equal(GameControl.GameStates.EndOfConversation, GC.gameState);
             Assert.Equal("Conversation 1\nPurchase Phase", GC.purchasePhaseNotify.GetComponentInChildren<Text>(true).text);
             Assert.Equal(3, Points);
@@ -84,7 +79,7 @@ public class PurchaseTests {
     public void DraggingBuysACardForItsCostAndBackUnbuysIt() {
         using (GameHarness h = NewGame()) {
             PlayFaceDown(h, 4);
-            EndConversation(h);
+            h.EndConversation();
             h.Run("drag ThreeCostCard1 PurchasedCards");
             Assert.Equal(new[] { 11 }, Ids(GC.purchasedCardsDeck));
             Assert.Equal(new[] { 12 }, Ids(Market.threeCostCards));
@@ -115,7 +110,7 @@ public class PurchaseTests {
                 Market.AddCard(id);
             }
             PlayFaceDown(h, 1);
-            string look = EndConversation(h);
+            string look = h.EndConversation();
             Assert.Contains("PurchaseAllZeroesDialogText", look);
             look = h.Run("click BuyAllZeroCostCardsButton", "look");
             Assert.Equal(new[] { 1, 2 }, Ids(GC.purchasedCardsDeck));
@@ -132,7 +127,7 @@ public class PurchaseTests {
             // Set as conceding the Fugitives demand sets it: the next two cards bought are free.
             GC.majorDemandFugitivesBuyBonus = 2;
             PlayFaceDown(h, 1);
-            string look = EndConversation(h);
+            string look = h.EndConversation();
             Assert.Contains("FugitivesBuyBonusDialogText", look);
             h.Run("drag OneCostCard1 PurchasedCards");
             Assert.Equal(1, Points);
@@ -153,7 +148,7 @@ public class PurchaseTests {
     public void EndingPurchasesPutsTheCardsInTheHandAndTheTerrorPhaseFollows() {
         using (GameHarness h = NewGame()) {
             PlayFaceDown(h, 4);
-            EndConversation(h);
+            h.EndConversation();
             h.Run("drag TwoCostCard1 PurchasedCards");
             // Two points still buy a card: the player is asked, and may go on buying.
             string look = h.Run("click PurchaseCardsButton", "look");
@@ -206,7 +201,7 @@ public class PurchaseTests {
             Market.AddCard(1);
             MarketToHand(13, 14, 15, 16, 17);
             PlayFaceDown(h, 2);
-            EndConversation(h);
+            h.EndConversation();
             h.Run("drag " + First(Market.oneCostCards) + " PurchasedCards");
             Assert.False(GC.tenCardMaxInset.activeSelf);
             string look = h.Run("drag " + First(Market.oneCostCards) + " PurchasedCards", "look");

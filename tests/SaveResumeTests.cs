@@ -16,8 +16,7 @@ public class SaveResumeTests {
     static void Advance(GameHarness h) {
         for (int i = 0; i < 30; i++) {
             string look = h.Look();
-            string buttons = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "Buttons: ";
-            string next = buttons.Substring(9).Trim().Split(", ").FirstOrDefault(b => b.EndsWith("OkButton") || b == "ExpansionsOKButton" || b == "NoTutorialButton" || b == "LtJacksonNormalButton");
+            string next = GameHarness.Buttons(look).FirstOrDefault(b => b.EndsWith("OkButton") || b == "ExpansionsOKButton" || b == "NoTutorialButton" || b == "LtJacksonNormalButton");
             if (next != null) {
                 h.Run("click " + next);
             } else if (look.Contains("ConversationStatsHint")) {

@@ -7,19 +7,11 @@ using Xunit;
 /// pivotal events, played through the console commands.
 /// </summary>
 public class TerrorTests {
-    // With an expansion bought (a test sets the purchase code's flag), the expansions to use are
-    // chosen first.
-    static GameControl Start(GameHarness h, bool expansions = false) {
-        h.Run("click StartButton", "click PlayArkayneButton", expansions ? "click ExpansionsOKButton" : "look", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
-            "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
-        return GameHarness.Get<GameControl>("GameControl");
-    }
-
     // The console cannot choose the next terror card, so the test lays it face up on top of the
     // terror deck with the deck's own AddCard: a face-up top card is drawn as it lies.
     static string EndConversationDrawing(GameHarness h, GameControl gc, int id, DeckCard.CardType type, string commands) {
         gc.terrorDeck.GetComponent<TerrorDeck>().AddCard(id, type, true);
-        h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+        h.EndConversation();
         return h.Run((commands + ";look").Split(';', StringSplitOptions.RemoveEmptyEntries));
     }
 
@@ -49,7 +41,7 @@ public class TerrorTests {
     [InlineData(16, "click ShowTerrorCardDialogOkButton;drag FiveCostCard1 PurchasedCards;click CardRemovedNotifyOkButton", "You must choose a card from the purchase screen", "Conversation 2 / Conversation Phase")]
     public void TerrorCardIsShownAndApplied(int id, string commands, string shown, string after) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = Start(h);
+            GameControl gc = h.NewGame();
             string look = EndConversationDrawing(h, gc, id, DeckCard.CardType.Terror, "");
             Assert.Contains(shown.Replace("\n", " / "), look);
             look = h.Run((commands + ";look").Split(';'));
@@ -66,7 +58,7 @@ public class TerrorTests {
     [Fact]
     public void WealthyBribeGivesAFreeMarketCard() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = Start(h);
+            GameControl gc = h.NewGame();
             Deck hand = gc.playerHandGO.GetComponent<Deck>();
             hand.DeleteCard(hand.GetTopCard().cardId);
             string look = EndConversationDrawing(h, gc, 15, DeckCard.CardType.Terror, "click ShowTerrorCardDialogOkButton;click ShowTerrorCardDialogOkButton");
@@ -92,7 +84,7 @@ public class TerrorTests {
     [InlineData(8, "click ShowTerrorCardDialogOkButton;click CardRemovedNotifyOkButton", "Major and Minor Demands will be removed from the game.", "ThreatCounter: 4", 6)]
     public void PivotalEventIsShownAndApplied(int id, string commands, string shown, string after, int hand) {
         using (GameHarness h = new GameHarness(() => { PlayerPrefs.SetInt(Purchaser.expansion3, 1); PlayerPrefs.SetInt(Purchaser.expansion4, 1); })) {
-            GameControl gc = Start(h, true);
+            GameControl gc = h.NewGame(true);
             gc.terrorDeck.GetComponent<Deck>().DeleteAllCards();
             string look = EndConversationDrawing(h, gc, id, DeckCard.CardType.PivotalEvent, "");
             Assert.Contains("ShowTerrorCardText: " + shown, look);
@@ -117,7 +109,7 @@ public class TerrorTests {
     [InlineData("click CancelKillsDialogExitButton", "HeldHostagesCounter: 6|KilledHostagesCounter: 1", 7)]
     public void CancelKillsAsksThePlayer(string choice, string after, int hand) {
         using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.expansion3, 1))) {
-            GameControl gc = Start(h, true);
+            GameControl gc = h.NewGame(true);
             gc.playerHandGO.GetComponent<Deck>().AddCard(28, true);
             string look = EndConversationDrawing(h, gc, 5, DeckCard.CardType.Terror, "click ShowTerrorCardDialogOkButton");
             Assert.True(GameHarness.CanPress(look, "CancelKillsDialogExitButton"));
@@ -143,7 +135,7 @@ public class TerrorTests {
             h.Run(("click StartButton;click Play" + villain + "Button;click ExpansionsOKButton;click PrivacyPolicyDialogOkButton;click VillainIntroductionDialogOkButton;" + start + ";tap").Split(';'));
             GameControl gc = GameHarness.Get<GameControl>("GameControl");
             gc.terrorDeck.GetComponent<TerrorDeck>().AddCard(id, DeckCard.CardType.Terror, true);
-            Assert.Contains(shown, h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look"));
+            Assert.Contains(shown, h.EndConversation());
             string look = h.Run((commands + ";look").Split(';'));
             Has(look, after);
         }

@@ -131,7 +131,7 @@ public class TutorialTests {
             string look = h.Run("click TutorialGameplayButton", "tap", "click TutorialAdviceDialogOkButton",
                 "drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "click TutorialAdviceDialogOkButton", "look");
             Assert.Contains("ConversationCounter: 1", look);
-            look = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
+            look = h.EndConversation();
             // One point buys no extraction (3) nor trust (2): a single reroll card, costed at 2.
             Assert.Contains("TutorialPurchaseAdviceText: ", look);
             Assert.Contains("1 copy of 'What I Meant Was'", look);
@@ -190,7 +190,7 @@ public class TutorialTests {
             // market and the terror phase are explained, then the first rescue (Hostage Escape Attempt).
             h.Run("drag PlayerHandCard1 PlayArea");
             PlayOn(h);
-            h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton");
+            h.EndConversation();
             Assert.Equal("Section9_1 Section10_1 Section11_1 Section20_1", string.Join(" ", PlayOn(h)));
             // The first demand revealed: the demand lessons, before and after its details.
             h.Run("drag PlayerHandCard4 PlayArea");

@@ -14,10 +14,10 @@ public class VillainTests {
         if (GameHarness.CanPress(look, "ExpansionsOKButton")) h.Run("click ExpansionsOKButton");
         for (int i = 0; i < 20; i++) {
             look = h.Look();
-            string b = look.Split('\n').First(l => l.StartsWith("Buttons:"));
+            string[] b = GameHarness.Buttons(look);
             if (b.Contains("EndConversationButton")) return h;
             if (b.Contains("LtJacksonNormalButton")) { h.Run("click " + jackson); continue; }
-            string ok = b.Substring(9).Split(", ").FirstOrDefault(x => x.EndsWith("OkButton") || x == "NoTutorialButton");
+            string ok = b.FirstOrDefault(x => x.EndsWith("OkButton") || x == "NoTutorialButton");
             h.Run(ok == null ? "tap" : "click " + ok);
         }
         throw new Exception("game did not start: " + look);
@@ -28,18 +28,13 @@ public class VillainTests {
         return hand.cards.First(c => c.activeSelf).name;
     }
 
-    static string[] Buttons(string look) {
-        string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: "));
-        return line == null ? new string[0] : line.Substring(9).Trim().Split(", ");
-    }
-
     /// <summary>Closes notices (OK), picks the first card offered and taps on until the player may act again; returns all it saw.</summary>
     static string Settle(GameHarness h, string stopAt = null) {
         string seen = "";
         for (int i = 0; i < 40; i++) {
             string look = h.Look();
             seen += look;
-            string[] b = Buttons(look);
+            string[] b = GameHarness.Buttons(look);
             if (stopAt != null && b.Contains(stopAt)) return seen;
             string ok = b.FirstOrDefault(x => x.EndsWith("OkButton"));
             if (ok != null) { h.Run("click " + ok); continue; }
