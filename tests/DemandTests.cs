@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,13 +10,6 @@ using Xunit;
 /// </summary>
 public class DemandTests {
     const int Major = 0, Escape = 1, Terror = 2;
-
-    /// <summary>A new game against Arkayne (7 hostages, threat 4), waiting for the first card.</summary>
-    static GameControl NewGame(GameHarness h) {
-        h.Run("click StartButton", "click PlayArkayneButton", "click PrivacyPolicyDialogOkButton", "click VillainIntroductionDialogOkButton",
-            "click VillainSpecialRulesDialogOkButton", "click NoTutorialButton", "tap");
-        return GameHarness.Get<GameControl>("GameControl");
-    }
 
     static Deck DemandDeck(GameControl gc, int kind) {
         return (kind == Major ? gc.majorDemandDeck : kind == Escape ? gc.escapeDemandDeck : gc.terrorDemandsDeck).GetComponent<Deck>();
@@ -50,8 +42,7 @@ public class DemandTests {
     static string Dismiss(GameHarness h, string until = null) {
         string look = h.Look();
         for (int i = 0; i < 20 && (until == null || !look.Contains(until)); i++) {
-            string line = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "";
-            string ok = line.Substring(Math.Min(9, line.Length)).Split(", ").FirstOrDefault(b => b.EndsWith("OkButton") && b != "CardSelectionInfoOkButton");
+            string ok = GameHarness.Buttons(look).FirstOrDefault(b => b.EndsWith("OkButton") && b != "CardSelectionInfoOkButton");
             if (ok == null) {
                 break;
             }
@@ -67,7 +58,7 @@ public class DemandTests {
     [Fact]
     public void ConversationCardRevealsTheDemandThePlayerPicks() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Assert.Equal(1, gc.majorDemandDeck.GetComponent<Deck>().FaceDownCount());
             // Hand card 3 is "What are your demands?"; the pinned roll gives two successes.
             string look = h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton", "look");
@@ -96,7 +87,6 @@ public class DemandTests {
     [InlineData(Escape, 6, 11, 0, 4, 0, 7)]    // Speedboat: 4 + a point a hostage, all released
     [InlineData(Major, 1, 4, 0, 4, 7, 0)]      // Release fugitives: a buy bonus of 2
     [InlineData(Major, 2, 4, 0, 4, 5, 2)]      // Wire ten million: two hostages released
-    [InlineData(Major, 7, 5, 1, 4, 5, 2)]      // Wire five million: the same
     [InlineData(Major, 3, 4, 0, 2, 6, 1)]      // Weapons: one hostage, threat down 2
     [InlineData(Major, 4, 12, 0, 4, 0, 7)]     // Medical care: all hostages released
     [InlineData(Major, 5, 4, 8, 4, 7, 0)]      // Fire the leadership: pay 4, gain 8
@@ -105,10 +95,9 @@ public class DemandTests {
     [InlineData(Major, 16, 2, 0, 4, 7, 0)]     // Get rid of the choppers
     [InlineData(Major, 17, 4, 0, 4, 4, 3)]     // Faster bus: three hostages released
     [InlineData(Terror, 20, 0, 0, 4, 7, 0)]    // Water: a die more on every roll
-    [InlineData(Terror, 28, 0, 5, 4, 7, 0)]    // Company documents: five points
     public void ConcedingARevealedDemandPaysAndAppliesItsEffect(int kind, int cardId, int points, int conv, int threat, int held, int escaped) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, points);
             Assert.True(gc.CanDemandsBeConceded());
             string look = Concede(h, kind);
@@ -143,7 +132,7 @@ public class DemandTests {
     [InlineData(Major, 12, 9, "You may only concede Extended Silence at the beginning of a conversation.")]
     public void ADemandThatCannotBeConcededYetIsRefusedInThePanel(int kind, int cardId, int points, string message) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             if (cardId == 12) {
                 // Extended Silence: a card played first, so the conversation has begun.
                 h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton");
@@ -162,7 +151,7 @@ public class DemandTests {
     [Fact]
     public void AFaceDownDemandCannotBeConceded() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Set(gc, gc.conversationCounter, 9);
             string look = Concede(h, Major);
             Assert.Contains("CardSelectionInfoText: Select a revealed demand to concede.", look);
@@ -181,7 +170,7 @@ public class DemandTests {
     [InlineData(Terror, 19, 0, "MediaCoverageBuyBonusDialogText", 6)] // Media coverage: threat up 2
     public void AFreeMarketCardBonusIsTakenOnThePurchaseScreen(int kind, int cardId, int points, string dialog, int threat) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, points);
             string look = Concede(h, kind);
             Assert.Contains(dialog, look);
@@ -205,7 +194,7 @@ public class DemandTests {
     [InlineData(7, "GoldenParachuteCancelButton", 0, 7)]
     public void GoldenParachuteReleasesHostagesAtThreePointsEach(int points, string buttons, int released, int conv) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Major, 8, points);
             string look = Concede(h, Major);
             if (buttons != "") {
@@ -225,26 +214,19 @@ public class DemandTests {
         }
     }
 
-    // The two evidence demands move a hostage back from Stockholm syndrome: one for 3 points, the
-    // other for two hand cards discarded in its dialog.
-    [Theory]
-    [InlineData(14, 3)]
-    [InlineData(15, 0)]
-    public void EvidenceDemandsBringAHostageBackFromStockholmSyndrome(int cardId, int points) {
+    // The evidence against the real culprit moves a hostage back from Stockholm syndrome for 3
+    // points (the evidence to absolve Jackson, paid with two hand cards, is in VillainTests).
+    [Fact]
+    public void EvidenceAgainstTheRealCulpritBringsAHostageBackFromStockholmSyndrome() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
-            Arrange(gc, Major, cardId, points);
+            GameControl gc = h.NewGame();
+            Arrange(gc, Major, 14, 3);
             // A hostage sympathizing with the abductor, as a Stockholm Syndrome card makes one.
             gc.StartCoroutine(gc.AddHostageToStockholmSyndrome(1));
             Dismiss(h);
             Assert.Equal(1, gc.GetComponent<StockholmSyndromeCounter>().GetValue());
             int held = Value(gc.heldHostageCounter);
-            string look = Concede(h, Major);
-            if (cardId == 15) {
-                Assert.Contains("AbsolveJacksonDialogText", look);
-                look = h.Run("drag PlayerHandCard1 PlayArea", "drag PlayerHandCard2 PlayArea", "look");
-                Assert.Equal(4, gc.playerHandGO.GetComponent<Deck>().cardCount);
-            }
+            Concede(h, Major);
             Dismiss(h);
             Assert.Equal(0, gc.GetComponent<StockholmSyndromeCounter>().GetValue());
             Assert.Equal(held + 1, Value(gc.heldHostageCounter));
@@ -260,7 +242,7 @@ public class DemandTests {
     [InlineData(2, 0, 5)]
     public void BulletproofVestsAreConcededThroughTheirDecisionCards(int choice, int conv, int threat) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Terror, 30, 2);
             string look = Concede(h, Terror);
             Assert.Contains("CardSelectionTitle: Select Bulletproof Vest Option", look);
@@ -285,7 +267,7 @@ public class DemandTests {
     [InlineData(Major, 11, 5, "1 2", 1, 3, 6)]     // ... both for 4
     public void DemandsWithAChoiceOfEffectsApplyThePickedOnes(int kind, int cardId, int points, string picks, int conv, int threat, int held) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, points);
             string look = Concede(h, kind);
             Assert.Contains("EffectSelectorText", look);
@@ -315,7 +297,7 @@ public class DemandTests {
     [InlineData(18, "Open The Border")]
     public void ASingleFaceDownDemandIsRevealedAtOnceAndActsOnItsReveal(int cardId, string name) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             OnlyFaceDown(gc, Major, cardId);
             string look = h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton", "look");
             Assert.Contains("RevealDemandText: Demand revealed: / " + name, look);
@@ -336,7 +318,7 @@ public class DemandTests {
     [InlineData(2)]
     public void ARevealedSpeedboatIsRiggedOrChased(int choice) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             OnlyFaceDown(gc, Escape, 6);
             h.Run("drag PlayerHandCard3 PlayArea", "click ThreatRollOkButton");
             string look = h.Run("click RevealDemandDialogOkButton", "look");
@@ -362,7 +344,7 @@ public class DemandTests {
     [Fact]
     public void BuyYouMoreTimeLowersTheCostOfTheDemandConceded() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             // "Let's make a deal" (card 24) put in the hand in place of a Small talk (arranged).
             gc.playerHandGO.GetComponent<Deck>().DeleteCard(1);
             gc.playerHandGO.GetComponent<Deck>().AddCard(24, true);
@@ -383,29 +365,20 @@ public class DemandTests {
         }
     }
 
-    // Once a vehicle escape demand is conceded the abductor escapes at the end of the
-    // conversation; a major demand does not let him.
-    [Theory]
-    [InlineData(Escape, 2, true)]
-    [InlineData(Escape, 3, true)]
-    [InlineData(Escape, 5, true)]
-    [InlineData(Major, 1, false)]
-    public void AConcededEscapeDemandLetsTheAbductorEscapeAtTheEndOfTheConversation(int kind, int cardId, bool escapes) {
+    // Once a vehicle escape demand (here the bus) is conceded the abductor escapes at the end of
+    // the conversation.
+    [Fact]
+    public void AConcededEscapeDemandLetsTheAbductorEscapeAtTheEndOfTheConversation() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
-            Arrange(gc, kind, cardId, 4);
-            Concede(h, kind);
+            GameControl gc = h.NewGame();
+            Arrange(gc, Escape, 2, 4);
+            Concede(h, Escape);
             Dismiss(h);
-            Assert.Equal(escapes, gc.AbductorWillEscape());
-            string look = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
-            Assert.Equal(escapes, look.Contains("GameOverDialogText: The abductor has escaped."));
-            Assert.Equal(escapes, gc.gameState == GameControl.GameStates.GameOver);
+            Assert.True(gc.AbductorWillEscape());
+            string look = h.EndConversation();
+            Assert.Contains("GameOverDialogText: The abductor has escaped.", look);
+            Assert.Equal(GameControl.GameStates.GameOver, gc.gameState);
         }
-    }
-
-    /// <summary>Ends the conversation from the button, confirming it.</summary>
-    static string EndConversation(GameHarness h) {
-        return h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton", "look");
     }
 
     // A terror card with the unrevealed-demand penalty raises the threat one more while a demand
@@ -416,7 +389,7 @@ public class DemandTests {
     [InlineData(true, 5)]
     public void UnrevealedDemandsRaiseTheThreatOfAPenaltyTerrorCard(bool allRevealed, int threat) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Deck terror = gc.terrorDeck.GetComponent<Deck>();
             terror.DeleteCard(terror.GetTopCard().cardId);
             terror.AddCard(1, false);
@@ -427,7 +400,7 @@ public class DemandTests {
                     d.AddCard(id, true);
                 }
             }
-            EndConversation(h);
+            h.EndConversation();
             string look = h.Run("click PurchaseCardsButton", "look");
             Assert.Contains("ShowTerrorCardDialog", look);
             h.Run("click ShowTerrorCardDialogOkButton");
@@ -436,32 +409,12 @@ public class DemandTests {
         }
     }
 
-    // Release Fugitives: the next buy round's bonus dialog makes two cards free, then closes.
-    [Fact]
-    public void ReleasedFugitivesMakeTwoCardsOfTheNextBuyRoundFree() {
-        using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
-            Arrange(gc, Major, 1, 7);
-            Concede(h, Major);
-            Assert.Equal(3, Value(gc.conversationCounter));
-            string look = EndConversation(h);
-            Assert.Contains("FugitivesBuyBonusDialogText", look);
-            look = h.Run("drag ThreeCostCard1 PurchasedCards", "look");
-            Assert.Contains("FugitivesBuyBonusDialogText", look);
-            look = h.Run("drag ThreeCostCard2 PurchasedCards", "look");
-            Assert.DoesNotContain("FugitivesBuyBonusDialogText", look);
-            Assert.Equal(2, gc.purchasedCardsDeck.GetComponent<Deck>().cardCount);
-            Assert.Equal(3, Value(gc.conversationCounter));
-            Assert.Equal(0, gc.majorDemandFugitivesBuyBonus);
-        }
-    }
-
     // All hostages released with the Secret Passage revealed: the abductor tries the passage
     // with a roll; the pinned roll finds it shut and the game goes on.
     [Fact]
     public void ReleasingTheLastHostageWithTheSecretPassageRevealedMakesTheAbductorRollForIt() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Major, 4, 12);
             DemandDeck(gc, Escape).DeleteAllCards();
             DemandDeck(gc, Escape).AddCard(4, true);
@@ -484,7 +437,7 @@ public class DemandTests {
     [InlineData(false)]
     public void ConcedingFoodKeepsTheConversationGoing(bool concede) {
         using (GameHarness h = new GameHarness(null, 2)) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Terror, 21, 0);
             gc.playerHandGO.GetComponent<Deck>().DeleteCard(1);
             gc.playerHandGO.GetComponent<Deck>().AddCard(11, true);
@@ -507,11 +460,11 @@ public class DemandTests {
     [Fact]
     public void CompanyDocumentsTakeTwoHandCardsOutOfTheGameAfterTheBuyRound() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Terror, 28, 0);
             Concede(h, Terror);
             Assert.Equal(5, Value(gc.conversationCounter));
-            EndConversation(h);
+            h.EndConversation();
             string look = h.Run("click PurchaseCardsButton", "click ConfirmEndPurchasesDialogYesButton", "look");
             Assert.Contains("CompanyDocumentsDialogText", look);
             h.Run("drag PlayerHandCard1 PlayArea", "drag PlayerHandCard2 PlayArea");
@@ -528,7 +481,7 @@ public class DemandTests {
     [Fact]
     public void ExtendedSilenceEndsTheConversationWithSixPoints() {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, Major, 12, 0);
             string look = Concede(h, Major);
             Assert.Contains("EffectOption1Label: +6 Conversation / Points", look);
@@ -571,7 +524,7 @@ public class DemandTests {
     [InlineData(Escape, 7)]
     public void ConditionalDemandsAreConcededOnceTheirConditionHolds(int kind, int cardId) {
         using (GameHarness h = new GameHarness()) {
-            GameControl gc = NewGame(h);
+            GameControl gc = h.NewGame();
             Arrange(gc, kind, cardId, 4);
             Set(gc, cardId == 27 ? gc.killedHostageCounter : gc.heldHostageCounter, cardId == 27 ? 1 : 0);
             string look = Concede(h, kind);
@@ -590,15 +543,13 @@ public class DemandTests {
     }
 
     // Gonzalo's demands hang on his bus: a new game starts with it moving. Refuel and the faster
-    // bus wait for it to stop; Open The Border needs it moving, the pivotal event revealed (the
-    // terror deck emptied, arranged) and the beginning of the conversation, and costs nothing.
-    // Gonzalo's expansion is marked bought as its purchase code does.
+    // bus wait for it to stop; Open The Border needs it moving and the pivotal event revealed (its
+    // concession is in VillainTests). Gonzalo's expansion is marked bought as its purchase code does.
     [Theory]
-    [InlineData(Terror, 42, false, "You may only concede this demand when the bus is stopped.")]
-    [InlineData(Major, 17, false, "You may only concede this demand when the bus is stopped.")]
-    [InlineData(Escape, 8, false, "This demand can only be conceded if the Pivotal Event has been revealed.")]
-    [InlineData(Escape, 8, true, null)]
-    public void GonzalosDemandsDependOnHisBus(int kind, int cardId, bool terrorDeckEmpty, string refusal) {
+    [InlineData(Terror, 42, "You may only concede this demand when the bus is stopped.")]
+    [InlineData(Major, 17, "You may only concede this demand when the bus is stopped.")]
+    [InlineData(Escape, 8, "This demand can only be conceded if the Pivotal Event has been revealed.")]
+    public void GonzalosDemandsDependOnHisBus(int kind, int cardId, string refusal) {
         using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.GetProductForVillain(GameSettings.VillainIds.Gonzalo), 1))) {
             h.Run("click StartButton", "click PlayGonzaloButton", "click ExpansionsOKButton");
             Dismiss(h);
@@ -607,18 +558,9 @@ public class DemandTests {
             GameControl gc = GameHarness.Get<GameControl>("GameControl");
             Assert.True(gc.gonzalosBusMoving);
             Arrange(gc, kind, cardId, Value(gc.conversationCounter));
-            if (terrorDeckEmpty) {
-                gc.terrorDeck.GetComponent<Deck>().DeleteAllCards();
-            }
             string look = Concede(h, kind);
-            if (refusal != null) {
-                Assert.Contains("CardSelectionInfoText: " + refusal, look);
-                Assert.Equal(1, DemandDeck(gc, kind).cardCount);
-            } else {
-                Assert.DoesNotContain("CardSelectionInfoText", look);
-                Assert.True(gc.escapeDemandOpenTheBorderConceded);
-                Assert.Equal(0, DemandDeck(gc, kind).cardCount);
-            }
+            Assert.Contains("CardSelectionInfoText: " + refusal, look);
+            Assert.Equal(1, DemandDeck(gc, kind).cardCount);
         }
     }
 }

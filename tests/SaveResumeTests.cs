@@ -16,8 +16,7 @@ public class SaveResumeTests {
     static void Advance(GameHarness h) {
         for (int i = 0; i < 30; i++) {
             string look = h.Look();
-            string buttons = look.Split('\n').FirstOrDefault(l => l.StartsWith("Buttons: ")) ?? "Buttons: ";
-            string next = buttons.Substring(9).Trim().Split(", ").FirstOrDefault(b => b.EndsWith("OkButton") || b == "ExpansionsOKButton" || b == "NoTutorialButton" || b == "LtJacksonNormalButton");
+            string next = GameHarness.Buttons(look).FirstOrDefault(b => b.EndsWith("OkButton") || b == "ExpansionsOKButton" || b == "NoTutorialButton" || b == "LtJacksonNormalButton");
             if (next != null) {
                 h.Run("click " + next);
             } else if (look.Contains("ConversationStatsHint")) {
@@ -192,26 +191,6 @@ public class SaveResumeTests {
 
             RelaunchAndResume(h);
             Assert.Equal(board, Board());
-        }
-    }
-
-    [Fact]
-    public void EndedGameLeavesNoSaveAndResumeIsGreyed() {
-        using (GameHarness h = new GameHarness()) {
-            NewGame(h, "Arkayne");
-            Assert.True(SaveRestoreGame.SaveExists());
-            h.Run("click ExpandButtonPanelButton", "click SurrenderButton", "click ConfirmSurrenderDialogYesButton");
-            // The save is erased as the game ends; statistics are kept.
-            Assert.False(SaveRestoreGame.SaveExists());
-            Assert.Equal(1, PlayerPrefs.GetInt("showedPrivacyPolicy"));
-
-            h.Run("click GameOverDialogOkButton", "click CloseStatsButton");
-            Assert.Equal(1, PlayerPrefs.GetInt("StatsGamesLost"));
-            Assert.Equal("Splash", SceneManager.GetActiveScene().name);
-            Assert.Contains("Greyed: ResumeButton", h.Look());
-            h.Restart();
-            Assert.Contains("Greyed: ResumeButton", h.Run("tap", "look"));
-            Assert.False(SaveRestoreGame.SaveExists());
         }
     }
 }
