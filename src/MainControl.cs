@@ -175,7 +175,7 @@ public class MainControl : MonoBehaviour {
 	
 	public IEnumerator ReturnToSplash() {
 		backButton.GetComponent < Button > ().interactable = false;
-		resumeButton.GetComponent < Button > ().interactable = true;
+		resumeButton.GetComponent < Button > ().interactable = SaveRestoreGame.SaveExists();
 		startButton.GetComponent < Button > ().interactable = true;
 		Sequence mySequence = DOTween.Sequence ();
 		mySequence.Append (DOTween.To (() => villainSelectionScreen.GetComponent<CanvasGroup> ().alpha,
@@ -198,8 +198,7 @@ public class MainControl : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// With no saved game, resume stays disabled. ReturnToSplash sets it back to interactable
-		// with no save check.
+		// With no saved game, resume stays disabled.
 		if(!SaveRestoreGame.SaveExists()) {
 			resumeButton.GetComponent < Button > ().interactable = false;
 		} 

@@ -50,6 +50,8 @@ public class SplashTests {
             look = h.Run("click BackButton", "look");
             Assert.DoesNotContain("VillainSelectionTitle", look);
             Assert.True(GameHarness.CanPress(look, "StartButton"));
+            // With no saved game, Back leaves Resume greyed, as it is at the start.
+            Assert.Contains("Greyed: ResumeButton", look);
             Assert.Equal(1f, GameHarness.Get<CanvasGroup>("MainUI").alpha);
         }
     }
