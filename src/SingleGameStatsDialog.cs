@@ -77,7 +77,7 @@ public class SingleGameStatsDialog : MonoBehaviour {
     if (cardThreatRolls <= 8) {
       ratingText = "Pending";
       ratingColor = Color.yellow;
-    } else if (rating >= 1.25f) {
+    } else if (rating >= 1.5f) {
       ratingText = "Excellent!";
       ratingColor = Color.green;
     } else if (rating >= 1.25f) {

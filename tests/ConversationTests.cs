@@ -70,6 +70,24 @@ public class ConversationTests {
     }
 
     [Fact]
+    public void ConversationStatsRatingFollowsTheLadder() {
+        using (GameHarness h = NewGame(1)) {
+            Hand(5);
+            // 11 successes in 9 rolls so far; Keep cool's roll adds two: 13 in 10 is 1.3.
+            GC.cardThreatRolls = 9;
+            GC.cardThreatRollSuccesses = 11;
+            h.Run("drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton");
+            SingleGameStatsDialog stats = GC.playerStatsDialog.GetComponent<SingleGameStatsDialog>();
+            UnityEngine.UI.Text rating = stats.ratingTextfield.GetComponent<UnityEngine.UI.Text>();
+            Assert.Equal("Very Good!", rating.text);
+            foreach ((int successes, string text) in new[] { (25, "Very Good!"), (29, "Very Good!"), (30, "Excellent!"), (24, "Good") }) {
+                stats.UpdateStats(20, successes);
+                Assert.Equal(text, rating.text);
+            }
+        }
+    }
+
+    [Fact]
     public void ChoiceOfEffectsIsMadeInTheEffectSelector() {
         using (GameHarness h = NewGame(1)) {
             Hand(15, 1);
