@@ -503,6 +503,7 @@ public partial class GameControl : MonoBehaviour {
         // none.
         yield return StartCoroutine(ChangeThreatValue(num, false));
         lastTerrorCardId = cardId;
+        lastTerrorCardWasDemand = false;
     }
     public IEnumerator DoShowOfFaith(int cardId) {
         Debug.Log("Executing DoShowOfFaith()");
@@ -524,9 +525,10 @@ public partial class GameControl : MonoBehaviour {
     public IEnumerator DoDejaVu(int cardId) {
         showTerrorCardDialog.GetComponent<ShowTerrorCardDialog>().ShowDialog(cardId, DeckCard.CardType.Terror, true, false);
         while (showTerrorCardDialog.activeInHierarchy) { yield return null; }
-        // With no earlier card, or when the last one was a demand, this card just adds 1 threat.
-        // Otherwise it replays the last terror card's effect.
-        if (lastTerrorCardWasDemand || lastTerrorCardId == -1) {
+        // With no earlier card, when the last one was a demand, or when it was a Deja Vu (which
+        // would replay itself without end), this card just adds 1 threat. Otherwise it replays the
+        // last terror card's effect.
+        if (lastTerrorCardWasDemand || lastTerrorCardId == -1 || terrorDictionary.GetComponent<TerrorCardDictionary>().GetTerrorEffect(lastTerrorCardId) == TerrorCard.TerrorCardEffects.DejaVu) {
             yield return StartCoroutine(ChangeThreatValue(1, false));
         } else {
             yield return StartCoroutine(ProcessTerrorEffect(lastTerrorCardId));

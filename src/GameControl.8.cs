@@ -46,7 +46,7 @@ public partial class GameControl : MonoBehaviour
 		}
 			
 		lastTerrorCardId = cardId;
-		if (terrorDeck.GetComponent<Deck> ().cardCount > 1)
+		if (gameState != GameStates.GameOver && terrorDeck.GetComponent<Deck> ().cardCount > 1)
 		{
 			yield return StartCoroutine (terrorDeck.GetComponent<TerrorDeck> ().DealToChildDeck (1, true, true));
 			DeckCard topTerrorDiscard = terrorDiscards.GetComponent<TerrorDiscards>().GetTopCard();

@@ -140,4 +140,34 @@ public class TerrorTests {
             Has(look, after);
         }
     }
+
+    // A Deja Vu resolved after an earlier one would replay that Deja Vu, and so itself, without
+    // end: it raises the threat by one instead, and the game goes on.
+    [Fact]
+    public void DejaVuAfterDejaVuRaisesTheThreatByOne() {
+        using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.expansion3, 1))) {
+            h.Run("click StartButton;click PlayJacksonButton;click ExpansionsOKButton;click PrivacyPolicyDialogOkButton;click VillainIntroductionDialogOkButton;click VillainSpecialRulesDialogOkButton;click LtJacksonNormalButton;tap".Split(';'));
+            GameControl gc = GameHarness.Get<GameControl>("GameControl");
+            string look = EndConversationDrawing(h, gc, 41, DeckCard.CardType.Terror, "click ShowTerrorCardDialogOkButton");
+            Has(look, "ThreatCounter: 4|Conversation 2 / Conversation Phase");
+            Assert.Equal(41, gc.lastTerrorCardId);
+            h.Run("tap");
+            look = EndConversationDrawing(h, gc, 41, DeckCard.CardType.Terror, "click ShowTerrorCardDialogOkButton");
+            Has(look, "ThreatCounter: 5|Conversation 3 / Conversation Phase");
+            Assert.False(GameHarness.CanPress(look, "ShowTerrorCardDialogOkButton"));
+        }
+    }
+
+    // A face-down terror deck is shuffled as it is dealt: its bottom card can come first too.
+    [Fact]
+    public void TheBottomTerrorCardCanBeDealtFirst() {
+        // Seed 3 swaps the top card with the bottom one for the first deal.
+        using (GameHarness h = new GameHarness(null, 3)) {
+            GameControl gc = h.NewGame();
+            int bottom = gc.terrorDeck.GetComponent<Deck>().cards[0].GetComponent<DeckCard>().cardId;
+            Assert.NotEqual(bottom, gc.terrorDeck.GetComponent<Deck>().GetTopCard().cardId);
+            h.EndConversation();
+            Assert.Equal(bottom, gc.terrorDiscards.GetComponent<Deck>().GetTopCard().cardId);
+        }
+    }
 }
