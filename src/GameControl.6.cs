@@ -98,8 +98,9 @@ public partial class GameControl : MonoBehaviour
 		
 		for (int i = (zeroCostCardsDeck.cards.Length - 1); i >= 0; i--)
 		{
-			// Inactive slots are empty places in the subdeck array and are skipped.
-			if (zeroCostCardsDeck.cards[i].activeInHierarchy)
+			// Inactive slots are empty places in the subdeck array and are skipped, and buying stops
+			// once the hand and the cards bought this round reach the ten-card maximum.
+			if (zeroCostCardsDeck.cards[i].activeInHierarchy && purchasedCardsDeck.GetComponent<Deck>().cardCount + playerHandGO.GetComponent<Deck>().cardCount < 10)
 			{
 				Debug.Log("BuyAllZeroCostCards() - purchasing card # " + (i + 1));
 				yield return StartCoroutine(PurchaseCard(zeroCostCardsDeck.cards[i].GetComponent<DeckCard>().cardId, false));
@@ -242,7 +243,10 @@ public partial class GameControl : MonoBehaviour
 		int costOfCard = conversationCardDictionaryGO.GetComponent<ConversationCardDictionary>().GetCost(cardId);
 
 		GetComponent<PurchaseDialog>().pointsToSpend += costOfCard;
-		yield return StartCoroutine(conversationCounter.GetComponent<Counter>().SetValue(GetComponent<PurchaseDialog>().pointsToSpend));
+		if (!IsGonzaloBusMovingInDesert())
+		{
+			yield return StartCoroutine(conversationCounter.GetComponent<Counter>().SetValue(GetComponent<PurchaseDialog>().pointsToSpend));
+		}
 		yield return StartCoroutine(buyBoardConversationPointCounter.GetComponent<Counter>().SetValue(GetComponent<PurchaseDialog>().pointsToSpend));
 		
 		availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().MaskUnaffordableCards(GetComponent<PurchaseDialog>().pointsToSpend);

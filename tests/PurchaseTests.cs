@@ -122,6 +122,25 @@ public class PurchaseTests {
     }
 
     [Fact]
+    public void BuyingAllZeroCostCardsStopsAtTheTenCardMaximum() {
+        using (GameHarness h = NewGame()) {
+            // Arranged: three zero-cost cards go back to the market and seven market cards join
+            // the hand; one played face down leaves nine in hand.
+            foreach (int id in new[] { 1, 2, 3 }) {
+                GC.playerHandGO.GetComponent<Deck>().DeleteCard(id);
+                Market.AddCard(id);
+            }
+            MarketToHand(13, 14, 15, 16, 17, 18, 19);
+            PlayFaceDown(h, 1);
+            h.EndConversation();
+            string look = h.Run("click BuyAllZeroCostCardsButton", "look");
+            Assert.Equal(1, GC.purchasedCardsDeck.GetComponent<Deck>().cardCount);
+            Assert.Equal(2, Market.zeroCostCards.GetComponent<Deck>().cardCount);
+            Assert.Contains("TenCardMaxInsetText", look);
+        }
+    }
+
+    [Fact]
     public void FreeBonusCardsStayLockedInThePurchasedCards() {
         using (GameHarness h = NewGame()) {
             // Set as conceding the Fugitives demand sets it: the next two cards bought are free.

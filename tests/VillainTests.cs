@@ -290,8 +290,13 @@ public class VillainTests {
             seen = EndConversation(h);
             Assert.Contains("GonzaloBusInCityNotifyText: Gonzalo may take another hostage", seen);
             Assert.Equal(held - 1 + (seen.Contains("Gonzalo takes one more hostage") ? 1 : 0), Value("HeldHostagesCounter"));
-            // Desert: the conversation points cannot be spent.
+            // Desert: the conversation points cannot be spent. A free card of the hand goes back to
+            // the market, as played cards do after a conversation.
             BusAt(3);
+            AvailableForPurchaseDeck market = GC().availableCardsDeck.GetComponent<AvailableForPurchaseDeck>();
+            int free = GC().playerHandGO.GetComponent<Deck>().GetTopCard().cardId;
+            GC().playerHandGO.GetComponent<Deck>().DeleteCard(free);
+            market.AddCard(free);
             while (Value("ConversationCounter") < 1) h.Run("drag " + FirstHandCard() + " ConversationCounter");
             int points = Value("ConversationCounter");
             seen = h.Run("click EndConversationButton", "click ConfirmEndConversationDialogYesButton") + Settle(h);
@@ -299,6 +304,12 @@ public class VillainTests {
             // The buy round opens with nothing to spend: only free cards can be taken.
             Assert.True(GameHarness.CanPress(h.Look(), "PurchaseCardsButton"));
             Assert.Equal(0, Value("BuyBoardConversationCounter"));
+            Assert.Equal(points, Value("ConversationCounter"));
+            // The free card bought and handed back leaves the conversation points as they were.
+            h.Run("drag " + market.zeroCostCards.GetComponent<Deck>().cards.First(c => c.activeSelf).name + " PurchasedCards");
+            Assert.Equal(1, GC().purchasedCardsDeck.GetComponent<Deck>().cardCount);
+            h.Run("drag PurchasedCard1 Market");
+            Assert.Equal(0, GC().purchasedCardsDeck.GetComponent<Deck>().cardCount);
             Assert.Equal(points, Value("ConversationCounter"));
         }
     }
