@@ -331,7 +331,7 @@ public partial class GameControl : MonoBehaviour
                     {
                         // Each branch clears the recommendation when the card played does not
                         // match the one the tutorial advised.
-                        if (TutorialAdviceDialog.lastCardPlayRecommendation == TutorialMain.CardPlayRecommendation.None &&
+                        if (TutorialAdviceDialog.lastCardPlayRecommendation == TutorialMain.CardPlayRecommendation.ThreatPlay &&
                             conversationCardDictionaryGO.GetComponent<ConversationCardDictionary>().GetCardName(cardId) != "Keep cool")
                         {
                             TutorialAdviceDialog.lastCardPlayRecommendation = TutorialMain.CardPlayRecommendation.None;

@@ -376,13 +376,17 @@ public class TutorialAdviceScripted:MonoBehaviour
 		tutorialDialog.transform.localScale = Vector3.one;
 	}
 
+	//	Navigation is turned off at once, so a second press during the section's cleanup cannot move
+	//	currentStep again before ShowStep runs the next section.
 	public void NextButtonPressed()
 	{
+		DisableNavigation ();
 		Advance ();
 	}
 
 	public void PrevButtonPressed()
 	{
+		DisableNavigation ();
 		Retreat ();
 	}
 
@@ -653,7 +657,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		if (lastMoveWasRetreat)
 		{
 			savedHostagesCounter.GetComponent<LightweightHighlighter> ().FlashingOff ();
-			heldHostagesCounter.GetComponent<LightweightHighlighter> ().FlashingOn (Color.green, 1.0f, 0.5f);
+			heldHostagesCounter.GetComponent<LightweightHighlighter> ().FlashingOn (Color.red, 1.0f, 0.5f);
 			yield return StartCoroutine (savedHostagesCounter.GetComponent<Counter> ().SetValue (0));
 		}
 		// This shows a raised pool. With 9 held, half rounded up is 5, which matches the 5
@@ -874,10 +878,13 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			yield return null;
 		}
-		//	Position again. Preventative.
-		Vector3 newPosition = new Vector3 (0.0f, tutorialDialog.transform.localPosition.y, tutorialDialog.transform.localPosition.z);
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		//	Position again, unless going back to Section5_7. Preventative.
+		if (!lastMoveWasRetreat)
+		{
+			Vector3 newPosition = new Vector3 (0.0f, tutorialDialog.transform.localPosition.y, tutorialDialog.transform.localPosition.z);
+			RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
+			_rt.localPosition = newPosition;
+		}
 
 		//	Restore initial agitation level
 		yield return StartCoroutine (threatCounter.GetComponent<Counter> ().SetValue (4));
@@ -2764,8 +2771,9 @@ public class TutorialAdviceScripted:MonoBehaviour
 		}
 		else
 		{
-			//	We've taught it all during this negotiation, so we skip past the advice about more play.
-			currentStep = TutorialStates.Section27_3;
+			//	We've taught it all during this negotiation, so we skip past the advice about more play,
+			//	back to Section27_2 when the user came here with Prev.
+			currentStep = lastMoveWasRetreat ? TutorialStates.Section27_2 : TutorialStates.Section27_3;
 		}
 		yield return StartCoroutine (ShowStep ());
 	}

@@ -482,9 +482,8 @@ public class TutorialMain : MonoBehaviour {
                 }
             }
 
-            // Weapons is checked only if the bus check produced nothing. Money is an else-branch
-            // of weapons, so it is never checked when the weapons demand is face up, even if the
-            // weapons check fails.
+            // Weapons is checked only if the bus check produced nothing, and money only if neither
+            // produced anything.
             if (isWeaponDemandAvailable() && recommendation == CardPlayRecommendation.None) {
                 Debug.Log("TutorialMain.CheckForDemandConcedeEndGamePlay - checking for weapon supply win");
 
@@ -501,7 +500,7 @@ public class TutorialMain : MonoBehaviour {
                     }
                 }
             }
-            else if (isMoneyDemandAvailable() && recommendation == CardPlayRecommendation.None) {
+            if (isMoneyDemandAvailable() && recommendation == CardPlayRecommendation.None) {
                 Debug.Log("TutorialMain.CheckForDemandConcedeEndGamePlay - checking for money win");
 
                 // The money win tolerates one remaining held hostage; bus and weapons need none.
@@ -1036,9 +1035,8 @@ public class TutorialMain : MonoBehaviour {
         // pass always runs.
         while (pointsToSpend > 0 && pointsLastPass != pointsToSpend) {
             pointsLastPass = pointsToSpend;
-            // Requires more than one Improve Dice card on offer, so a single remaining card is
-            // never recommended; each purchase costs 5 points.
-            if (pointsToSpend >= 5 && numImproveDiceCardsAvail > 1) {
+            // Each Improve Dice purchase costs 5 points.
+            if (pointsToSpend >= 5 && numImproveDiceCardsAvail > 0) {
                 Debug.Log("Recommending purchase of 1x Improve Dice card.");
                 recommendation.improveDiceCards++;
                 numImproveDiceCardsAvail--;
@@ -1063,10 +1061,8 @@ public class TutorialMain : MonoBehaviour {
             else if (pointsToSpend >= 1 && numRerollsAvail >= 1) {
                 Debug.Log("Recommending purchase of 1x Reroll cards.");
                 recommendation.rerollCards++;
-                // This branch costs 2 points per reroll, so 1 leftover point goes to -1 and ends
-                // the loop; with 3 points and one reroll card offered, one card is bought and 1
-                // point remains.
-                pointsToSpend = pointsToSpend - 2;
+                // A single reroll costs 1 point.
+                pointsToSpend = pointsToSpend - 1;
                 numRerollsAvail--;
             }
         }

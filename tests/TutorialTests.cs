@@ -98,6 +98,28 @@ public class TutorialTests {
     }
 
     [Fact]
+    public void NextPressedTwiceDuringASectionsCleanupMovesOneSection() {
+        using (GameHarness h = new GameHarness()) {
+            NewGame(h);
+            h.Run("click TutorialRulesButton");
+            TutorialAdviceScripted t = GameHarness.Get<TutorialAdviceScripted>("GameControl");
+            while (t.currentStep != TutorialAdviceScripted.TutorialStates.Section4_3) {
+                Assert.True(GameHarness.CanPress(h.Run("click TutorialNextButton", "look"), "TutorialNextButton"));
+            }
+            // Section4_3 puts the hostage counters back as it is left; a second press comes then.
+            UnityEngine.UI.Button next = GameHarness.Get<UnityEngine.UI.Button>("TutorialNextButton");
+            next.onClick.Invoke();
+            Engine.Frame();
+            if (next.interactable) {
+                next.onClick.Invoke();
+            }
+            string look = h.Look();
+            Assert.Equal(TutorialAdviceScripted.TutorialStates.Section4_4, t.currentStep);
+            Assert.Contains("TutorialScriptedText: The number of hostages can go up", look);
+        }
+    }
+
+    [Fact]
     public void GameplayTutorialAdvisesEachPlayWithoutLessons() {
         using (GameHarness h = new GameHarness()) {
             NewGame(h);
@@ -132,13 +154,30 @@ public class TutorialTests {
                 "drag PlayerHandCard1 PlayArea", "click ThreatRollOkButton", "click TutorialAdviceDialogOkButton", "look");
             Assert.Contains("ConversationCounter: 1", look);
             look = h.EndConversation();
-            // One point buys no extraction (3) nor trust (2): a single reroll card, costed at 2.
+            // One point buys no extraction (3) nor trust (2): a single reroll card.
             Assert.Contains("TutorialPurchaseAdviceText: ", look);
             Assert.Contains("1 copy of 'What I Meant Was'", look);
             Assert.DoesNotContain("Minor Extraction", look);
             Assert.False(GameHarness.CanPress(look, "PurchaseCardsButton"));
             look = h.Run("click TutorialPurchaseAdviceDialogOkButton", "look");
             Assert.True(GameHarness.CanPress(look, "PurchaseCardsButton"));
+        }
+    }
+
+    // Wire Ten Million and Supply Of Weapons face up, one hostage held, four points: the weapons
+    // win needs every hostage out, the money win allows one left, so it is the one advised.
+    [Fact]
+    public void MoneyWinIsAdvisedWhereTheWeaponsWinFails() {
+        using (GameHarness h = new GameHarness()) {
+            GameControl gc = h.NewGame();
+            Deck major = gc.majorDemandDeck.GetComponent<Deck>();
+            major.DeleteAllCards();
+            major.AddCard(2, true);
+            major.AddCard(3, true);
+            gc.StartCoroutine(gc.heldHostageCounter.GetComponent<Counter>().SetValue(1));
+            gc.StartCoroutine(gc.conversationCounter.GetComponent<Counter>().SetValue(4));
+            h.Look();
+            Assert.Equal(TutorialMain.CardPlayRecommendation.ConcedeTenMillionForWin, gc.GetComponent<TutorialMain>().CheckForDemandConcedeEndGamePlay());
         }
     }
 
