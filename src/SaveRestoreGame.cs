@@ -89,11 +89,11 @@ public class SaveRestoreGame : MonoBehaviour
         busLocationInset.GetComponent<BusLocationInset>().Save();
 
         Debug.Log( "Writing to disk." );
-        float saveStart = Time.time;
+        float saveStart = Time.realtimeSinceStartup;
         // Everything above only stages values; this call is what writes them to storage, and the
         // elapsed time is logged because it can be slow.
         PlayerPrefs.Save();
-        float saveEnd = Time.time;
+        float saveEnd = Time.realtimeSinceStartup;
         Debug.Log( "Finished writing to disk. Time = " + ( saveEnd - saveStart ) );
 
     }

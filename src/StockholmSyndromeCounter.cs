@@ -96,6 +96,8 @@ public class StockholmSyndromeCounter : MonoBehaviour {
         int saveStockholmSyndromeHostages = PlayerPrefs.GetInt( "StockholmSyndromeCounter_currentValue", -99 );
         if( saveStockholmSyndromeHostages != -99 ) {
             stockholmSyndromePanel.SetActive( true );
+            // Shown in place, so this is the resting position SlideOff returns it to.
+            originalPosition = stockholmSyndromePanel.transform.localPosition;
             // The panel must be active before the coroutine starts on it.
             StartCoroutine( stockholmSyndromeCounter.GetComponent<Counter>().SetValue( PlayerPrefs.GetInt( "StockholmSyndromeCounter_currentValue" ) ) );
         }

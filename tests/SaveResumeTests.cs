@@ -193,4 +193,24 @@ public class SaveResumeTests {
             Assert.Equal(board, Board());
         }
     }
+
+    [Fact]
+    public void ResumedStockholmPanelGoesBackToItsPlaceWhenEmptied() {
+        using (GameHarness h = new GameHarness(() => PlayerPrefs.SetInt(Purchaser.expansion3, 1))) {
+            NewGame(h, "Jackson");
+            Vector3 place = GameHarness.Get<StockholmSyndromeCounter>("GameControl").stockholmSyndromePanel.transform.localPosition;
+            RelaunchAndResume(h);
+            // Show Of Faith wins the Stockholm Syndrome hostage back: the panel slides off and
+            // waits at its place for the next slide-in.
+            GameControl gc = GameHarness.Get<GameControl>("GameControl");
+            StockholmSyndromeCounter ssc = gc.GetComponent<StockholmSyndromeCounter>();
+            Assert.Equal(1, ssc.GetValue());
+            gc.terrorDeck.GetComponent<TerrorDeck>().AddCard(40, DeckCard.CardType.Terror, true);
+            h.EndConversation();
+            Advance(h);
+            Assert.Equal(0, ssc.GetValue());
+            Assert.False(ssc.stockholmSyndromePanel.activeSelf);
+            Assert.Equal(place, ssc.stockholmSyndromePanel.transform.localPosition);
+        }
+    }
 }

@@ -12,6 +12,8 @@ namespace UnityEngine {
         public static float time { get { return (float)Engine.time; } }
         public static float deltaTime { get { return Engine.FrameStep; } }
         public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelLoadTime); } }
+        /// <summary>Real seconds since the program started, which go on within a frame.</summary>
+        public static float realtimeSinceStartup { get { return (float)(DateTime.Now - System.Diagnostics.Process.GetCurrentProcess().StartTime).TotalSeconds; } }
     }
 
     /// <summary>The console's bare `tap` presses the mouse button for one frame.</summary>
