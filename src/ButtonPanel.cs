@@ -61,9 +61,10 @@ public class ButtonPanel : MonoBehaviour
             viewMarketButton.GetComponent<Button>().interactable = true;
             buyCardsButton.GetComponent<Button>().interactable = true;
             
-            // The scale is captured before shrinking and restored once the tween finishes, so the
-            // next From() expansion grows back to full size and not from zero to zero.
-            Vector3 origScale = expandedButtonPanel.transform.localScale;
+            // The full scale is restored once the tween finishes, so the next From() expansion
+            // grows back to full size, and not from zero to zero or to where a shrink cut short an
+            // expansion.
+            Vector3 origScale = Vector3.one;
             
             expandedButtonPanel.transform.DOScale(0f,0.5f).SetEase(Ease.OutQuad).OnComplete(()=>
                                                     {

@@ -134,8 +134,8 @@ public class CardSelectionCardController : MonoBehaviour {
 
     /// <summary>
     /// Ending the tweens here jumps them to their end values, so none keeps running on a hidden
-    /// card. The scale, icons and zoomed flag are then reset so the card always shows up unzoomed
-    /// and the next tap zooms in.
+    /// card. The scale, local Y, icons and zoomed flag are then reset so the card always shows up
+    /// unzoomed and the next tap zooms in.
     /// </summary>
     public void OnDisable () {
         if (scaleTween != null) {
@@ -151,6 +151,7 @@ public class CardSelectionCardController : MonoBehaviour {
         }
 
         this.GetComponent<RectTransform>().localScale = Vector3.one;
+        this.transform.localPosition = new Vector3(this.transform.localPosition.x, 0, this.transform.localPosition.z);
         zoomed = false;
         // The icons are checked for null because they are only assigned in the Inspector and may
         // be left empty.

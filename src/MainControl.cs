@@ -51,8 +51,8 @@ public class MainControl : MonoBehaviour {
 		creditsScreen.SetActive(true);
 		// Polls once per frame until the credits screen deactivates itself.
 		while(creditsScreen.activeInHierarchy) {yield return null;}
-		// The sequence has already played and been killed, and Play is never called again, so this
-		// fade-in is not run by this method.
+		// The sequence has already played and been killed, so it takes no more tweens: this
+		// fade-in stays a tween of its own, which plays by itself.
 		mySequence.Append(DOTween.To(() => mainScreenUI.GetComponent<CanvasGroup>().alpha,
 					   x => mainScreenUI.GetComponent<CanvasGroup>().alpha = x, 1.0f, 1.0f)
 						.OnStart(() => {mainScreenUI.SetActive(true); mainScreen.SetActive(true); }));
@@ -99,8 +99,7 @@ public class MainControl : MonoBehaviour {
 		gameSettings.GetComponent < GameSettings > ().launchType = GameSettings.LaunchTypes.StartNew;
 		gameSettings.GetComponent < GameSettings > ().villain = villainId;
 		Debug.Log("GameSettings villain type set to " + gameSettings.GetComponent < GameSettings > ().villain);
-		// Copies the dialog's flags, which OKButtonPressed only ever sets to true, never back to
-		// false.
+		// Copies the dialog's flags, which OKButtonPressed sets from the choices at OK.
 		gameSettings.GetComponent < GameSettings > ().expansion1Used = selectExpansionDialog.GetComponent < SelectExpansionDialog > ().expansion1Used;
 		gameSettings.GetComponent < GameSettings > ().expansion2Used = selectExpansionDialog.GetComponent < SelectExpansionDialog > ().expansion2Used;
 		gameSettings.GetComponent < GameSettings > ().expansion3Used = selectExpansionDialog.GetComponent < SelectExpansionDialog > ().expansion3Used;

@@ -28,18 +28,22 @@ public class SelectExpansionDialog : MonoBehaviour {
 	public GameSettings.VillainIds villain;
 	
 	/// <summary>
-	/// Every panel is hidden and every button set to Disabled first, so nothing from an earlier
-	/// opening of the dialog carries over.
+	/// Every panel is hidden and every button set to Disabled and interactable first, so nothing
+	/// from an earlier opening of the dialog carries over.
 	/// </summary>
 	public void ShowDialog(GameSettings.VillainIds villainId) {
 		expansion1Panel.SetActive(false);
 		expansion1Button.GetComponent < ExpansionEnabledButton > ().state = ExpansionEnabledButton.ExpansionEnabledStates.Disabled;
+		expansion1Button.GetComponent < Button > ().interactable = true;
 		expansion2Panel.SetActive(false);
 		expansion2Button.GetComponent < ExpansionEnabledButton > ().state = ExpansionEnabledButton.ExpansionEnabledStates.Disabled;
+		expansion2Button.GetComponent < Button > ().interactable = true;
 		expansion3Panel.SetActive(false);
 		expansion3Button.GetComponent < ExpansionEnabledButton > ().state = ExpansionEnabledButton.ExpansionEnabledStates.Disabled;
+		expansion3Button.GetComponent < Button > ().interactable = true;
 		expansion4Panel.SetActive(false);
 		expansion4Button.GetComponent < ExpansionEnabledButton > ().state = ExpansionEnabledButton.ExpansionEnabledStates.Disabled;
+		expansion4Button.GetComponent < Button > ().interactable = true;
 		// Any non-zero "ExpansionsOffer" value turns on every owned expansion by default.
 		bool freeTrial = PlayerPrefs.GetInt ("ExpansionsOffer", 0) != 0 ? true : false;
 		// A panel is shown only when its stored value is exactly 1. A missing key hides it.
@@ -72,8 +76,6 @@ public class SelectExpansionDialog : MonoBehaviour {
 		// may still be hidden if the expansion is not owned.
 		if (villainId == GameSettings.VillainIds.Connor) {
 			expansion1Button.GetComponent < ExpansionEnabledButton > ().state = ExpansionEnabledButton.ExpansionEnabledStates.Enabled;
-			// interactable is set to false here, but nothing in this method sets it back to true
-			// on later openings.
 			expansion1Button.GetComponent < Button > ().interactable = false;
 		} else if (villainId == GameSettings.VillainIds.Rolph) {
 			expansion2Button.GetComponent < ExpansionEnabledButton > ().state = ExpansionEnabledButton.ExpansionEnabledStates.Enabled;
@@ -89,10 +91,10 @@ public class SelectExpansionDialog : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only ever sets the flags to true, so a flag set by an earlier confirmation stays set even if
-	/// that expansion is now off.
+	/// The flags are cleared first, so each confirmation records only the expansions now on.
 	/// </summary>
 	public void OKButtonPressed() {
+		expansion1Used = expansion2Used = expansion3Used = expansion4Used = false;
 		if (expansion1Button.GetComponent < ExpansionEnabledButton >().state == ExpansionEnabledButton.ExpansionEnabledStates.Enabled) {
 			expansion1Used = true;
 		}

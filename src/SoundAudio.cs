@@ -24,14 +24,14 @@ public class SoundAudio : MonoBehaviour {
 	public AudioClip busCrash;
 	
 	/// <summary>
-	/// Counter, DiceRoll and HostageSave have no case, and counterChange and hostageSave are never
-	/// picked, so these return null and play nothing.
+	/// DiceRoll has no case, so it returns null and plays nothing.
 	/// </summary>
 	public AudioClip GetClip (Sounds soundToPlay) {
 		var clip = default(AudioClip);
 
 		switch (soundToPlay) {
 			case Sounds.ButtonPress:			clip =	buttonPress;						break;
+			case Sounds.Counter:				clip =	counterChange;						break;
 			case Sounds.Disaster:				clip =	disaster;							break;
 			case Sounds.Swoosh:					clip =	swoosh;								break;
 			case Sounds.CardFlip:				clip =	cardFlip;							break;
@@ -39,6 +39,7 @@ public class SoundAudio : MonoBehaviour {
 			case Sounds.DiceShake:				clip =	diceShake;							break;
 			case Sounds.CardsShuffle:			clip =	cardsShuffle;						break;
 			case Sounds.HostageKill:			clip =	hostageKill;						break;
+			case Sounds.HostageSave:			clip =	hostageSave;						break;
 			case Sounds.GameWon:				clip =	gameWon;							break;
 			case Sounds.BusStop:				clip =	busStopping;						break;
 			case Sounds.BusMove:				clip =	busMoving;							break;

@@ -137,15 +137,10 @@ public static class SplashBuilder {
         GameObject settings = SettingsDialog(music, effects);
         GameObject trophyCase = TrophyCase();
 
-        // Credits: the close button hides them and brings the main menu back.
+        // Credits: the close button hides them; MainControl then fades the main menu back in.
         GameObject credits = Obj("CreditsScreen", null);
         Label("CreditsText", credits, "Credits\nGame design, art, music and programming by the original development team.\nThank you for playing!");
-        Btn("CloseCreditsButton", credits, () => {
-            credits.SetActive(false);
-            mainUI.GetComponent<CanvasGroup>().alpha = 1f;
-            mainScreen.SetActive(true);
-            mainUI.SetActive(true);
-        }, "Close");
+        Btn("CloseCreditsButton", credits, () => credits.SetActive(false), "Close");
         credits.SetActive(false);
 
         mc.mainScreenUI = mainUI;

@@ -247,6 +247,15 @@ public class GameOverTests {
             Assert.False(GameHarness.CanPress(look, "SurrenderButton"));
             Assert.True(GameHarness.CanPress(look, "EndConversationButton"));
             Assert.True(GameHarness.CanPress(look, "ViewMarketButton"));
+            // Shrunk while still expanding (as a quick second press), it expands to full size later.
+            ButtonPanel panel = GameHarness.Get<ButtonPanel>("GameControl");
+            panel.ExpandButtonPanel();
+            Engine.Frame();
+            Engine.Frame();
+            panel.ShrinkButtonPanel();
+            h.Run("click ExpandButtonPanelButton");
+            Assert.Equal(1f, panel.expandedButtonPanel.transform.localScale.x, 3);
+            h.Run("click ShrinkButtonPanelButton");
 
             look = h.Run("click SettingsButton", "slide MusicVolumeSlider 0.25", "look");
             Assert.True(GameHarness.CanPress(look, "CloseSettingsButton"));
