@@ -891,8 +891,8 @@ public class Deck : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only active slots are written, and keys from an earlier save for now-empty slots are not
-    /// removed, so Restore can bring back cards that had since left this deck.
+    /// Only active slots are written. SaveRestoreGame.Save clears the earlier save's keys first,
+    /// so no key is left for a slot that has since been emptied.
     /// </summary>
     public void Save () {
         PlayerPrefs.SetInt(gameObject.name + "_CardCount", cardCount);

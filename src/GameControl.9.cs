@@ -729,7 +729,8 @@ public partial class GameControl : MonoBehaviour {
                 break;
             case TerrorCard.TerrorCardEffects.DejaVu:
                 // The demand check wins over the first-card check. A discard count of exactly 1 is
-                // treated as this card being the first Terror card.
+                // treated as this card being the first Terror card. A Deja Vu after a Deja Vu is not
+                // replayed (see DoDejaVu).
                 if (lastTerrorCardWasDemand)
                 {
                     retVal = "The last Terror card was a demand. Threat will increase by 1.\n";
@@ -737,6 +738,10 @@ public partial class GameControl : MonoBehaviour {
                 else if (terrorDiscards.GetComponent<Deck>().cardCount == 1)
                 {
                     retVal = "This is the first Terror card. Threat will increase by 1.\n";
+                }
+                else if (lastTerrorCardId != -1 && terrorDictionary.GetComponent<TerrorCardDictionary>().GetTerrorEffect(lastTerrorCardId) == TerrorCard.TerrorCardEffects.DejaVu)
+                {
+                    retVal = "The last Terror card was a Deja Vu. Threat will increase by 1.\n";
                 }
                 else
                 {

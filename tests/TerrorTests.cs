@@ -152,7 +152,9 @@ public class TerrorTests {
             Has(look, "ThreatCounter: 4|Conversation 2 / Conversation Phase");
             Assert.Equal(41, gc.lastTerrorCardId);
             h.Run("tap");
-            look = EndConversationDrawing(h, gc, 41, DeckCard.CardType.Terror, "click ShowTerrorCardDialogOkButton");
+            look = EndConversationDrawing(h, gc, 41, DeckCard.CardType.Terror, "");
+            Has(look, "The last Terror card was a Deja Vu. Threat will increase by 1.");
+            look = h.Run("click ShowTerrorCardDialogOkButton", "look");
             Has(look, "ThreatCounter: 5|Conversation 3 / Conversation Phase");
             Assert.False(GameHarness.CanPress(look, "ShowTerrorCardDialogOkButton"));
         }
