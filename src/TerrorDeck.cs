@@ -77,8 +77,10 @@ public class TerrorDeck : Deck
 
                 if (cardCount > 1)
                 {
-                    // With cardCount 5 the top card trades ids with index 0 to 3, or can stay at 4.
-                    randomIndex = Random.Range(0, cardCount);
+                    // The range starts at 1, so index 0 is never swapped: the pivotal event is
+                    // dealt there first at setup and must be dealt last. With cardCount 5 the top
+                    // card trades ids with index 1 to 3, or can stay at 4.
+                    randomIndex = Random.Range(1, cardCount);
 
                     // Only ids are swapped. cardType stays with the slot, so the whole pile is
                     // assumed to share one type.

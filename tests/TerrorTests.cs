@@ -160,16 +160,27 @@ public class TerrorTests {
         }
     }
 
-    // A face-down terror deck is shuffled as it is dealt: its bottom card can come first too.
+    // A face-down terror deck is shuffled as it is dealt, but the pivotal event at its bottom
+    // stays there and is dealt last.
     [Fact]
-    public void TheBottomTerrorCardCanBeDealtFirst() {
-        // Seed 3 swaps the top card with the bottom one for the first deal.
-        using (GameHarness h = new GameHarness(null, 3)) {
+    public void ThePivotalEventIsTheLastTerrorCardDealt() {
+        using (GameHarness h = new GameHarness()) {
             GameControl gc = h.NewGame();
-            int bottom = gc.terrorDeck.GetComponent<Deck>().cards[0].GetComponent<DeckCard>().cardId;
-            Assert.NotEqual(bottom, gc.terrorDeck.GetComponent<Deck>().GetTopCard().cardId);
-            h.EndConversation();
-            Assert.Equal(bottom, gc.terrorDiscards.GetComponent<Deck>().GetTopCard().cardId);
+            TerrorDeck deck = gc.terrorDeck.GetComponent<TerrorDeck>();
+            int pivotal = deck.cards[0].GetComponent<DeckCard>().cardId;
+            int count = deck.cardCount;
+            // Terror card ids and pivotal event ids are counted apart, so they may share a number:
+            // the cards dealt before the pivotal event must be the terror cards above it.
+            int[] terror = Array.ConvertAll(deck.cards[1..count], c => c.GetComponent<DeckCard>().cardId);
+            System.Collections.IEnumerator deal = deck.DealToDeck(count, gc.terrorDiscards, false, false);
+            while (deal.MoveNext()) { }
+            Deck discards = gc.terrorDiscards.GetComponent<Deck>();
+            int[] dealt = Array.ConvertAll(discards.cards[..(count - 1)], c => c.GetComponent<DeckCard>().cardId);
+            Array.Sort(terror);
+            Array.Sort(dealt);
+            Assert.Equal(terror, dealt);
+            Assert.Equal(pivotal, discards.GetTopCard().cardId);
+            Assert.Equal(DeckCard.CardType.PivotalEvent, discards.GetTopCard().cardType);
         }
     }
 }
