@@ -45,7 +45,7 @@ public class SaveResumeTests {
     /// What the game holds: every card of every deck the save covers (id, side, type, slot), every
     /// counter, the dice, the bus inset, the Stockholm Syndrome panel, the points left to spend and
     /// GameControl's own values (phase, conversation, demands conceded...). convCardPlayed is left
-    /// out: the game saves after a card play before it sets that flag (GameControl.10).
+    /// out: the game saves after a card play before it sets that flag (GameControl.CardPlayAndBus).
     /// </summary>
     static List<string> Board() {
         List<string> s = new List<string>();
