@@ -265,7 +265,7 @@ public partial class GameControl : MonoBehaviour {
 
         int successes = 0;
 
-        if (cardId == 4)
+        if (cardId == EscapeDemandCardDictionary.SECRET_PASSAGE_04_CARD_ID)
         {
             // The two improve flags are combined, so either one being set improves this roll.
             successes = dice.GetComponent<Dice>().GetSuccesses(improveNextRoll || improveAllNextRolls);

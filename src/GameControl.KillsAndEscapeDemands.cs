@@ -400,7 +400,7 @@ public partial class GameControl : MonoBehaviour
         {
             // The secret passage exists only when the revealed escape demand with card id 4 is
             // present.
-            if ((demands[a].demandType == GameControl.Demand.DemandTypes.Escape) && (demands[a].cardId == 4))
+            if ((demands[a].demandType == GameControl.Demand.DemandTypes.Escape) && (demands[a].cardId == EscapeDemandCardDictionary.SECRET_PASSAGE_04_CARD_ID))
             {
                 found = true;
             }

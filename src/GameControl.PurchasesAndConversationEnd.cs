@@ -626,7 +626,7 @@ public partial class GameControl : MonoBehaviour
 			for (int i = 0; i < demands.Length && !found; i++)
 			{
 				// Card 21 is the Food terror demand, and it is found only once revealed.
-				if (demands[i].demandType == Demand.DemandTypes.Terror && demands[i].cardId == 21)	// Food
+				if (demands[i].demandType == Demand.DemandTypes.Terror && demands[i].cardId == TerrorDemandCardDictionary.FOOD_21_CARD_ID)
 				{
 					found = true;
 				}
@@ -661,7 +661,7 @@ public partial class GameControl : MonoBehaviour
 						}
 						
 						yield return StartCoroutine(playedCardsDeck.GetComponent<Deck>().MoveCardToDeck(deletedCardId, removedCardsDeck, true, true, true));
-						yield return StartCoroutine(terrorDemandsDeck.GetComponent<Deck>().MoveCardToChildDeck(21, true, true, true));
+						yield return StartCoroutine(terrorDemandsDeck.GetComponent<Deck>().MoveCardToChildDeck(TerrorDemandCardDictionary.FOOD_21_CARD_ID, true, true, true));
 					}
 				}
 				else

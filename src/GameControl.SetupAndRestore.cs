@@ -209,10 +209,10 @@ public partial class GameControl : MonoBehaviour
 			// numMajorDemands cards dealt after it are added on top of it.
 			if (activeVillain == GameSettings.VillainIds.Connor) {
 				// connor always starts with the same major demand
-				yield return StartCoroutine(masterMajorDemandDeck.GetComponent<MasterMajorDemandDeck>().MoveCardToChildDeck(9, true, true, true));
+				yield return StartCoroutine(masterMajorDemandDeck.GetComponent<MasterMajorDemandDeck>().MoveCardToChildDeck(MajorDemandCardDictionary.TERMINATION_09_CARD_ID, true, true, true));
 				
 				// reveal the connor demand right away
-				revealDemandDialog.GetComponent<RevealDemandDialog>().ShowDialog(9, DeckCard.CardType.MajorDemand, false);
+				revealDemandDialog.GetComponent<RevealDemandDialog>().ShowDialog(MajorDemandCardDictionary.TERMINATION_09_CARD_ID, DeckCard.CardType.MajorDemand, false);
 				while (revealDemandDialog.activeInHierarchy) {
 					yield return null;
 				}

@@ -317,7 +317,7 @@ public partial class GameControl : MonoBehaviour
 			}	
 
 
-			if (activeVillain == GameSettings.VillainIds.Gonzalo && terrorDeck.GetComponent<Deck> ().cardCount == 1 && !gonzalosBusMoving && terrorDemandsDeck.GetComponent<TerrorDemandDeck> ().GetCardIdxForId (42) != -1 && escapeDemandDeck.GetComponent<EscapeDemandDeck> ().GetCardIdxForId (8) != -1)
+			if (activeVillain == GameSettings.VillainIds.Gonzalo && terrorDeck.GetComponent<Deck> ().cardCount == 1 && !gonzalosBusMoving && terrorDemandsDeck.GetComponent<TerrorDemandDeck> ().GetCardIdxForId (TerrorDemandCardDictionary.REFUEL_42_CARD_ID) != -1 && escapeDemandDeck.GetComponent<EscapeDemandDeck> ().GetCardIdxForId (EscapeDemandCardDictionary.OPEN_THE_BORDER_08_CARD_ID) != -1)
 			{
 				gonzaloRefuelReminderDialog.GetComponent<NotifyDialog> ().ShowDialog ();
 				while (gonzaloRefuelReminderDialog.activeInHierarchy)
@@ -325,7 +325,7 @@ public partial class GameControl : MonoBehaviour
 					yield return null;
 				}	
 			}
-			if (activeVillain == GameSettings.VillainIds.Gonzalo && IsFinalConversation () && gonzalosBusMoving && escapeDemandDeck.GetComponent<EscapeDemandDeck> ().GetCardIdxForId (8) != -1 && !humanShield)
+			if (activeVillain == GameSettings.VillainIds.Gonzalo && IsFinalConversation () && gonzalosBusMoving && escapeDemandDeck.GetComponent<EscapeDemandDeck> ().GetCardIdxForId (EscapeDemandCardDictionary.OPEN_THE_BORDER_08_CARD_ID) != -1 && !humanShield)
 			{
 				gonzaloBorderReminderDialog.GetComponent<NotifyDialog> ().ShowDialog ();
 				while (gonzaloBorderReminderDialog.activeInHierarchy)

@@ -680,7 +680,7 @@ public partial class GameControl : MonoBehaviour
 		yield return StartCoroutine(RollDice(false, 1, true));
 		// The card id 4 is passed as it stands for the secret passage result dialog, which is
 		// treated as an escape demand roll.
-		yield return StartCoroutine(DisplayThreatRollResultDialog(4, DeckCard.CardType.EscapeDemand, 1, true));
+		yield return StartCoroutine(DisplayThreatRollResultDialog(EscapeDemandCardDictionary.SECRET_PASSAGE_04_CARD_ID, DeckCard.CardType.EscapeDemand, 1, true));
 	}
 
 	public IEnumerator RollDiceForHostageEscapeAttempt(int cardId)
