@@ -29,8 +29,7 @@ public class Achievement : MonoBehaviour
 			result = false;
 			Color color = achievementImage.GetComponent<RawImage>().color;
 			// Keeps the existing RGB tint; only alpha drops to 0.5 to fade the icon.
-			Color color2 = new Color(color.r, color.g, color.b, 0.5f);
-			achievementImage.GetComponent<RawImage>().color = color2;
+			achievementImage.GetComponent<RawImage>().color = new Color(color.r, color.g, color.b, 0.5f);
 		}
 		return result;
 	}

@@ -309,8 +309,7 @@ public class Deck : MonoBehaviour {
         DeckCard topCard = null;
         int topCardIdx = GetTopCardIdx();
         if (topCardIdx != -1) {
-            var card = cards[topCardIdx];
-            topCard = card.GetComponent<DeckCard>();
+            topCard = cards[topCardIdx].GetComponent<DeckCard>();
         }
 
         return topCard;

@@ -98,7 +98,7 @@ public class DeckCard : MonoBehaviour {
     public virtual void OnFingerTap(LeanFinger finger) {
         if (!finger.StartedOverGui) {
             RaycastHit hit = new RaycastHit();
-            if (Physics.Raycast(finger.GetRay(), out hit, Mathf.Infinity, (int)LayerMask.GetMask("Cards")) && hit.collider.gameObject == gameObject) {
+            if (Physics.Raycast(finger.GetRay(), out hit, Mathf.Infinity, LayerMask.GetMask("Cards")) && hit.collider.gameObject == gameObject) {
                 Deck deck = GetComponentInParent<Deck>();
                 if (deck != null && deck.zoomEnabled) {
                     deck.Zoom(cardId);

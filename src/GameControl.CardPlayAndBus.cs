@@ -884,7 +884,7 @@ public partial class GameControl : MonoBehaviour
 
             // Half the total is rounded up. With 7 hostages, 4 rescues win, and with 6 hostages, 3
             // win. The total includes killed, escaped and held hostages.
-            int rescuesForVictory = (int)System.Math.Ceiling((double)(totalHostages / 2f));
+            int rescuesForVictory = (int)System.Math.Ceiling(totalHostages / 2f);
 
             if ((rescuesForVictory - escapedHostageCounter.GetComponent<Counter>().GetValue()) <= 0)
             {

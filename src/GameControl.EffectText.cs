@@ -604,8 +604,7 @@ public partial class GameControl : MonoBehaviour {
             case TerrorCard.TerrorCardEffects.RemoveInternalInfluenceCard:
                 // Collects internal influence cards from the hand, the played pile and the
                 // purchase area. A hostage is killed only when all three together hold none.
-                var internalInfluenceCards = new List<DeckCard>();
-                internalInfluenceCards = playerHandGO.GetComponent<Deck>().GetInternalInfluenceCards();
+                var internalInfluenceCards = playerHandGO.GetComponent<Deck>().GetInternalInfluenceCards();
                 internalInfluenceCards.AddRange(playedCardsDeck.GetComponent<Deck>().GetInternalInfluenceCards());
                 internalInfluenceCards.AddRange(availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().GetInternalInfluenceCards());
 

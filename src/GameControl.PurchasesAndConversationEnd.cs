@@ -227,8 +227,7 @@ public partial class GameControl : MonoBehaviour
 			yield return StartCoroutine(purchasedCardsDeck.GetComponent<PurchasedCardsDeck>().MoveCardToObject(cardId, availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().twoCostCards.GetComponent<CardsAvailableSubdeck>().cards[0], true));	
 		}
 		
-		AvailableForPurchaseDeck availableDeck = availableCardsDeck.GetComponent<AvailableForPurchaseDeck>();
-		availableDeck.AddCard(cardId);
+		availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().AddCard(cardId);
 		purchasedCardsDeck.GetComponent<PurchasedCardsDeck>().DeleteCard(cardId);
 
 		// Turn off highlighting that may have been to purchase additional cards
@@ -288,8 +287,7 @@ public partial class GameControl : MonoBehaviour
 		
 		purchasedCardsDeck.GetComponent<PurchasedCardsDeck>().AddCard(cardId, true);
 
-		AvailableForPurchaseDeck availableDeck = availableCardsDeck.GetComponent<AvailableForPurchaseDeck>();
-		availableDeck.DeleteCard(cardId);
+		availableCardsDeck.GetComponent<AvailableForPurchaseDeck>().DeleteCard(cardId);
 		
 		// Only one of these dialogs is consumed per purchase, checked in this order; while any of
 		// the first four is showing the card costs nothing, points are not deducted and the save
@@ -652,15 +650,13 @@ public partial class GameControl : MonoBehaviour
 						// from the game and the Food demand card is discarded.
 						conversationEnd = false;
 
-						int deletedCardId = convCardId;
-					
-						cardRemovedNotify.GetComponent<CardRemovedNotify>().ShowDialog(deletedCardId, DeckCard.CardType.Conversation);
+						cardRemovedNotify.GetComponent<CardRemovedNotify>().ShowDialog(convCardId, DeckCard.CardType.Conversation);
 						while (cardRemovedNotify.activeInHierarchy)
 						{
 							yield return null;
 						}
 						
-						yield return StartCoroutine(playedCardsDeck.GetComponent<Deck>().MoveCardToDeck(deletedCardId, removedCardsDeck, true, true, true));
+						yield return StartCoroutine(playedCardsDeck.GetComponent<Deck>().MoveCardToDeck(convCardId, removedCardsDeck, true, true, true));
 						yield return StartCoroutine(terrorDemandsDeck.GetComponent<Deck>().MoveCardToChildDeck(TerrorDemandCardDictionary.FOOD_21_CARD_ID, true, true, true));
 					}
 				}

@@ -498,10 +498,9 @@ public partial class GameControl : MonoBehaviour {
         Debug.Log("Executing DoHostagesOnMySide()");
         showTerrorCardDialog.GetComponent<ShowTerrorCardDialog>().ShowDialog(cardId, DeckCard.CardType.Terror, true, false);
         while (showTerrorCardDialog.activeInHierarchy) { yield return null; }
-        int num = GetComponent<StockholmSyndromeCounter>().GetValue();
         // Threat rises by one point for each Stockholm hostage, and by nothing when there are
         // none.
-        yield return StartCoroutine(ChangeThreatValue(num, false));
+        yield return StartCoroutine(ChangeThreatValue(GetComponent<StockholmSyndromeCounter>().GetValue(), false));
         lastTerrorCardId = cardId;
         lastTerrorCardWasDemand = false;
     }

@@ -355,11 +355,9 @@ public partial class GameControl : MonoBehaviour
 
 	public int UnrevealedDemandCount()
 	{
-		int numUnrevealed = 0;
 		// Only face-down cards count, and only in the major and escape demand decks; terror
 		// demands are never included.
-		numUnrevealed = majorDemandDeck.GetComponent<Deck>().FaceDownCount() + escapeDemandDeck.GetComponent<Deck>().FaceDownCount();
-		return numUnrevealed;
+		return majorDemandDeck.GetComponent<Deck>().FaceDownCount() + escapeDemandDeck.GetComponent<Deck>().FaceDownCount();
 	}
 
 	public int GetNumDiceForThreatRoll(bool secretPassage)

@@ -37,7 +37,7 @@ public class ReorderCardsDeck : Deck {
 
     int CardIdxUnder(Ray ray) {
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, Mathf.Infinity, (int)LayerMask.GetMask("Cards"))) {
+        if (Physics.Raycast(ray, out hit, Mathf.Infinity, LayerMask.GetMask("Cards"))) {
             for (int i = 0; i < cards.Length; i++) {
                 if (cards[i] == hit.collider.gameObject && cards[i].activeInHierarchy) {
                     return i;

@@ -36,10 +36,10 @@ public class ShowTerrorCardDialog : NotifyDialog
     public void ShowDialog( int cardId, DeckCard.CardType cardType, bool beforeRolls, bool tutorialActive ) {
         // Any card type other than Terror is looked up as a pivotal event card.
         if( cardType == DeckCard.CardType.Terror ) {
-            image.GetComponent<RawImage>().texture = ( Texture )terrorCardDictionary.GetComponent<TerrorCardDictionary>().GetFace( cardId );
+            image.GetComponent<RawImage>().texture = terrorCardDictionary.GetComponent<TerrorCardDictionary>().GetFace( cardId );
         }
         else {
-            image.GetComponent<RawImage>().texture = ( Texture )pivotalEventCardDictionary.GetComponent<PivotalEventCardDictionary>().GetFace( cardId );
+            image.GetComponent<RawImage>().texture = pivotalEventCardDictionary.GetComponent<PivotalEventCardDictionary>().GetFace( cardId );
         }
             
         GameControl gameControl = gameController.GetComponent<GameControl>();

@@ -9,52 +9,31 @@ public class TerrorCardDictionary : CardDictionary {
     #region PUBLIC_METHODS
 
     public bool UseForAllVillains( int cardId ) {
-        string dictKey = "Card" + cardId.ToString();
-        Transform temp = dict[dictKey];
-        TerrorCard tmp = temp.GetComponent<TerrorCard>();
-        return tmp.useForAllVillains;
+        return dict["Card" + cardId.ToString()].GetComponent<TerrorCard>().useForAllVillains;
     }
 
     public GameSettings.VillainIds GetVillain( int cardId ) {
-        string dictKey = "Card" + cardId.ToString();
-        Transform temp = dict[dictKey];
-        TerrorCard tmp = temp.GetComponent<TerrorCard>();
-        return tmp.villain;
+        return dict["Card" + cardId.ToString()].GetComponent<TerrorCard>().villain;
     }
 
     public bool IsConcedableDemand( int cardId ) {
-        string dictKey = "Card" + cardId.ToString();
-        Transform temp = dict[dictKey];
-        TerrorCard tmp = temp.GetComponent<TerrorCard>();
-        return tmp.concedableDemand;
+        return dict["Card" + cardId.ToString()].GetComponent<TerrorCard>().concedableDemand;
     }
 
     public int GetCost( int cardId ) {
-        string dictKey = "Card" + cardId.ToString();
-        Transform temp = dict[dictKey];
-        TerrorCard tmp = temp.GetComponent<TerrorCard>();
-        return tmp.cost;
+        return dict["Card" + cardId.ToString()].GetComponent<TerrorCard>().cost;
     }
 
     public TerrorCard.TerrorCardEffects GetTerrorEffect( int cardId ) {
-        string dictKey = "Card" + cardId.ToString();
-        Transform tempFace = dict[dictKey];
-        TerrorCard tempCard = tempFace.GetComponent<TerrorCard>();
-        return tempCard.effect;
+        return dict["Card" + cardId.ToString()].GetComponent<TerrorCard>().effect;
     }
 
     public int GetNum( int cardId ) {
-        string dictKey = "Card" + cardId.ToString();
-        Transform tempFace = dict[dictKey];
-        TerrorCard tempCard = tempFace.GetComponent<TerrorCard>();
-        return tempCard.num;
+        return dict["Card" + cardId.ToString()].GetComponent<TerrorCard>().num;
     }
 
     public bool GetUnrevealedDemandPenalty( int cardId ) {
-        string dictKey = "Card" + cardId.ToString();
-        Transform tempFace = dict[dictKey];
-        TerrorCard tempCard = tempFace.GetComponent<TerrorCard>();
-        return tempCard.unrevealedDemandPenalty;
+        return dict["Card" + cardId.ToString()].GetComponent<TerrorCard>().unrevealedDemandPenalty;
     }
 
     #endregion

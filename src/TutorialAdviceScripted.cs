@@ -278,17 +278,10 @@ public class TutorialAdviceScripted:MonoBehaviour
 	//	dice, etc. So, use this when we are about to jump.
 	private bool IsLessonStart(TutorialStates state)
 	{
-		bool startsLesson = false;
-
 		// A state starts a lesson only if its name ends in "_1". This matches names like
 		// Section12_1 but not Section8_11 or Section12_3_A. End states never match. The result
 		// depends on the enum member names as text, so renaming a member changes this check.
-		if (state.ToString ().EndsWith ("_1"))
-		{
-			startsLesson = true;
-		}
-
-		return startsLesson;
+		return state.ToString ().EndsWith ("_1");
 	}
 
 	private void DisableNavigation()
@@ -351,7 +344,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 		// From() makes this tween animate up from scale 0 to the scale the dialog already has. The
 		// tween is not waited on, so the first section starts while the dialog is still growing.
-		Tweener t = tutorialDialog.transform.DOScale (0.0f, 0.5f).SetEase (DG.Tweening.Ease.OutQuad).From ();
+		tutorialDialog.transform.DOScale (0.0f, 0.5f).SetEase (DG.Tweening.Ease.OutQuad).From ();
 
 		yield return StartCoroutine (ShowStep ());
 	}
@@ -450,8 +443,8 @@ public class TutorialAdviceScripted:MonoBehaviour
 	{
 		TutorialStates startState = currentStep;
 
-		// Zoom on the villain deck is switched on here and never switched off again within the
-		// shown code.
+		// Zoom on the villain deck is switched on here and never switched off again by the
+		// tutorial.
 		villainDeck.GetComponent<Deck> ().zoomEnabled = true;
 		tutorialText.GetComponentInChildren<Text> ().text = "To get a closer look at his card, you can zoom in on it, by tapping it. Try that now.\n\nIf the card is still too small to read, you can tap it again when inside the dialog to zoom in even further.";
 		EnableNavigation ();
@@ -735,8 +728,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		// moves it back to 0 when the lesson ends.
 		Vector3 newPosition = new Vector3 (155.0f, tutorialDialog.transform.localPosition.y, tutorialDialog.transform.localPosition.z);
 		//	Move the tutorial dialog so that we won't hide the threat meters.
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		threatCounter.GetComponent<LightweightHighlighter> ().FlashingOn (Color.red, 1.0f, 0.5f);
 		tutorialText.GetComponentInChildren<Text> ().text = "Arkayne's threat level starts at 4.\n\nThe Threat level represents how calm or agitated the Abductor is. We want to try to keep the threat low.";
@@ -882,8 +874,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		if (!lastMoveWasRetreat)
 		{
 			Vector3 newPosition = new Vector3 (0.0f, tutorialDialog.transform.localPosition.y, tutorialDialog.transform.localPosition.z);
-			RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-			_rt.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 		}
 
 		//	Restore initial agitation level
@@ -1019,8 +1010,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 			demoCard.GetComponent<ObjectAnimator> ().Revert ();
 		}
 		Vector3 newPosition = new Vector3 (-227.17f, 136.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-		tran.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		//	Highlight every card in the hand that has a highlighter.
 		for (int i = 0; i < playerHand.GetComponent<Deck> ().cardCount; ++i)
@@ -1058,8 +1048,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 		//	Start this conversation card near the hand...
 		Vector3 newPosition =  new Vector3 (-201.0f, 76.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-		tran.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		newPosition = new Vector3 (5.75f, -10.1f, demoCard.transform.localPosition.z - 0.3f);
 		newPosition = demoCard.transform.parent.TransformPoint (newPosition);
@@ -1090,8 +1079,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			//	Start this conversation card near the hand...
 			Vector3 newPosition = new Vector3 (-96.8f, 17.5f, tutorialDialog.transform.localPosition.z);
-			RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-			tran.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 			newPosition = new Vector3 (5.75f, -10.1f, demoCard.transform.localPosition.z - 0.3f);
 			newPosition = demoCard.transform.parent.TransformPoint (newPosition);
@@ -1174,8 +1162,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			//	Start this conversation card near the hand...
 			Vector3 newPosition = new Vector3 (-96.79f, 17.5f, tutorialDialog.transform.localPosition.z);
-			RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-			_rt.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 		}
 
 		//	Find cards and highlight conv cards that can bring down the threat level
@@ -1214,8 +1201,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 		//	Position this below Keep Cool
 		Vector3 newPosition = new Vector3 (-260.72f, 148.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-		tran.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		//	Find cards and highlight conv cards that can bring up the conv point count
 		for (int i = 0; i < playerHand.GetComponent<Deck> ().cardCount; ++i)
@@ -1254,8 +1240,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		// The play area flash is cleared after the wait, in either direction.
 		playAreaHighlighter.GetComponent<LightweightHighlighter> ().FlashingOn (0.5f);
 		Vector3 newPosition = new Vector3 (33.6f, -132.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-		tran.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 		tutorialText.GetComponentInChildren<Text> ().text = "To play a card, just drag it from your hand to the Play Area directly above your hand.";
 		EnableNavigation ();
 		while (currentStep == startState)
@@ -1289,8 +1274,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			demoCard.GetComponent<ObjectAnimator> ().Revert ();
 			Vector3 newPosition = new Vector3 (0.0f, 0.0f, tutorialDialog.transform.localPosition.z);
-			RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-			_rt.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		}
 		//	Hide the dialog while the dice roll
@@ -1325,8 +1309,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			//	Start this conversation card near the hand...
 			Vector3 newPosition = new Vector3 (-207.0f, 17.5f, tutorialDialog.transform.localPosition.z);
-			RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-			tran.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 			// This is a local offset from the card's parent, turned into a world point for MoveTo.
 			// The z value is pulled 0.3 toward the viewer so the card draws in front of the board.
@@ -1393,8 +1376,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			//	Start this conversation card near the hand...
 			Vector3 newPosition = new Vector3 (-207.0f, -21.6f, tutorialDialog.transform.localPosition.z);
-			RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-			tran.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 			newPosition = new Vector3 (5.75f, -10.1f, demoCard.transform.localPosition.z - 0.3f);
 			newPosition = demoCard.transform.parent.TransformPoint (newPosition);
@@ -1508,8 +1490,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 	{
 		//	Restore TDE
 		Vector3 newPosition = new Vector3 (0.0f, -21.6f, tutorialDialog.transform.localPosition.z);
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		TutorialStates startState = currentStep;
 
@@ -1533,8 +1514,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 			//	TDE position
 			Vector3 newPosition = new Vector3 (-112.65f, -21.6f, tutorialDialog.transform.localPosition.z);
-			RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-			_rt.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 			//	Panel out
 			GetComponent<ButtonPanel> ().ExpandButtonPanel ();
@@ -1604,8 +1584,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		TutorialStates startState = currentStep;
 		//	This is a new lesson, so move the tutorial dialog for the buy screen.
 		Vector3 newPosition = new Vector3 (-12.73f, 80.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		tutorialText.GetComponentInChildren<Text> ().text = "This is the card purchase screen.\n\nAt the bottom of the screen we can see all of the cards that are available for purchase, grouped by their cost.";
 		EnableNavigation ();
@@ -1648,8 +1627,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			//	Position tutorial dialog left to avoid the minor extraction card
 			newPosition = new Vector3 (-106.48f, 0.0f, tutorialDialog.transform.localPosition.z);
-			RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-			_rt.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 			//	bring up minor extraction card
 			newPosition = new Vector3 (minorExtractionCard.transform.localPosition.x + 22.0f, minorExtractionCard.transform.localPosition.y + 14.6f, minorExtractionCard.transform.localPosition.z - 7.3f);
@@ -1663,8 +1641,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		// The dialog is placed at its final left position in both directions. On a forward move
 		// this follows the earlier placement inside the if block.
 		newPosition = new Vector3 (-224.0f, 0.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform dialogRect = tutorialDialog.GetComponent<RectTransform>();
-		dialogRect.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 		//	Highlight the top row of the card
 		hostageReleaseHighlighter.GetComponent<LightweightHighlighter> ().FlashingOn (Color.green, 1.0f, 0.5f);
 		tutorialText.GetComponentInChildren<Text> ().text = "The least expensive card that can rescue hostages is Minor Extraction.\n\nIt costs 3 conversation points\n\nIf we get 1 or 2 successes, we will release hostages.";
@@ -1713,8 +1690,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		if (lastMoveWasRetreat)
 		{
 			Vector3 newPosition = new Vector3 (-222.0f, 0.0f, tutorialDialog.transform.localPosition.z);
-			RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-			_rt.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 			//	bring up minor extraction card
 			newPosition = new Vector3 (minorExtractionCard.transform.localPosition.x + 22.0f, minorExtractionCard.transform.localPosition.y + 14.6f, minorExtractionCard.transform.localPosition.z - 7.3f);
 			newPosition = minorExtractionCard.transform.parent.TransformPoint (newPosition);
@@ -1743,8 +1719,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 		//	Reposition the tutorial dialog.
 		Vector3 newPosition = new Vector3 (-255.0f, -139.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 		purchaseAreaHighlighter.GetComponent<LightweightHighlighter> ().FlashingOn (0.5f);
 		tutorialText.GetComponentInChildren<Text> ().text = "To purchase cards, just drag them to the area on the top right of the screen.";
 		EnableNavigation ();
@@ -1791,8 +1766,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 		//	Reposition dialog for left side
 		Vector3 newPosition = new Vector3 (-257.0f, -139.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		previousHandHighlighter.GetComponent<LightweightHighlighter> ().FlashingOn (0.5f);
 		tutorialText.GetComponentInChildren<Text> ().text = "You can see the cards, if any, that are still left in your hand from the last conversation at the top left of the screen.";
@@ -1848,8 +1822,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 		//	Restore to default position (middle)
 		Vector3 newPosition = new Vector3 (0.0f, 0.0f, tutorialDialog.transform.localPosition.z);
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		tutorialText.GetComponentInChildren<Text> ().text = "Let's buy some cards now.\n\nI'm going to give you a recommendation, but as before, if you want to try something else, you can.";
 		EnableNavigation ();
@@ -1956,8 +1929,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 
 		//	Position this on the left of the palette so that it doesn't obscure our action
 		Vector3 newPosition = new Vector3 (-207.0f, 17.5f, tutorialDialog.transform.localPosition.z);
-		RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-		tran.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		//	Pick the revealed demand card and its highlighters.
 		if (topMajorDemandCard.GetComponent<DeckCard> ().isFaceUp)
@@ -2002,8 +1974,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		{
 			//	Position this on the left of the palette so that it doesn't obscure our action
 			Vector3 newPosition = new Vector3 (-207.0f, 17.5f, tutorialDialog.transform.localPosition.z);
-			RectTransform tran = tutorialDialog.GetComponent<RectTransform>();
-			tran.localPosition = newPosition;
+			tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 			//	Pick the revealed demand card and its highlighters.
 			if (topMajorDemandCard.GetComponent<DeckCard> ().isFaceUp)
@@ -2044,8 +2015,7 @@ public class TutorialAdviceScripted:MonoBehaviour
 		// The dialog is re-centred horizontally after Section14_3 and Section14_4 placed it at the
 		// left.
 		Vector3 newPosition = new Vector3 (0.0f, 17.5f, tutorialDialog.transform.localPosition.z);
-		RectTransform _rt = tutorialDialog.GetComponent<RectTransform>();
-		_rt.localPosition = newPosition;
+		tutorialDialog.GetComponent<RectTransform>().localPosition = newPosition;
 
 		TutorialStates startState = currentStep;
 

@@ -62,10 +62,7 @@ public class TutorialCardPurchaseAdviceNotify : NotifyDialog {
     }
 
     private string RecommendationToString(PurchaseRecommendation cardPurchaseRecommendation) {
-        string theString = GetRandomPrefixString();
-        theString += cardPurchaseRecommendation.ToString();
-
-        return theString;
+        return GetRandomPrefixString() + cardPurchaseRecommendation.ToString();
     }
 
     private void HighlightCards(PurchaseRecommendation cardPurchaseRecommendation) {
