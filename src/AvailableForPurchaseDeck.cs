@@ -119,13 +119,13 @@ public class AvailableForPurchaseDeck : MonoBehaviour
     /// </summary>
     public List<DeckCard> GetInternalInfluenceCards()
     {
-        List<DeckCard> playerCards = new List<DeckCard>();
+        List<DeckCard> internalInfluenceCards = new List<DeckCard>();
         
-        playerCards.AddRange(oneCostCards.GetComponent<CardsAvailableSubdeck>().GetInternalInfluenceCards());
-        playerCards.AddRange(twoCostCards.GetComponent<CardsAvailableSubdeck>().GetInternalInfluenceCards());
-        playerCards.AddRange(threeCostCards.GetComponent<CardsAvailableSubdeck>().GetInternalInfluenceCards());
+        internalInfluenceCards.AddRange(oneCostCards.GetComponent<CardsAvailableSubdeck>().GetInternalInfluenceCards());
+        internalInfluenceCards.AddRange(twoCostCards.GetComponent<CardsAvailableSubdeck>().GetInternalInfluenceCards());
+        internalInfluenceCards.AddRange(threeCostCards.GetComponent<CardsAvailableSubdeck>().GetInternalInfluenceCards());
     
-        return playerCards;
+        return internalInfluenceCards;
     }
 
     public IEnumerator RemoveInternalInfluenceCards()

@@ -135,7 +135,7 @@ public class CardSelectionPanel : MonoBehaviour {
             return;
         }
         GameControl gc = gameControl.GetComponent<GameControl>();
-        gc.StartCoroutine(gc.ConcedeDemand2(selectedCardId, selectedCardType));
+        gc.StartCoroutine(gc.ConcedeDemand(selectedCardId, selectedCardType));
     }
 
     public void InfoPanelOkPressed() {

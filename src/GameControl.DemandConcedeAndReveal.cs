@@ -189,9 +189,9 @@ public partial class GameControl : MonoBehaviour
 
     public bool demandConceded = false;
 
-    public IEnumerator ConcedeDemand2(int selectedCardId, DeckCard.CardType cardType)
+    public IEnumerator ConcedeDemand(int selectedCardId, DeckCard.CardType cardType)
     {
-        UnityEngine.Debug.Log("GameControl.ConcedeDemand2() - disabling user actions");
+        UnityEngine.Debug.Log("GameControl.ConcedeDemand() - disabling user actions");
 
         // The exit and concede buttons are locked while the bonus notice is open, so the player
         // cannot leave or concede again before it is closed. They are re-enabled even if the

@@ -307,7 +307,7 @@ public partial class GameControl : MonoBehaviour {
         int num = terrorDict.GetNum(cardId);
         // This flag is only consulted for ThreatUp. The other penalty branches check the demand
         // decks directly.
-        bool requireNewRevealedDemand = terrorDict.GetUnrevealedDemandPenalty(cardId);
+        bool unrevealedDemandPenalty = terrorDict.GetUnrevealedDemandPenalty(cardId);
 
         switch (terrorEffect)
         {
@@ -336,7 +336,7 @@ public partial class GameControl : MonoBehaviour {
             case TerrorCard.TerrorCardEffects.ThreatUp:
                 retVal += "Threat will increase by " + num + ".\n";
 
-                if(requireNewRevealedDemand)
+                if(unrevealedDemandPenalty)
                 {
                     if (!majorDemandDeck.GetComponent<MajorDemandDeck>().AllDemandsRevealed() || !escapeDemandDeck.GetComponent<EscapeDemandDeck>().AllDemandsRevealed())
                     {

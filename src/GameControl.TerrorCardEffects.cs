@@ -438,7 +438,7 @@ public partial class GameControl : MonoBehaviour {
         } else if(playerHandGO.GetComponent<PlayerHand>().GetMostExpensiveCardCost() >= 2) {
             playerHandGO.GetComponent<PlayerHand>().EnableMovement();
             playerHandGO.GetComponent<PlayerHand>().MaskCards();
-            int[] unmaskCardIds = playerHandGO.GetComponent<PlayerHand>().GetCardIndicesForCost(2);
+            int[] unmaskCardIds = playerHandGO.GetComponent<PlayerHand>().GetCardIdsForCost(2);
             playerHandGO.GetComponent<PlayerHand>().UnmaskCards(unmaskCardIds);
             dolphAngryStandDownDialog.SetActive(true);
             while (dolphAngryStandDownDialog.activeInHierarchy) { yield return null; }

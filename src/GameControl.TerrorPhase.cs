@@ -55,9 +55,9 @@ public partial class GameControl : MonoBehaviour
 		}
 		Debug.Log("Completed DoOnTheMove()");
 	}
-	public IEnumerator DoAddNewDemand(int cardId, TerrorCard.TerrorCardEffects demand)
+	public IEnumerator DoAddNewDemand(int cardId, TerrorCard.TerrorCardEffects effect)
 	{
-		if (demand == TerrorCard.TerrorCardEffects.Refuel && majorDemandFasterBusConceded)
+		if (effect == TerrorCard.TerrorCardEffects.Refuel && majorDemandFasterBusConceded)
 		{
 			cardRemovedNotify.GetComponent<CardRemovedNotify>().ShowDialog(cardId, DeckCard.CardType.Terror);
 			while (cardRemovedNotify.activeInHierarchy)
@@ -442,7 +442,7 @@ public partial class GameControl : MonoBehaviour
         {
             playerHandGO.GetComponent<PlayerHand>().EnableMovement();
             playerHandGO.GetComponent<PlayerHand>().MaskCards();
-            int[] unmaskCardIds = playerHandGO.GetComponent<PlayerHand>().GetMostExpensiveCardIndices();
+            int[] unmaskCardIds = playerHandGO.GetComponent<PlayerHand>().GetMostExpensiveCardIds();
             playerHandGO.GetComponent<PlayerHand>().UnmaskCards(unmaskCardIds);
             notbuyingItDialog.SetActive(true);
             while (notbuyingItDialog.activeInHierarchy)

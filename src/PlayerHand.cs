@@ -91,7 +91,7 @@ public class PlayerHand : Deck {
     /// <summary>
     /// Ids (for UnmaskCards) of the cards costing at least cost.
     /// </summary>
-    public int[] GetCardIndicesForCost(int cost) {
+    public int[] GetCardIdsForCost(int cost) {
         ConversationCardDictionary dictionary = Dictionary();
         List<int> cardIds = new List<int>();
         foreach (DeckCard card in ActiveCards()) {
@@ -105,8 +105,8 @@ public class PlayerHand : Deck {
     /// <summary>
     /// Ids (for UnmaskCards) of the cards of the highest cost in the hand.
     /// </summary>
-    public int[] GetMostExpensiveCardIndices() {
-        return GetCardIndicesForCost(GetMostExpensiveCardCost());
+    public int[] GetMostExpensiveCardIds() {
+        return GetCardIdsForCost(GetMostExpensiveCardCost());
     }
 
     ConversationCardDictionary Dictionary() {

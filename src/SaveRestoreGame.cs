@@ -174,7 +174,7 @@ public class SaveRestoreGame : MonoBehaviour
 
         // A missing key counts as already shown, so a fresh install restored through this path
         // keeps the value 1.
-        bool desktopRuledOut = ( PlayerPrefs.GetInt( "showedPrivacyPolicy", 1 ) != 0 );
+        bool privacyPolicyShown = ( PlayerPrefs.GetInt( "showedPrivacyPolicy", 1 ) != 0 );
 
         bool tutOffered = ( PlayerPrefs.GetInt( "offerTutorial", 1 ) != 0 );
 
@@ -253,7 +253,7 @@ public class SaveRestoreGame : MonoBehaviour
         PlayerPrefs.SetFloat( "effectsVolume", currentEffectsVolume );
         PlayerPrefs.SetInt( "rateAppPromptCount", currentAppRatePromptCount );
 
-        PlayerPrefs.SetInt( "showedPrivacyPolicy", desktopRuledOut ? 1 : 0 );
+        PlayerPrefs.SetInt( "showedPrivacyPolicy", privacyPolicyShown ? 1 : 0 );
 
         PlayerPrefs.SetInt( "offerTutorial", tutOffered ? 1 : 0 );
         PlayerPrefs.SetInt( "tutorialRerollTaught", tutRerollsDone ? 1 : 0 );

@@ -369,8 +369,8 @@ public class TutorialMain : MonoBehaviour {
     public bool IsArmoredTruckDemandAvailable() {
         bool retVal = false;
 
-        int mcIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Armored Truck");
-        if (mcIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[mcIdx].GetComponent<DeckCard>().isFaceUp) {
+        int truckIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Armored Truck");
+        if (truckIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[truckIdx].GetComponent<DeckCard>().isFaceUp) {
             retVal = true;
         }
 
@@ -381,8 +381,8 @@ public class TutorialMain : MonoBehaviour {
     public bool IsHelicopterDemandAvailable() {
         bool retVal = false;
 
-        int mcIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Helicopter");
-        if (mcIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[mcIdx].GetComponent<DeckCard>().isFaceUp) {
+        int helicopterIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Helicopter");
+        if (helicopterIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[helicopterIdx].GetComponent<DeckCard>().isFaceUp) {
             retVal = true;
         }
 
@@ -393,8 +393,8 @@ public class TutorialMain : MonoBehaviour {
     public bool IsFoodDemandAvailable() {
         bool retVal = false;
 
-        int mcIdx = terrorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Food");
-        if (mcIdx != -1 && terrorDemandDeck.GetComponent<Deck>().cards[mcIdx].GetComponent<DeckCard>().isFaceUp) {
+        int foodIdx = terrorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Food");
+        if (foodIdx != -1 && terrorDemandDeck.GetComponent<Deck>().cards[foodIdx].GetComponent<DeckCard>().isFaceUp) {
             retVal = true;
         }
 
@@ -405,8 +405,8 @@ public class TutorialMain : MonoBehaviour {
     public bool IsBusDemandAvailable() {
         bool retVal = false;
 
-        int mcIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Bus");
-        if (mcIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[mcIdx].GetComponent<DeckCard>().isFaceUp) {
+        int busIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Bus");
+        if (busIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[busIdx].GetComponent<DeckCard>().isFaceUp) {
             retVal = true;
         }
 
@@ -417,8 +417,8 @@ public class TutorialMain : MonoBehaviour {
     public bool IsSecretPassageAvailable() {
         bool retVal = false;
 
-        int mcIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Secret Passage");
-        if (mcIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[mcIdx].GetComponent<DeckCard>().isFaceUp) {
+        int passageIdx = escapeDemandDeck.GetComponent<Deck>().GetCardIdxForName("Secret Passage");
+        if (passageIdx != -1 && escapeDemandDeck.GetComponent<Deck>().cards[passageIdx].GetComponent<DeckCard>().isFaceUp) {
             retVal = true;
         }
 
@@ -429,8 +429,8 @@ public class TutorialMain : MonoBehaviour {
     public bool isMoneyDemandAvailable() {
         bool retVal = false;
 
-        int mcIdx = majorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Wire Ten Million");
-        if (mcIdx != -1 && majorDemandDeck.GetComponent<Deck>().cards[mcIdx].GetComponent<DeckCard>().isFaceUp) {
+        int moneyIdx = majorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Wire Ten Million");
+        if (moneyIdx != -1 && majorDemandDeck.GetComponent<Deck>().cards[moneyIdx].GetComponent<DeckCard>().isFaceUp) {
             retVal = true;
         }
 
@@ -441,8 +441,8 @@ public class TutorialMain : MonoBehaviour {
     public bool isWeaponDemandAvailable() {
         bool retVal = false;
 
-        int mcIdx = majorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Supply Of Weapons");
-        if (mcIdx != -1 && majorDemandDeck.GetComponent<Deck>().cards[mcIdx].GetComponent<DeckCard>().isFaceUp) {
+        int weaponsIdx = majorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Supply Of Weapons");
+        if (weaponsIdx != -1 && majorDemandDeck.GetComponent<Deck>().cards[weaponsIdx].GetComponent<DeckCard>().isFaceUp) {
             retVal = true;
         }
 
@@ -527,8 +527,8 @@ public class TutorialMain : MonoBehaviour {
     public CardPlayRecommendation CheckForWaterDemandConcede() {
         CardPlayRecommendation recommendation = CardPlayRecommendation.None;
 
-        int mcIdx = terrorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Water");
-        if (mcIdx != -1) {
+        int waterIdx = terrorDemandDeck.GetComponent<Deck>().GetCardIdxForName("Water");
+        if (waterIdx != -1) {
             // The water concession is skipped only when changeOfPlans is set and the threat is
             // already at 7.
             if (!GetComponent<GameControl>().changeOfPlans || threatCounter.GetComponent<Counter>().GetValue() < 7) {
